@@ -1,0 +1,17 @@
+using Xunit;
+
+namespace lorlarel.Tests
+{
+    public class InfoCSTests
+    {
+        [Fact]
+        public void LicenseInfoReportsTheRefusal()
+        {
+            string info = "old";
+            InfoCS.GetLicenseInfo(ref info);
+
+            Assert.StartsWith("No license is available", info);
+            Assert.DoesNotContain("Serial", info);
+        }
+    }
+}
