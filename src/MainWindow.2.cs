@@ -5,8 +5,6 @@ using System.Windows.Controls.Ribbon;
 using System.Windows.Forms;
 using VectorDraw.Geometry;
 using VectorDraw.Serialize;
-using GrStairCalc;
-using LorlarelDetailing;
 
 namespace lorlarel
 {

@@ -1,11 +1,6 @@
-using DocumentFormat.OpenXml.Bibliography;
-using DocumentFormat.OpenXml.Drawing.Charts;
 using DrawingLib;
-using GraitecInfo;
 using Microsoft.Win32;
 using StairLib;
-using StairLib.Logic;
-using StairLib.Physical_View;
 using SuppliesDatabase;
 using System;
 using System.Collections.Generic;

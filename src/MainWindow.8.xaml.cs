@@ -1,12 +1,7 @@
 using Construction;
 using DrawingLib;
-using DSTVLib;
-using Labelling;
 using Microsoft.Win32;
 using StairLib;
-using StairLib.Detailing;
-using StairLib.Main;
-using StairLib.Table;
 using SuppliesDatabase;
 using System;
 using System.Linq;
