@@ -849,12 +849,12 @@ namespace lorlarel
             togglebuttonCornerTriangle.Click += togglebuttonCornerTriangle_Click;
             togglebuttonCornerArc.Click += togglebuttonCornerArc_Click;
             togglebuttonCornerRectangle.Click += togglebuttonCornerRectangle_Click;
-            textboxStartDirection.PreviewTextInput += new TextCompositionEventHandler(PreviewTextInput);
+            textboxStartDirection.PreviewTextInput += new TextCompositionEventHandler(textboxNumber_PreviewTextInput);
             textboxStartDirection.PreviewKeyDown += textboxStartDirection_PreviewKeyDown;
             textboxStartDirection.LostFocus += textboxStartDirection_LostFocus;
             sliderStartDirection.ValueChanged += sliderStartDirection_ValueChanged;
 
-            textboxOverlap.PreviewTextInput += new TextCompositionEventHandler(PreviewTextInput);
+            textboxOverlap.PreviewTextInput += new TextCompositionEventHandler(textboxNumber_PreviewTextInput);
             textboxOverlap.LostFocus += textboxOverlap_LostFocus;
             textboxOverlap.PreviewKeyDown += textboxOverlap_PreviewKeyDown;
             buttonspinnerRises.Spin += buttonspinnerRises_Spin;
@@ -902,7 +902,7 @@ namespace lorlarel
             activateColumns.Click += activateColumns_Click;
             modifyColumns.Click += modifyColumns_Click;
             switchColumnPosition.Click += switchColumnPosition_Click;
-            columnFoundation.PreviewTextInput += new TextCompositionEventHandler(PreviewTextInput);
+            columnFoundation.PreviewTextInput += new TextCompositionEventHandler(textboxNumber_PreviewTextInput);
             columnFoundation.PreviewKeyDown += columnFoundation_PreviewKeyDown;
             columnFoundation.LostFocus += columnFoundation_LostFocus;
             toggleButtonEditStringersL.Click += toggleButtonEditStringersL_Click;
@@ -912,11 +912,11 @@ namespace lorlarel
             togglebuttonStep3.Click += togglebuttonStep3_Click;
             textboxStepThickness.PreviewKeyDown += textboxStepThickness_PreviewKeyDown;
             textboxStepThickness.LostFocus += textboxStepThickness_LostFocus;
-            textboxStepThickness.PreviewTextInput += new TextCompositionEventHandler(PreviewTextInput);
+            textboxStepThickness.PreviewTextInput += new TextCompositionEventHandler(textboxNumber_PreviewTextInput);
             checkBoxLastThickness.Click += checkBoxLastThickness_Click;
             textBoxLastStepThickness.LostFocus += textBoxLastStepThickness_LostFocus;
             textBoxLastStepThickness.PreviewKeyDown += textBoxLastStepThickness_PreviewKeyDown;
-            textBoxLastStepThickness.PreviewTextInput += new TextCompositionEventHandler(PreviewTextInput);
+            textBoxLastStepThickness.PreviewTextInput += new TextCompositionEventHandler(textboxNumber_PreviewTextInput);
             checkBoxStepMountsUse.Checked += checkBoxStepMountsUse_Checked;
             checkBoxStepMountsUse.Unchecked += checkBoxStepMountsUse_Unchecked;
             checkBoxStepMountsEdgesParallel.Unchecked += checkBoxStepMountsEdgesParallel_Unchecked;

@@ -20,7 +20,7 @@ namespace lorlarel
         /// Brings every control of the current main view and sub view in line with the stair model
         /// and the settings, then refreshes the drawing, the mouse objects and the message panel.
         /// updateDrawing is passed to UpdateDrawing and also forces a stair recalculation in the
-        /// CAD view. updateLibrarySettings reloads the library settings first.
+        /// construction view. updateLibrarySettings reloads the library settings first.
         /// </summary>
         public void UpdateViewLayout(bool updateDrawing = true, bool updateLibrarySettings = false)
         {
@@ -106,7 +106,7 @@ namespace lorlarel
             // must match the enum order.
             tabcontrolWorkflow.SelectedIndex = (int)actualView.subView;
 
-            if (actualView.mainView == mainViews.CADView)
+            if (actualView.mainView == mainViews.ConstructionView)
             {
                 // Recalculates when the current sub view is at or past the last completed workflow
                 // step, or when a redraw was requested. Earlier, already completed steps skip the
@@ -139,7 +139,7 @@ namespace lorlarel
                 saveSettingsBrush.ImageSource = new BitmapImage(new Uri("pack://application:,,,/stair;component/../Res/PNGs/Menu/savesettings_green.png", UriKind.RelativeOrAbsolute));
             }
 
-            if (actualView.mainView == mainViews.CADView)
+            if (actualView.mainView == mainViews.ConstructionView)
             {
                 gridPrint.Visibility = Visibility.Hidden;
                 gridExport.Visibility = Visibility.Hidden;

@@ -385,7 +385,7 @@ namespace lorlarel
         {
             if (onInit) { return; }
             double value = 0;
-            int valid = tcs.Validate(textboxStepThickness.Text, "ol", out value);
+            int valid = tcs.Validate(textboxStepThickness.Text, "st", ref value);
             if (valid != 0)
             {
                 textblockInfo.Inlines.Add(new LineBreak());

@@ -131,9 +131,11 @@ namespace lorlarel
             mmEditConnectionBeam = 1 << 16, mmDeleteConnectionBeam = 1 << 17, mmSupportLanding = 1 << 18,
             mmSupportStep = 1 << 19, mmModifyColumn = 1 << 20, mmSwitchColumnPosition = 1 << 21,
             mmSelectStraightSegment = 1 << 22, mmSelectAnySegment = 1 << 23,
-            mmRotateCornerStep_Select_Point = 1 << 24, mmChangePointOfRectangle_Select_Point = 1 << 25,
-            mmChangeArc_From_Select_Point = 1 << 26, mmRotateSingleStep_Select_Step_Multiple = 1 << 27,
-            mmRotateCornerStep_Select_Step_Multiple = 1 << 28, mmChangeStepWidth_Start_Select_Step = 1 << 29
+            mmRotateSingleStep_Select_Step_Multiple = 1 << 24, mmRotateCornerStep_Select_Step_Multiple = 1 << 25,
+            mmChangeStepWidth_Start_Select_Step = 1 << 26,
+            // the corner shape toggles set these; the drawing and the mouse code read the mmCorner names
+            mmRotateCornerStep_Select_Point = mmCornerTriangle, mmChangePointOfRectangle_Select_Point = mmCornerRectangle,
+            mmChangeArc_From_Select_Point = mmCornerArc
         }
         private modifyModes modifyMode;
 
