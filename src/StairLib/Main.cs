@@ -105,19 +105,20 @@ namespace StairLib
                 s.dimensions.gh = last.dimensions.gh;
             }
             s.data.stairName = FreeName("Treppe ");
-            s.profileBeams[0] = DefaultProfile("RRO60X40X3", profileTypes.BOX, 60, 40, 0);
-            s.profileBeams[1] = DefaultProfile("RRO60X40X3", profileTypes.BOX, 60, 40, 0);
-            s.profileBeams[2] = DefaultProfile("BL15", profileTypes.FLAT, 15, 250, 0);
-            s.profileBeams[3] = DefaultProfile("BL15", profileTypes.FLAT, 15, 250, 0);
-            s.profileStepmounts = DefaultProfile("FL40X6", profileTypes.FLAT, 6, 40, 90);
+            s.profileBeams[0] = DefaultProfile("RRO60X40X3", profileTypes.T, 40, 60, 0, 60, 40, 3);
+            s.profileBeams[1] = DefaultProfile("RRO60X40X3", profileTypes.T, 40, 60, 0, 60, 40, 3);
+            s.profileBeams[2] = DefaultProfile("BL15", profileTypes.L60NEG, 15, 0, 0, 15);
+            s.profileBeams[3] = DefaultProfile("BL15", profileTypes.L60NEG, 15, 0, 0, 15);
+            s.profileStepmounts = DefaultProfile("FL40X6", profileTypes.LP_IPE, 6, 40, 90, 40, 6);
             project.stairs.Add(s);
             SetActualStairIndex(project.stairs.Count - 1);
             Calc(s);
         }
 
-        private static profile DefaultProfile(string nameDSTV, profileTypes type, double width, double height, int rotation)
+        // the catalogue's profiles of the default project (MainWindow.CreateNewProject sets them from the catalogue)
+        private static profile DefaultProfile(string nameDSTV, profileTypes type, double width, double height, int rotation, params double[] doubles)
         {
-            return new profile { name = nameDSTV, nameDSTV = nameDSTV, type = type, width = width, height = height, rotation = rotation, material = "S235JR", rho = 7.85 };
+            return new profile { name = nameDSTV, nameDSTV = nameDSTV, type = type, width = width, height = height, rotation = rotation, doubles = doubles.ToList(), material = "S235JR", rho = 7.85 };
         }
 
         private string FreeName(string stem)
