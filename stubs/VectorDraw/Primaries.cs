@@ -35,6 +35,7 @@ namespace VectorDraw.Professional.vdPrimaries
         public int Id { get; internal set; }
         public string Label { get; set; }
         public vdLayer Layer { get; set; }
+        public vdLineType LineType { get; set; }
         public vdColor PenColor { get; set; } = new vdColor();
         public VisibilityEnum visibility { get; set; }
         public string _TypeName => GetType().Name;

@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using DrawingLib;
+using VectorDraw.Geometry;
+using VectorDraw.Professional.Constants;
+using VectorDraw.Professional.vdFigures;
+using VectorDraw.Professional.vdObjects;
+using VectorDraw.Professional.vdPrimaries;
+using VolumeLib;
+using Xunit;
+
+namespace lorlarel.Tests
+{
+    public class DrawIFTests
+    {
+        static void AssertPoint(double x, double y, gPoint p)
+        {
+            Assert.Equal(x, p.x, 6);
+            Assert.Equal(y, p.y, 6);
+        }
+
+        [Fact]
+        public void DrawAllPutsEachItemOnItsLayerAndGivesMouseObjectsTheirIds()
+        {
+            DrawIF dif = new DrawIF();
+            dif.InitializeLayers(new GeneralSettings().layers);
+            Drawing d = new Drawing();
+            MouseObject plMouse = new MouseObject { type = MouseObject.mouseType.ObjectPolyline };
+            d.AddPolyline(new List<tcVertex> { new tcVertex(new tcPoint(0, 0), 0), new tcVertex(new tcPoint(100, 0), 0), new tcVertex(new tcPoint(100, 50), 0.5) }, 1, 1, "floorplan_shape", plMouse, Color.LightYellow);
+            d.AddLine(new tcPoint(0, 0), new tcPoint(0, 300), "floorplan_walkingline", Color.Red, tcFigure.lineTypes.axis);
+            d.AddCircle(new tcPoint(10, 20), 5, Color.LightBlue, 1, "floorplan_beams", null);
+            d.AddText(new tcPoint(5, 6), "1", 2.5, 0.5, "floorplan_positionnumbers");
+            d.AddDimension(new tcPoint(0, 0), new tcPoint(100, 0), 7, 2, 3, 1, "floorplan_dimensions", "dim_l", Color.Black).appearance = tcDimension.dimappearances.interactiveappearance;
+            tcBlock block = new tcBlock { name = "column" };
+            block.entities.AddCircle(new tcPoint(0, 0), 10, Color.Gray, 1, "columns_contur", new MouseObject { type = MouseObject.mouseType.Column });
+            d.AddBlock(block);
+            d.AddInsert(new tcPoint(200, 100), Math.PI / 2, block);
+            vdDocument doc = new vdDocument();
+
+            dif.DrawAll(ref d, doc, doc.ActiveLayOut.Entities, true);
+
+            List<vdFigure> en = doc.ActiveLayOut.Entities.ToList();
+            vdPolyline pl = en.OfType<vdPolyline>().Single();
+            Assert.Equal("floorplan_shape", pl.Layer.Name);
+            // closed: back to the first vertex, the arc kept
+            Assert.Equal(new[] { "(0 0 0)", "(100 0 0)", "(100 50 0)b0.5", "(0 0 0)" }, pl.VertexList.Select(v => v.ToString()));
+            Assert.Equal(VdConstFill.VdFillModeSolid, pl.HatchProperties.FillMode);
+            Assert.Equal(Color.LightYellow, pl.HatchProperties.FillColor.SystemColor);
+            vdLine line = en.OfType<vdLine>().Single();
+            Assert.Equal("floorplan_walkingline", line.Layer.Name);
+            Assert.Equal("CENTER", line.LineType.Name);
+            Assert.Equal(Color.Red, line.PenColor.SystemColor);
+            AssertPoint(0, 300, line.EndPoint);
+            vdCircle circle = en.OfType<vdCircle>().Single();
+            Assert.Equal("floorplan_beams", circle.Layer.Name);
+            Assert.True(circle.PenColor.ByLayer);
+            AssertPoint(10, 20, circle.Center);
+            Assert.Equal(5, circle.Radius);
+            vdText text = en.OfType<vdText>().Single();
+            Assert.Equal("floorplan_positionnumbers", text.Layer.Name);
+            Assert.Equal("1", text.TextString);
+            AssertPoint(5, 6, text.InsertionPoint);
+            Assert.Equal(2.5, text.Height);
+            Assert.Equal(0.5, text.Rotation);
+            vdDimension dim = en.OfType<vdDimension>().Single();
+            Assert.Equal("floorplan_dimensions", dim.Layer.Name);
+            AssertPoint(0, 0, dim.DefPoint1);
+            AssertPoint(100, 0, dim.DefPoint2);
+            // offset 7 times factor 2 to the right of p1->p2
+            AssertPoint(50, -14, dim.LinePosition);
+            Assert.Same(doc.ActiveDimStyle, dim.Style);
+            Assert.Null(dim.TextString);
+            vdInsert insert = en.OfType<vdInsert>().Single();
+            vdCircle inBlock = (vdCircle)doc.Blocks.FindName("column").Entities.Single();
+            Assert.Equal("columns_contur", inBlock.Layer.Name);
+            AssertPoint(200, 110, insert.WorldPoint(new gPoint(10, 0)));
+
+            Assert.Equal(pl.Id, plMouse.ID);
+            MouseObject dimMouse = d.mouseObjects.Single(m => m.ID == dim.Id);
+            Assert.Equal(MouseObject.mouseType.dimension, dimMouse.type);
+            Assert.Equal("dim_l", dimMouse.label);
+            Assert.Equal(3, dimMouse.seg);
+            Assert.Equal(100, dimMouse.dimValue);
+            Assert.Equal(MouseObject.mouseType.Column, d.mouseObjects.Single(m => m.ID == insert.Id).type);
+            Assert.Equal(3, d.mouseObjects.Count);
+
+            // the trial shows no measures; a redraw replaces the figures and their ids
+            dif.DrawAll(ref d, doc, doc.ActiveLayOut.Entities, true, true);
+            Assert.Equal("DEMO", doc.ActiveLayOut.Entities.OfType<vdDimension>().Single().TextString);
+            Assert.Equal(6, doc.ActiveLayOut.Entities.Count);
+            Assert.Equal(doc.ActiveLayOut.Entities.OfType<vdPolyline>().Single().Id, plMouse.ID);
+            Assert.Equal(3, d.mouseObjects.Count);
+        }
+
+        [Fact]
+        public void DrawAll3DBuildsAStraightMemberAlongItsAxis()
+        {
+            VolumeData v = new VolumeData();
+            v.crosssections.Add(new CrossSection { type = profileTypes.rect, doubles = { 60, 40, 3 } });
+            v.members.Add(new Member { memType = Member.memTypes.beam, name = "stringer", length = 1000, startVector = new Vec3D(-1, 0, 0), endVector = new Vec3D(1, 0, 0) });
+            v.memberLocations.Add(new MemerLocation { title = "b", ki = new tcPoint(100, 200, 0), kj = new tcPoint(100, 1200, 0), kr = new tcPoint(0, 200, 0) });
+            vdDocument doc = new vdDocument();
+            doc.Layers.Add("beams_3D");
+
+            new DrawIF3D().DrawAll(ref v, doc, doc.ActiveLayOut.Entities, 0);
+
+            vdBlock block = doc.Blocks.Single();
+            vdInsert insert = (vdInsert)doc.ActiveLayOut.Entities.Single();
+            Assert.Same(block, insert.Block);
+            vdPolyface solid = (vdPolyface)block.Entities.Single();
+            Assert.Equal("beams_3D", solid.Layer.Name);
+            List<gPoint> pts = solid.VertexList.Select(p => insert.WorldPoint(p)).ToList();
+            // 1000 along +y from ki, 40 across in plan, 60 high
+            Assert.Equal(200, pts.Min(p => p.y), 6);
+            Assert.Equal(1200, pts.Max(p => p.y), 6);
+            Assert.Equal(80, pts.Min(p => p.x), 6);
+            Assert.Equal(120, pts.Max(p => p.x), 6);
+            Assert.Equal(-30, pts.Min(p => p.z), 6);
+            Assert.Equal(30, pts.Max(p => p.z), 6);
+        }
+    }
+}
