@@ -172,10 +172,11 @@ namespace lorlarel
 			dimstyle.DecimalPrecision = 0;
 			dimstyle.Name = "user";
 
-            // When the key is found, the category, shape, list and entity are located by it.
-            // Otherwise all the indexes stay at 0.
+            // When the key is found in this window's category, the shape, list and entity are
+            // located by it. Otherwise all the indexes are 0.
             if (catalog.GetEntityByKey(ref categoryID, ref shapeID, ref listID, ref entityID, entityKey))
             {
+                if (categoryID != actualCategory) { shapeID = listID = entityID = 0; }
                 actualShape = shapeID;
                 actualList = listID;
                 actualEntity = entityID;
@@ -1454,7 +1455,7 @@ namespace lorlarel
 				share = swt * 2;
 				// share is the corner radius (2 × wall). The π term counts the ring between the
 				// radii share and share - swt.
-				thkShare = ((webSize - 2 * swt) * swt + 2 + (webThk - 2 * swt) * swt * 2 + Math.PI * (share * share - (share - swt) * (share - swt))) / 100;
+				thkShare = ((webSize - 2 * share) * swt * 2 + (webThk - 2 * share) * swt * 2 + Math.PI * (share * share - (share - swt) * (share - swt))) / 100;
                 thkShare = Math.Round(thkShare, 2);
                 name = webSize.ToString(CultureInfo.InvariantCulture) + "x" + webThk.ToString(CultureInfo.InvariantCulture) + "x" + swt.ToString(CultureInfo.InvariantCulture);
                 nameDSTV = "RRO" + webSize.ToString(CultureInfo.InvariantCulture) + "X" + webThk.ToString(CultureInfo.InvariantCulture) + "X" + swt.ToString(CultureInfo.InvariantCulture);
@@ -1466,7 +1467,7 @@ namespace lorlarel
 				webThk = webSize;
 				swt = entity.doubles[1];
 				share = swt * 2;
-                thkShare = ((webSize - 2 * swt) * swt + 2 + (webThk - 2 * swt) * swt * 2 + Math.PI * (share * share - (share - swt) * (share - swt))) / 100;
+                thkShare = ((webSize - 2 * share) * swt * 2 + (webThk - 2 * share) * swt * 2 + Math.PI * (share * share - (share - swt) * (share - swt))) / 100;
 				name = webSize.ToString(CultureInfo.InvariantCulture) + "x" + swt.ToString(CultureInfo.InvariantCulture);
                 nameDSTV = "QRO" + webSize.ToString(CultureInfo.InvariantCulture) + "X" + swt.ToString(CultureInfo.InvariantCulture);
                 entity.doubles[2] = thkShare;
@@ -1519,7 +1520,7 @@ namespace lorlarel
 			else if (type == (int)profileTypes.CIRCLE)
 			{
                 webSize = entity.doubles[0];
-				thkShare = webSize * webSize * Math.PI / 100;
+				thkShare = webSize * webSize * Math.PI / 400;
                 name = webSize.ToString();
                 nameDSTV = "RD" + webSize.ToString(CultureInfo.InvariantCulture);
                 entity.doubles[1] = thkShare;
