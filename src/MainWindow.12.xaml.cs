@@ -932,7 +932,7 @@ namespace lorlarel
             checkboxPrintviewProjectdataShowProjectdata.Click += checkboxPrintviewProjectdataShowProjectdata_Click;
             checkboxPrintviewProjectdataShowStairdata.Click += checkboxPrintviewProjectdataShowStairdata_Click;
             checkboxPrintviewProjectdataShowNormcheck.Click += checkboxPrintviewProjectdataShowNormcheck_Click;
-            buttonPrintProjectdataSaveSettings.Click += buttonPrintFloorplanSaveSettings_Click;
+            buttonPrintProjectdataSaveSettings.Click += buttonPrintProjectdataSaveSettings_Click;
             radiobuttonPrintviewProjectdataNorm1.Click += radiobuttonPrintviewProjectdataNorm1_Click;
             radiobuttonPrintviewProjectdataNorm2.Click += radiobuttonPrintviewProjectdataNorm2_Click;
             radiobuttonPrintviewProjectdataNorm3.Click += radiobuttonPrintviewProjectdataNorm3_Click;
@@ -1037,7 +1037,7 @@ namespace lorlarel
             radiobuttonExportviewFormat_9.Click += radiobuttonExportviewParts_0_Click;
             radiobuttonExportviewFormat_10.Click += radiobuttonExportviewParts_1_Click;
             radiobuttonExportviewFormat_11.Click += radiobuttonExportviewParts_2_Click;
-            buttonExportSaveSettings.Click += button3DSaveSettings_Click;
+            buttonExportSaveSettings.Click += buttonExportSaveSettings_Click;
 
             buttonRotateRight.Click += buttonRotateRight_Click;
             buttonRotateStop.Click += buttonRotateStop_Click;

@@ -193,6 +193,8 @@ namespace lorlarel
 
                 if (actualView.subView == subViews.subViewConFloor)
                 {
+                    // the copy the project data boxes edit and hand back
+                    localProjectData = tcs.GetProjectData();
                     textboxProject.Text = tcs.GetProjectData().projectname;
                     textboxStreet.Text = tcs.GetProjectData().street;
                     textboxZIP.Text = tcs.GetProjectData().zip;

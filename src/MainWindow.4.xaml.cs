@@ -140,7 +140,7 @@ namespace lorlarel
             }
             (vd3D.ActiveDocument.Layers.FindName("steps_3D")).Frozen = !gs.ThreeD.showSteps;
             (vd3D.ActiveDocument.Layers.FindName("beams_3D")).Frozen = !gs.ThreeD.showBeams;
-            (vd3D.ActiveDocument.Layers.FindName("stepmounts_3D")).Frozen = !gs.ThreeD.showBeams;
+            (vd3D.ActiveDocument.Layers.FindName("stepmounts_3D")).Frozen = !gs.ThreeD.showStepMounts;
             ForceRedraw3DView();
         }
         public void ForceRedraw3DView()
@@ -192,7 +192,6 @@ namespace lorlarel
         }
         public void SaveGeneralSettings(GeneralSettings set)
         {
-            XmlSerializer formatter = new XmlSerializer(typeof(GeneralSettings));
             string settingsFilename = System.IO.Path.Combine(AppInfos.PathToProgramData, "settings.xml");
             try
             {

@@ -77,8 +77,7 @@ namespace lorlarel
                 actualVD = vd;
 
                 // A window zoom leaves the extents view, so the matching "zoom all" toggle is
-                // cleared. A sender that is neither named button is treated as the export view's
-                // button.
+                // cleared. Any other sender is treated as the export view's button.
                 togglebuttonConstructionViewZoomAll.IsChecked = false;
             }
             else if (button == buttonPrintViewZoomWindow)
@@ -86,6 +85,12 @@ namespace lorlarel
                 actualVD = vdPrint;
 
                 togglebuttonPrintViewZoomAll.IsChecked = false;
+            }
+            else if (button == button3DViewZoomWindow)
+            {
+                actualVD = vd3D;
+
+                togglebutton3DViewZoomAll.IsChecked = false;
             }
             else
             {

@@ -303,7 +303,7 @@ namespace lorlarel
 
 			else if (radiobuttonExportviewFormat_9.IsChecked == true)
 			{
-				dlg.DefaultExt = ".xslx";
+				dlg.DefaultExt = ".xlsx";
 				dlg.Title = Properties.Resources.loc00121;
 				dlg.Filter = "XLSX|*.xlsx";
 				dlg.FilterIndex = 0;

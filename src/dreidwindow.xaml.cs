@@ -373,7 +373,7 @@ namespace lorlarel
         /// </summary>
         private void button3DViewSaveSettings_Click(object sender, RoutedEventArgs e)
         {
-	        _mw.buttonPrint3DSaveSettings_Click(null, null);
+	        _mw.button3DSaveSettings_Click(null, null);
             _mw.printViewSettingsModified[15] = false;
             UpdateViewLayout();
         }
