@@ -55,7 +55,7 @@ namespace lorlarel
                 VectorDrawBaseControl vdc = actualView.mainView == mainViews.PrintView ? vdPrint : vdExport;
                 bool view3D = actualView.subView == subViews.subViewPrint3D;
 
-                det.DrawPrintView(tcs.GetStairConstructionType(-1), tcs.GetProjectData(), tcs.GetStairData(-1).stairName, tcs.GetVolumeData(-1), (int)actualView.subView, tcs.GetStair(-1), protectionLicenceType, false);
+                det.DrawPrintView(tcs.GetStairConstructionType(-1), tcs.GetProjectData(), tcs.GetStairData(-1).stairName, tcs.GetVolumeData(-1), (int)actualView.subView, tcs.GetStair(-1), protectionLicenceType, vdc == vdExport);
 
                 // the 3D page lies on the paper layout "layout1" with its viewport, the others in the model
                 vdLayout layout = view3D ? vdc.ActiveDocument.LayOuts.FindName("layout1") : vdc.ActiveDocument.Model;

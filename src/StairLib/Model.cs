@@ -69,6 +69,10 @@ namespace StairLib
         public VolumeLib.VolumeData volumeData = new VolumeLib.VolumeData();
         public bool singleStringersPrint;
         public bool singleStringersExport;
+        // the stringers unfolded in the print and export views; the height of the columns' foundation (mm)
+        public bool unfoldedStringersPrint;
+        public bool unfoldedStringersExport;
+        public double columnFoundation;
         // values given to single steps (Main.reservedSegSteps), by label
         public Dictionary<string, double> stepValues = new Dictionary<string, double>();
 
