@@ -145,7 +145,7 @@ namespace StairLib
             if (label == "l2") return Leg2(g, w);
             if (label == labelRotation) return g.rotation;
             if (label.StartsWith("dim_")) return SideLength(g, label, w);
-            return g.values.TryGetValue(label, out double x) ? x : 0;
+            return g.values.TryGetValue(label, out double x) ? x : PartDefault(s, label);
         }
 
         public void SetDimensionValue(int seg, string label, double value)

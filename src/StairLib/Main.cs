@@ -105,11 +105,11 @@ namespace StairLib
                 s.dimensions.gh = last.dimensions.gh;
             }
             s.data.stairName = FreeName("Treppe ");
-            s.profileBeams[0] = DefaultProfile("RRO60X40X3", profileTypes.BOX, 60, 40, 0);
-            s.profileBeams[1] = DefaultProfile("RRO60X40X3", profileTypes.BOX, 60, 40, 0);
-            s.profileBeams[2] = DefaultProfile("BL15", profileTypes.FLAT, 15, 250, 0);
-            s.profileBeams[3] = DefaultProfile("BL15", profileTypes.FLAT, 15, 250, 0);
-            s.profileStepmounts = DefaultProfile("FL40X6", profileTypes.FLAT, 6, 40, 90);
+            s.profileBeams[0] = DefaultProfile("RRO60X40X3", profileTypes.T, 40, 60, 0);
+            s.profileBeams[1] = DefaultProfile("RRO60X40X3", profileTypes.T, 40, 60, 0);
+            s.profileBeams[2] = DefaultProfile("BL15", profileTypes.L60NEG, 15, 250, 0);
+            s.profileBeams[3] = DefaultProfile("BL15", profileTypes.L60NEG, 15, 250, 0);
+            s.profileStepmounts = DefaultProfile("FL40X6", profileTypes.LP_IPE, 40, 6, 90);
             project.stairs.Add(s);
             SetActualStairIndex(project.stairs.Count - 1);
             Calc(s);

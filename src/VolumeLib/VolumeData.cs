@@ -78,6 +78,9 @@ namespace VolumeLib
         public List<double> doubles = new List<double>();
         // outline in the member's plane (x along the member, y up) for polyline profiles
         public tcPolyline pl;
+        // the profile's DSTV name and material, for the parts list and the PSS export
+        public string name = "";
+        public string material = "";
     }
 
     [Serializable]
