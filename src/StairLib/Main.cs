@@ -13,7 +13,7 @@ namespace StairLib
 {
     /// <summary>
     /// The program's model and calculator of staircases: the project and its stairs, files,
-    /// undo/redo, messages and input checks (this file); the geometry (Main.Geometry.cs).
+    /// undo/redo, messages and input checks (this file); the geometry (Main.Geometry.cs); the parts (Main.Parts.cs).
     /// Every change made through Main recalculates its stair and is one step on the undo stack.
     /// </summary>
     public partial class Main
@@ -109,7 +109,7 @@ namespace StairLib
             s.profileBeams[1] = DefaultProfile("RRO60X40X3", profileTypes.T, 40, 60, 0, 60, 40, 3);
             s.profileBeams[2] = DefaultProfile("BL15", profileTypes.L60NEG, 15, 0, 0, 15);
             s.profileBeams[3] = DefaultProfile("BL15", profileTypes.L60NEG, 15, 0, 0, 15);
-            s.profileStepmounts = DefaultProfile("FL40X6", profileTypes.LP_IPE, 6, 40, 90, 40, 6);
+            s.profileStepmounts = DefaultProfile("FL40X6", profileTypes.LP_IPE, 40, 6, 90, 40, 6);
             project.stairs.Add(s);
             SetActualStairIndex(project.stairs.Count - 1);
             Calc(s);
