@@ -272,12 +272,19 @@ namespace lorlarel
         }
 
         /// <summary>
-        /// Switches the column tools on or off (UpdateViewLayout enables them); any column
-        /// operation ends.
+        /// Ticked, the stair gets a column (the beam profile, under the first turn and the last
+        /// landing, the first of the positions switchColumnPosition cycles) unless it has columns;
+        /// unticked, its columns go. UpdateViewLayout enables the column tools with the box.
         /// </summary>
         private void activateColumns_Click(object sender, RoutedEventArgs e)
         {
-            SetToolMode(activateColumns, modifyModes.mmNone);
+            if (onInit) return;
+            CancelAllOperations();
+            Stair stair = tcs.GetStair(-1);
+            if (activateColumns.IsChecked != true) stair.columns.Clear();
+            else if (stair.columns.Count == 0) stair.columns.Add(new Column(tcs.GetProfileBeams(-1, -1), PositionType.ColumnAndreaAndFinalLanding));
+            tcs.RecalcStair(false);
+            UpdateViewLayout(true, false);
         }
 
         private void modifyColumns_Click(object sender, RoutedEventArgs e)
