@@ -50,6 +50,10 @@ namespace StairLib
             public bool positionNumbers { get; set; }
             public bool beamLengths { get; set; }
             public int layout { get; set; }
+            public bool stepLengths { get; set; }
+            public bool showSteps { get; set; }
+            public bool showBeams { get; set; }
+            public bool showStepmounts { get; set; }
         }
 
         [Serializable()]
@@ -71,6 +75,25 @@ namespace StairLib
             public bool standardDimension { get; set; }
             public bool userDimension { get; set; }
             public bool positionNumbers { get; set; }
+            public bool stepDimension { get; set; }
+        }
+
+        [Serializable()]
+        public struct PrintViewStepmounts
+        {
+            public int scale { get; set; }
+            public bool standardDimension { get; set; }
+            public bool userDimension { get; set; }
+            public bool positionNumbers { get; set; }
+        }
+
+        [Serializable()]
+        public struct PrintViewPartslist
+        {
+            public int sort { get; set; }
+            public int precision { get; set; }
+            public int length { get; set; }
+            public int cut { get; set; }
         }
 
         [Serializable()]
@@ -105,6 +128,10 @@ namespace StairLib
         public PrintViewSteps steps;
         public PrintViewBeams beams;
         public PrintView3D ThreeD;
+        public PrintViewStepmounts stepmounts;
+        public PrintViewPartslist partslist;
+        // the print view reads the 3D settings as threeD
+        public PrintView3D threeD { get { return ThreeD; } }
 
         /// <summary>
         /// general is never set here, so its numbers, including margins and paper size, start at 0
