@@ -12,6 +12,16 @@ namespace lorlarel.Tests
 {
     public class DetailingTests
     {
+        private static StairLib.Main NewStair(bool turn)
+        {
+            StairLib.Main tcs = new StairLib.Main();
+            tcs.NewProject("1.0");
+            if (turn) tcs.AddSegmentBalancedLeft();
+            else tcs.AddSegmentStraight();
+            tcs.SetStairDimensions_stepmounts_use(true);
+            return tcs;
+        }
+
         private static Detailing.Main NewDetailing(StairLib.Main tcs)
         {
             Detailing.Main det = new Detailing.Main(tcs);
@@ -20,25 +30,10 @@ namespace lorlarel.Tests
             return det;
         }
 
-        // two stringers and five treads (two members of one kind), placed by hand
-        private static VolumeData Volume()
-        {
-            VolumeData vd = new VolumeData();
-            vd.crosssections.Add(new CrossSection { type = profileTypes.pltSheet, doubles = new List<double> { 40, 900 } });
-            vd.members.Add(new Member { name = "st1", memType = Member.memTypes.stair, length = 900.2 });
-            vd.crosssections.Add(new CrossSection { type = profileTypes.FLAT, doubles = new List<double> { 15, 250 } });
-            vd.members.Add(new Member { name = "stringer1", memType = Member.memTypes.beam, length = 3500, crossSection_ix = 1 });
-            vd.members.Add(new Member { name = "st2", memType = Member.memTypes.stair, length = 899.9 });
-            foreach (int m in new[] { 0, 0, 0, 1, 1, 2, 2 }) vd.memberLocations.Add(new MemerLocation { member_ix = m, kj = new tcPoint(100, 0, 0) });
-            return vd;
-        }
-
         [Fact]
         public void FloorPlanPageHoldsTheStepsAtItsScaleInsideTheFrame()
         {
-            StairLib.Main tcs = new StairLib.Main();
-            tcs.NewProject("1.0");
-            tcs.AddSegmentBalancedLeft();
+            StairLib.Main tcs = NewStair(true);
             Stair stair = tcs.GetStair(-1);
             Detailing.Main det = NewDetailing(tcs);
             det.UpdatePrintViewFloorplan(50, true, false, false, false, true, true, false, true);
@@ -70,42 +65,52 @@ namespace lorlarel.Tests
         [Fact]
         public void PartsListHasOneRowPerKindAndGoesToExcel()
         {
-            Detailing.Main det = NewDetailing(null);
+            StairLib.Main tcs = NewStair(false);
+            Stair stair = tcs.GetStair(-1);
+            VolumeData vd = tcs.GetVolumeData(-1);
+            Detailing.Main det = NewDetailing(tcs);
+            // SetLabels run twice: the second run replaces the texts
             foreach (string set in new[] { "a", "b" })
                 for (int i = 0; i < 52; i++) det.SetDetailingResources(set + i);
-            det.UpdatePrintViewPartslist(1, 0, 1, 0);
+            det.UpdatePrintViewPartslist(0, 0, 1, 0);
             string path = Path.Combine(Path.GetTempPath(), "parts.xlsx");
 
-            DataTable t = det.WritePartslistExcel(Volume(), path);
+            DataTable t = det.WritePartslistExcel(vd, path);
             Assert.Equal(new[] { "b41", "b42", "b43", "b44", "b45", "b46", "b47" }, t.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
-            Assert.Equal(2, t.Rows.Count);
-            Assert.Equal(new object[] { 1, 2, "stringer", "FLAT 15.0x250.0", "", 3500.0, 7000.0 }, t.Rows[0].ItemArray);
-            Assert.Equal(new object[] { 2, 5, "st", "pltSheet 40.0x900.0", "", 900.0, 4500.0 }, t.Rows[1].ItemArray);
+            int n = stair.sections.steps.Count;
+            double beam = System.Math.Round(vd.members.Single(m => m.name == "beamL1").length);
+            Assert.Equal(new object[] { 1, n, "st", "BL40", "S235JR", 1000.0, n * 1000.0 }, t.Rows[0].ItemArray);
+            Assert.Equal(new object[] { 2, 1, "beamL", "RRO60X40X3", "S235JR", beam, beam }, t.Rows[1].ItemArray);
+            Assert.Equal(new object[] { 3, 1, "beamR", "RRO60X40X3", "S235JR", beam, beam }, t.Rows[2].ItemArray);
+            Assert.Equal(new object[] { 4, n, "sm", "FL40X6", "S235JR", 980.0, n * 980.0 }, t.Rows[3].ItemArray);
+            Assert.Equal(4, t.Rows.Count);
 
             ExportToExcel.CreateExcelFile.CreateExcelDocument(t, path);
             using (ZipArchive zip = ZipFile.OpenRead(path))
             using (StreamReader r = new StreamReader(zip.GetEntry("xl/worksheets/sheet1.xml").Open()))
             {
                 string sheet = r.ReadToEnd();
-                foreach (string s in new[] { "b41", "stringer", "<x:v>4500</x:v>", "<x:v>7000</x:v>" }) Assert.Contains(s, sheet);
+                foreach (string s in new[] { "b41", "beamR", "FL40X6", ">" + beam + "<", ">" + n * 980 + "<" }) Assert.Contains(s, sheet);
             }
 
-            det.DrawPrintView(0, new ProjectData(), "", Volume(), 13, null, "", false);
-            Assert.Contains(det.drawings[1].texts, x => x.text == "4500" && x.layer == "partslist");
+            det.DrawPrintView(0, tcs.GetProjectData(), "", vd, 13, stair, "", false);
+            Assert.Contains(det.drawings[1].texts, x => x.text == (n * 980).ToString() && x.layer == "partslist");
         }
 
         [Fact]
         public void PssFileNamesEveryMemberInItsDataSection()
         {
+            StairLib.Main tcs = NewStair(true);
+            VolumeData vd = tcs.GetVolumeData(-1);
             string path = Path.GetTempFileName();
-            NewDetailing(null).WritePSSData(Volume(), path);
+            NewDetailing(tcs).WritePSSData(vd, path);
             string[] lines = File.ReadAllLines(path);
             Assert.Equal(new[] { "ISO-10303-21;", "HEADER;" }, lines.Take(2));
             Assert.Equal(new[] { "ENDSEC;", "END-ISO-10303-21;" }, lines.Skip(lines.Length - 2));
             List<string> data = lines.SkipWhile(l => l != "DATA;").Skip(1).TakeWhile(l => l != "ENDSEC;").ToList();
-            Assert.Equal(7, data.Count);
-            foreach (string name in new[] { "st1", "stringer1", "st2" }) Assert.Contains(data, l => l.Contains("'" + name + "'"));
-            Assert.StartsWith("#4=PART('2','stringer1','FLAT 15.0x250.0','',3500.000,(0.000,0.000,0.000),(100.000,0.000,0.000)", data[3]);
+            Assert.Equal(vd.memberLocations.Count, data.Count);
+            foreach (Member m in vd.members) Assert.Contains(data, l => l.Contains("','" + m.name + "','"));
+            Assert.StartsWith("#1=PART('1','st1','BL40','S235JR',", data[0]);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace lorlarel.Detailing
     // the parts list (page, table for Excel) and the DSTV PSS file, both from the volume data
     public partial class Main
     {
-        // one row of the parts list: the members alike in name, profile, material, length (and cuts)
+        // one row of the parts list: the members alike in name (up to its number), profile, material, length (and cuts)
         private class Kind
         {
             public string name, profile, material;
@@ -29,14 +29,12 @@ namespace lorlarel.Detailing
             return l == 0 ? 0 : Math.Acos(Math.Min(1, Math.Abs(v.X) / l)) * 180 / Math.PI;
         }
 
-        // the profile and material of a member: the stair's beam or step-mount profile, else its cross section
-        private void Describe(VolumeData vd, Member m, out string profile, out string material)
+        // the profile (its DSTV name, else the cross section's type and sizes) and material of a member
+        private static void Describe(VolumeData vd, Member m, out string profile, out string material)
         {
-            Stair s = tcs?.project?.stairs.Find(t => t.volumeData == vd);
-            StairLib.Main.profile p = s == null ? null : m.memType.HasFlag(Member.memTypes.beam) ? s.profileBeams[s.dimensions.con_ix] : m.memType.HasFlag(Member.memTypes.stepmount) ? s.profileStepmounts : null;
-            CrossSection c = m.crossSection_ix >= 0 && m.crossSection_ix < vd.crosssections.Count ? vd.crosssections[m.crossSection_ix] : null;
-            profile = p?.nameDSTV ?? (c == null ? "" : (c.type + " " + string.Join("x", c.doubles.Select(v => F(v, 1)))).Trim());
-            material = p?.material ?? "";
+            CrossSection c = m.crossSection_ix >= 0 && m.crossSection_ix < vd.crosssections.Count ? vd.crosssections[m.crossSection_ix] : new CrossSection();
+            profile = !string.IsNullOrEmpty(c.name) ? c.name : (c.type + " " + string.Join("x", c.doubles.Select(v => F(v, 1)))).Trim();
+            material = c.material ?? "";
         }
 
         /// <summary>
@@ -54,7 +52,7 @@ namespace lorlarel.Detailing
                 Member m = vd.members[i];
                 int n = vd.memberLocations.Count(l => l.member_ix == i);
                 if (n == 0) continue;
-                Kind k = new Kind { name = m.name.TrimEnd("0123456789".ToCharArray()), length = Math.Round(m.length, o.precision == 1 ? 1 : 0) };
+                Kind k = new Kind { name = new string(m.name.TakeWhile(ch => !char.IsDigit(ch)).ToArray()), length = Math.Round(m.length, o.precision == 1 ? 1 : 0) };
                 Describe(vd, m, out k.profile, out k.material);
                 if (o.cut == 1)
                 {

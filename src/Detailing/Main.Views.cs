@@ -155,22 +155,51 @@ namespace lorlarel.Detailing
             return parts;
         }
 
-        // a part drawing's parts: each insert, or the whole drawing when it holds none
-        private List<Drawing> Parts(Drawing d, double sc)
+        /// <summary>
+        /// A parts drawing (beams.d, stringers.d, stepmounts.d: its parts in rows) cut into its rows,
+        /// the figures whose heights overlap or lie less than 5 paper mm apart; without dimensions
+        /// or position numbers if the options say so; level: each row turned so that the longest
+        /// edge of its outline runs along x.
+        /// </summary>
+        private List<Drawing> Parts(Drawing d, double sc, bool dims, bool numbers, bool level)
         {
-            List<Drawing> parts = new List<Drawing>();
-            if (d == null) return parts;
-            if (d.inserts.Count == 0)
+            Drawing all = new Drawing();
+            if (d != null) Copy(d, all, 0, 0, 0);
+            all.polylines.RemoveAll(p => p.vertexlist.Count == 0);
+            if (!dims) all.dimensions.Clear();
+            if (!numbers) all.texts.RemoveAll(t => t.layer.EndsWith("positionnumbers"));
+            all.dimensions.ForEach(m => m.factor = sc);
+            Func<IEnumerable<double>, double[]> R = ys => new[] { ys.Min(), ys.Max() };
+            List<double[]> rows = new List<double[]>();
+            foreach (double[] r in all.polylines.Select(p => R(p.vertexlist.Select(v => v.y))).Concat(all.lines.Select(l => R(new[] { l.p1.y, l.p2.y })))
+                .Concat(all.circles.Select(c => R(new[] { c.center.y - c.radius, c.center.y + c.radius }))).Concat(all.texts.Select(t => R(new[] { t.insertPoint.y })))
+                .Concat(all.dimensions.Select(m => R(new[] { m.p1.y, m.p2.y }))).OrderByDescending(r => r[1]))
             {
-                Drawing p = new Drawing();
-                Copy(d, p, 0, 0, 0);
-                parts.Add(p);
+                if (rows.Count > 0 && r[1] >= rows.Last()[0] - 5 * d.scale) rows.Last()[0] = Math.Min(rows.Last()[0], r[0]);
+                else rows.Add(r);
             }
-            foreach (tcInsert i in d.inserts)
+            List<Drawing> parts = new List<Drawing>();
+            foreach (double[] row in rows)
             {
+                Func<double, bool> In = y => y >= row[0] - Lib.eps && y <= row[1] + Lib.eps;
                 Drawing p = new Drawing();
-                p.AddBlock(i.block);
-                p.AddInsert(i.insertPoint, i.rotation, i.block);
+                p.polylines.AddRange(all.polylines.Where(x => In(x.vertexlist[0].y)));
+                p.lines.AddRange(all.lines.Where(x => In(x.p1.y)));
+                p.circles.AddRange(all.circles.Where(x => In(x.center.y)));
+                p.texts.AddRange(all.texts.Where(x => In(x.insertPoint.y)));
+                p.dimensions.AddRange(all.dimensions.Where(x => In(x.p1.y)));
+                tcPolyline o = p.polylines.Where(x => x.layer.EndsWith("_contur")).OrderByDescending(x => x.vertexlist.Count).FirstOrDefault();
+                if (level && o != null)
+                {
+                    List<tcVertex> v = o.vertexlist;
+                    int k = Enumerable.Range(0, v.Count).OrderByDescending(i => Math.Pow(v[(i + 1) % v.Count].x - v[i].x, 2) + Math.Pow(v[(i + 1) % v.Count].y - v[i].y, 2)).First();
+                    double a = Math.Atan2(v[(k + 1) % v.Count].y - v[k].y, v[(k + 1) % v.Count].x - v[k].x);
+                    a += a > Math.PI / 2 ? -Math.PI : a <= -Math.PI / 2 ? Math.PI : 0;
+                    Drawing q = new Drawing();
+                    Copy(p, q, -a, 0, 0);
+                    q.texts.ForEach(t => t.rotation = 0);
+                    p = q;
+                }
                 parts.Add(p);
             }
             return parts;
@@ -179,7 +208,8 @@ namespace lorlarel.Detailing
         /// <summary>
         /// The export drawing in mm: the floor plan, the steps, step mounts and beams (as
         /// UpdateExportView chose), each a block with its insert (unless noBlocks), side by side in
-        /// one drawing or each in its own (singleFiles); dimensions only if asked for.
+        /// one drawing or each in its own (singleFiles); dimensions only if asked for; the stair's
+        /// singleStringersExport: each beam or stringer a group of its own.
         /// </summary>
         private List<Drawing> ExportDrawings(Stair s, VolumeData vd, int constructionType)
         {
@@ -189,16 +219,21 @@ namespace lorlarel.Detailing
             for (int k = 0; k < 4; k++)
             {
                 if (!exportView[k] || s == null) continue;
-                Drawing g = k == 0 ? FloorPlan(s, vd, sc) : Row(k == 1 ? StepParts(s, sc) : Parts(k == 2 ? s.stepmounts.d : constructionType < 2 ? s.beams.d : s.stringers.d, sc), gap);
-                if (!exportView[6]) g.dimensions.Clear();
-                if (!exportView[4])
+                List<Drawing> parts = k == 0 ? new List<Drawing> { FloorPlan(s, vd, sc) } : k == 1 ? StepParts(s, sc) : Parts(k == 2 ? s.stepmounts.d : constructionType < 2 ? s.beams.d : s.stringers.d, sc, true, true, false);
+                // single stringers: each beam or stringer a group of its own
+                foreach (Drawing p in k == 3 && s.singleStringersExport ? parts : new List<Drawing> { Row(parts, gap) })
                 {
-                    tcBlock b = new tcBlock { name = names[k], entities = g };
-                    g = new Drawing();
-                    g.AddBlock(b);
-                    g.AddInsert(new tcPoint(0, 0), 0, b);
+                    Drawing g = p;
+                    if (!exportView[6]) g.dimensions.Clear();
+                    if (!exportView[4])
+                    {
+                        tcBlock b = new tcBlock { name = names[k] + (k == 3 && s.singleStringersExport ? groups.Count.ToString() : ""), entities = g };
+                        g = new Drawing();
+                        g.AddBlock(b);
+                        g.AddInsert(new tcPoint(0, 0), 0, b);
+                    }
+                    groups.Add(g);
                 }
-                groups.Add(g);
             }
             List<Drawing> result = exportView[5] ? groups : new List<Drawing> { Row(groups, gap) };
             foreach (Drawing d in result) d.scale = sc;

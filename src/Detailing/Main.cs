@@ -171,8 +171,8 @@ namespace lorlarel.Detailing
                 case 7: pages = ProjectDataPages(constructionType, stair, sc); break;
                 case 8: pages = Flow(new List<Drawing> { FloorPlan(stair, volumeData, sc) }, sc, true); break;
                 case 9: pages = Flow(StepParts(stair, sc), sc, ds.steps.single); break;
-                case 10: pages = Flow(Parts(constructionType < 2 ? stair.beams.d : stair.stringers.d, sc), sc, ds.beams.single); break;
-                case 11: pages = Flow(Parts(stair.stepmounts.d, sc), sc, false); break;
+                case 10: pages = Flow(Parts(stair == null ? null : constructionType < 2 ? stair.beams.d : stair.stringers.d, sc, ds.beams.standardDimension, ds.beams.positionNumbers, ds.beams.orientation == 0), sc, ds.beams.single || stair != null && stair.singleStringersPrint); break;
+                case 11: pages = Flow(Parts(stair?.stepmounts.d, sc, ds.stepmounts.standardDimension, ds.stepmounts.positionNumbers, false), sc, false); break;
                 case 12: pages = new List<Drawing> { new Drawing() }; break;
                 case 13: pages = PartsListPages(volumeData, sc); break;
                 default: return;
