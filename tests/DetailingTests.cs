@@ -1,0 +1,116 @@
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using DrawingLib;
+using StairLib;
+using VolumeLib;
+using Xunit;
+
+namespace lorlarel.Tests
+{
+    public class DetailingTests
+    {
+        private static StairLib.Main NewStair(bool turn)
+        {
+            StairLib.Main tcs = new StairLib.Main();
+            tcs.NewProject("1.0");
+            if (turn) tcs.AddSegmentBalancedLeft();
+            else tcs.AddSegmentStraight();
+            tcs.SetStairDimensions_stepmounts_use(true);
+            return tcs;
+        }
+
+        private static Detailing.Main NewDetailing(StairLib.Main tcs)
+        {
+            Detailing.Main det = new Detailing.Main(tcs);
+            // A3 landscape, margins 10, frame and title block
+            det.UpdatePrintViewGeneral(0, 1, 0, 1, 10, 10, 10, 10, 297, 420);
+            return det;
+        }
+
+        [Fact]
+        public void FloorPlanPageHoldsTheStepsAtItsScaleInsideTheFrame()
+        {
+            StairLib.Main tcs = NewStair(true);
+            Stair stair = tcs.GetStair(-1);
+            Detailing.Main det = NewDetailing(tcs);
+            det.UpdatePrintViewFloorplan(50, true, false, false, false, true, true, false, true);
+            det.DrawPrintView(0, tcs.GetProjectData(), "Treppe 1", stair.volumeData, 8, stair, "eCommercial", false);
+
+            Assert.Equal(1, det.GetNumberOfDrawings());
+            Drawing page = det.drawings[1];
+            Assert.Equal(50, page.scale);
+            tcPolyline frame = page.polylines.Single(p => p.layer == "frame");
+            Assert.Equal(new[] { 500.0, 500.0, 20500.0, 14350.0 }, new[] { frame.vertexlist.Min(v => v.x), frame.vertexlist.Min(v => v.y), frame.vertexlist.Max(v => v.x), frame.vertexlist.Max(v => v.y) });
+            List<tcPolyline> outlines = page.polylines.Where(p => p.layer == "floorplan_shape").ToList();
+            List<Step> steps = stair.sections.steps;
+            Assert.True(steps.Count > 5);
+            Assert.Equal(steps.Count, outlines.Count);
+            double dx = outlines[0].vertexlist[0].x - steps[0].outline[0].x, dy = outlines[0].vertexlist[0].y - steps[0].outline[0].y;
+            for (int i = 0; i < steps.Count; i++)
+            {
+                for (int k = 0; k < steps[i].outline.Count; k++)
+                {
+                    tcVertex v = outlines[i].vertexlist[k];
+                    Assert.Equal(steps[i].outline[k].x + dx, v.x, 6);
+                    Assert.Equal(steps[i].outline[k].y + dy, v.y, 6);
+                    Assert.InRange(v.x, 500, 20500);
+                    Assert.InRange(v.y, (10 + 24) * 50, 14350);
+                }
+            }
+        }
+
+        [Fact]
+        public void PartsListHasOneRowPerKindAndGoesToExcel()
+        {
+            StairLib.Main tcs = NewStair(false);
+            Stair stair = tcs.GetStair(-1);
+            VolumeData vd = tcs.GetVolumeData(-1);
+            Detailing.Main det = NewDetailing(tcs);
+            // SetLabels run twice: the second run replaces the texts
+            foreach (string set in new[] { "a", "b" })
+                for (int i = 0; i < 52; i++) det.SetDetailingResources(set + i);
+            det.UpdatePrintViewPartslist(0, 0, 1, 0);
+            string path = Path.Combine(Path.GetTempPath(), "parts.xlsx");
+
+            DataTable t = det.WritePartslistExcel(vd, path);
+            Assert.Equal(new[] { "b41", "b42", "b43", "b44", "b45", "b46", "b47" }, t.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+            int n = stair.sections.steps.Count;
+            double beam = System.Math.Round(vd.members.Single(m => m.name == "beamL1").length);
+            Assert.Equal(new object[] { 1, n, "st", "BL40", "S235JR", 1000.0, n * 1000.0 }, t.Rows[0].ItemArray);
+            Assert.Equal(new object[] { 2, 1, "beamL", "RRO60X40X3", "S235JR", beam, beam }, t.Rows[1].ItemArray);
+            Assert.Equal(new object[] { 3, 1, "beamR", "RRO60X40X3", "S235JR", beam, beam }, t.Rows[2].ItemArray);
+            Assert.Equal(new object[] { 4, n, "sm", "FL40X6", "S235JR", 980.0, n * 980.0 }, t.Rows[3].ItemArray);
+            Assert.Equal(4, t.Rows.Count);
+
+            ExportToExcel.CreateExcelFile.CreateExcelDocument(t, path);
+            using (ZipArchive zip = ZipFile.OpenRead(path))
+            using (StreamReader r = new StreamReader(zip.GetEntry("xl/worksheets/sheet1.xml").Open()))
+            {
+                string sheet = r.ReadToEnd();
+                foreach (string s in new[] { "b41", "beamR", "FL40X6", ">" + beam + "<", ">" + n * 980 + "<" }) Assert.Contains(s, sheet);
+            }
+
+            det.DrawPrintView(0, tcs.GetProjectData(), "", vd, 13, stair, "", false);
+            Assert.Contains(det.drawings[1].texts, x => x.text == (n * 980).ToString() && x.layer == "partslist");
+        }
+
+        [Fact]
+        public void PssFileNamesEveryMemberInItsDataSection()
+        {
+            StairLib.Main tcs = NewStair(true);
+            VolumeData vd = tcs.GetVolumeData(-1);
+            string path = Path.GetTempFileName();
+            NewDetailing(tcs).WritePSSData(vd, path);
+            string[] lines = File.ReadAllLines(path);
+            Assert.Equal(new[] { "ISO-10303-21;", "HEADER;" }, lines.Take(2));
+            Assert.Equal(new[] { "ENDSEC;", "END-ISO-10303-21;" }, lines.Skip(lines.Length - 2));
+            List<string> data = lines.SkipWhile(l => l != "DATA;").Skip(1).TakeWhile(l => l != "ENDSEC;").ToList();
+            Assert.Equal(vd.memberLocations.Count, data.Count);
+            foreach (Member m in vd.members) Assert.Contains(data, l => l.Contains("','" + m.name + "','"));
+            Assert.StartsWith("#1=PART('1','st1','BL40','S235JR',", data[0]);
+        }
+    }
+}
