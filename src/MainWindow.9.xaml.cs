@@ -350,7 +350,7 @@ namespace lorlarel
                                 {
                                     det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualProjectDetailingData, 11, actualStair, protectionLicenceType, false);
 
-                                    scale = det.ds.beams.scale;
+                                    scale = det.ds.stepmounts.scale;
 
                                     t = fileName + "_ " + Properties.Resources.loc00016;
                                 }
@@ -445,11 +445,11 @@ namespace lorlarel
                                         // of the 3D geometry.
                                         vdPrint.ActiveDocument.Model.Entities.EraseAll();
 
-                                        if (det.GetNumberOfDrawings() >= actualView.actualDrawing_ix)
+                                        if (det.GetNumberOfDrawings() >= i)
                                         {
-                                            // The displayed drawing index counts from 0 and
-                                            // det.drawings counts from 1, hence the +1.
-                                            var actualDrawing = det.drawings[actualView.actualDrawing_ix + 1];
+                                            // The page of this pass; det.drawings counts from 1
+                                            // like i.
+                                            var actualDrawing = det.drawings[i];
 
                                             dif.DrawAll(ref actualDrawing, vdPrint.ActiveDocument, vdPrint.ActiveDocument.LayOuts.FindName("layout1").Entities, true, protectionDemo);
                                         }
@@ -484,9 +484,9 @@ namespace lorlarel
                                         // All stairs of the project are drawn into model space,
                                         // not only the current one. The 3D visibility and color
                                         // options come from the general settings.
-                                        for (i = 0; i < tcs.project.stairs.Count; i++)
+                                        for (int stair_ix = 0; stair_ix < tcs.project.stairs.Count; stair_ix++)
                                         {
-                                            dif3D.DrawAll(ref tcs.project.stairs[i].volumeData, vdPrint.ActiveDocument, vdPrint.ActiveDocument.Model.Entities, i, false, gs.threeD.showSteps, gs.threeD.showBeams, gs.threeD.showStepMounts, gs.threeD.showSimplified, gs.threeD.colorMode);
+                                            dif3D.DrawAll(ref tcs.project.stairs[stair_ix].volumeData, vdPrint.ActiveDocument, vdPrint.ActiveDocument.Model.Entities, stair_ix, false, gs.threeD.showSteps, gs.threeD.showBeams, gs.threeD.showStepMounts, gs.threeD.showSimplified, gs.threeD.colorMode);
                                         }
 
                                         // layout1 must be active so that printing and saving use
