@@ -91,8 +91,8 @@ namespace Construction
                 Dimensions(tcs, g, i, w, a, b);
                 Corners(g, i);
                 // the segment handle for the corner and step-profile tools, beside the walking line's middle
-                double u = Length(g.walk) / 2;
-                d.AddCircle(Shift(PointAt(g.walk, u), PointAt(g.walk, u + 1), -w / 4), 80, colBackground, 1, layShape, Handle(MT.mmcDimension, i, g.flight, "", 0, colBackground));
+                double u = StairLib.Main.Len(g.walk) / 2;
+                d.AddCircle(Shift(StairLib.Main.PointAt(g.walk, u), StairLib.Main.PointAt(g.walk, u + 1), -w / 4), 80, colBackground, 1, layShape, Handle(MT.mmcDimension, i, g.flight, "", 0, colBackground));
                 if (g.type == 1 && g.landingType == 0 && !g.arrow && g.balancingMode != (int)Stair.balancingTypes.firstLast && g.balancingMode != (int)Stair.balancingTypes.equal)
                     BalancedArrows(sc, g, i);
                 if (g.landingType > 0) Landing(segs, g, i, w, a, b);
@@ -314,27 +314,6 @@ namespace Construction
         // the walking direction across an edge from its right to its left end
         private static double Forward(tcPoint right, tcPoint left) { return Math.Atan2(left.y - right.y, left.x - right.x) - Math.PI / 2; }
 
-        private static double Length(List<tcPoint> l)
-        {
-            double s = 0;
-            for (int i = 1; i < l.Count; i++) s += l[i - 1].Distance2D(l[i]);
-            return s;
-        }
-
-        private static tcPoint PointAt(List<tcPoint> l, double u)
-        {
-            for (int i = 1; i < l.Count; i++)
-            {
-                double len = l[i - 1].Distance2D(l[i]);
-                if (u <= len || i == l.Count - 1)
-                {
-                    double f = len > 0 ? Math.Min(1, u / len) : 0;
-                    return new tcPoint(l[i - 1].x + (l[i].x - l[i - 1].x) * f, l[i - 1].y + (l[i].y - l[i - 1].y) * f);
-                }
-                u -= len;
-            }
-            return l.Count > 0 ? l[0] : tcPoint.O;
-        }
         #endregion
     }
 }

@@ -686,7 +686,7 @@ namespace StairLib
                 if (dst.Count == 0 || dst.Last().Distance2D(p) > 1e-6) dst.Add(p);
         }
 
-        private static double Len(List<tcPoint> l)
+        internal static double Len(List<tcPoint> l)
         {
             double s = 0;
             for (int i = 1; i < l.Count; i++) s += l[i - 1].Distance2D(l[i]);
@@ -694,7 +694,7 @@ namespace StairLib
         }
 
         // the point at arc length u along the polyline
-        private static tcPoint PointAt(List<tcPoint> l, double u)
+        internal static tcPoint PointAt(List<tcPoint> l, double u)
         {
             for (int i = 1; i < l.Count; i++)
             {
