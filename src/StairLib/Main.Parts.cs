@@ -505,7 +505,7 @@ namespace StairLib
                 }
             }
 
-            // "column<ID>" ("a", "b" for the two of ColumnAndreaAndFinalLanding): from the lower floor up
+            // "column<ID>" ("a", "b" for the two of ColumnAndreaAndFinalLanding): from its foundation up
             // under the step or landing at its place: the first or last landing, the outer corner of the
             // first or last turn
             private void Columns()
@@ -525,7 +525,8 @@ namespace StairLib
                     if (p == PositionType.CornerAndreaTop) at.Add(turns.Count > 0 ? corner(turns.Last()) : last);
                     if (p == PositionType.FinalLanding || p == PositionType.ColumnAndreaAndFinalLanding) at.Add(last);
                     int cs = Section(col.Profile);
-                    double z0 = s.data.startPoint.z, dir = s.shape.initialDirection;
+                    // from the foundation below the lower floor
+                    double z0 = s.data.startPoint.z - s.columnFoundation, dir = s.shape.initialDirection;
                     for (int i = 0; i < at.Count; i++)
                     {
                         tcPoint q = at[i];

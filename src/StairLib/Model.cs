@@ -69,7 +69,7 @@ namespace StairLib
         public VolumeLib.VolumeData volumeData = new VolumeLib.VolumeData();
         public bool singleStringersPrint;
         public bool singleStringersExport;
-        // the stringers unfolded in the print and export views; the height of the columns' foundation (mm)
+        // the stringers unfolded in the print and export views; how deep the columns reach below the lower floor (mm)
         public bool unfoldedStringersPrint;
         public bool unfoldedStringersExport;
         public double columnFoundation;
