@@ -306,7 +306,7 @@ namespace lorlarel
         }
 
         /// <summary>
-        /// The height of the columns' foundation of the current stair.
+        /// How deep the columns of the current stair reach below the lower floor, into their foundation.
         /// </summary>
         private void columnFoundation_LostFocus(object sender, RoutedEventArgs e)
         {
