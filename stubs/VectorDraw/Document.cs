@@ -126,11 +126,10 @@ namespace VectorDraw.Professional.vdObjects
         public PrinterScale PrintScale { get; set; }
         public bool IgnoreGradientBG { get; set; }
         public bool PrintAsAPIWhenPossible { get; set; }
-        public bool PrintsExtents { get; private set; }
 
         public string GetPaper() { return paper; }
         public void SelectPaper(string name) { paper = name; }
-        public void PrintExtents() { PrintsExtents = true; }
+        public void PrintExtents() { }
         public void Update() { }
         public void DialogPreview() { }
         public void PrintOut() { }
@@ -147,31 +146,22 @@ namespace VectorDraw.Professional.vdObjects
 
 namespace VectorDraw.Professional.ActionUtilities
 {
-    /// <summary>The document's commands. Each records what was asked; CmdClipCopy also copies the figures.</summary>
+    /// <summary>The document's commands. Views, zoom, dimensions and erasing act on no screen and do nothing; CmdClipCopy copies the figures.</summary>
     public class vdCommandAction
     {
         readonly vdDocument document;
 
-        /// <summary>The commands asked for, in order, each as its name and arguments.</summary>
-        public List<string> History { get; } = new List<string>();
-
         internal vdCommandAction(vdDocument document) { this.document = document; }
 
-        void record(params object[] parts) { History.Add(string.Join(" ", parts)); }
+        public void View3D(string view) { }
+        public void Cancel() { }
+        public void Pan() { }
+        public void Zoom(string mode, object first, object second) { }
+        public void CmdDim(VdConstDimType type, string layer, string label) { }
+        public void CmdErase(string what) { }
 
-        public void View3D(string view) { record("View3D", view); }
-        public void Cancel() { record("Cancel"); }
-        public void Pan() { record("Pan"); }
-        public void Zoom(string mode, object first, object second) { record("Zoom", mode); }
-        public void CmdDim(VdConstDimType type, string layer, string label) { record("CmdDim", type, layer, label); }
-        public void CmdErase(string what) { record("CmdErase", what); }
+        public void CmdClipCopy(string what) { document.copyToClipboard(); }
 
-        public void CmdClipCopy(string what)
-        {
-            record("CmdClipCopy", what);
-            document.copyToClipboard();
-        }
-
-        public static void RegenEx(vdDocument document) { document.CommandAction.record("RegenEx"); }
+        public static void RegenEx(vdDocument document) { }
     }
 }

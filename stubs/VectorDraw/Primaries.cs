@@ -141,8 +141,8 @@ namespace VectorDraw.Professional.vdPrimaries
     }
 
     /// <summary>
-    /// A layout (the model or a paper layout) with its figures. Zoom, view and print settings are
-    /// only kept; nothing is drawn.
+    /// A layout (the model or a paper layout) with its figures. View and print settings are only
+    /// kept; nothing is drawn or zoomed.
     /// </summary>
     public class vdLayout : vdTableItem
     {
@@ -153,8 +153,6 @@ namespace VectorDraw.Professional.vdPrimaries
         public vdRender Render { get; } = new vdRender();
         public vdPrinter Printer { get; } = new vdPrinter();
         public Matrix World2ViewMatrix { get; set; } = new Matrix();
-        /// <summary>The zoom asked for: 1 after ZoomExtents, multiplied by each ZoomScale.</summary>
-        public double ZoomFactor { get; private set; } = 1;
 
         public override void SetUnRegisterDocument(vdDocument document)
         {
@@ -162,8 +160,8 @@ namespace VectorDraw.Professional.vdPrimaries
             Entities.bind(document);
         }
 
-        public void ZoomExtents() { ZoomFactor = 1; }
-        public void ZoomScale(double factor) { ZoomFactor *= factor; }
+        public void ZoomExtents() { }
+        public void ZoomScale(double factor) { }
 
         /// <summary>Nothing is drawn on screen, so no figure lies under a screen point.</summary>
         public vdFigure GetEntityFromPoint(Point screenPoint, int pickSize, bool inBlocks) { return null; }
