@@ -21,13 +21,11 @@ namespace lorlarel.Detailing
         // the pages of the last DrawPrintView, counted from 1 (drawings[0] is unused)
         public List<Drawing> drawings = new List<Drawing> { new Drawing() };
 
-        private StairLib.Main tcs;
         // the texts SetLabels passes, by position (T)
         private List<string> texts = new List<string>();
         private Bitmap logo;
         private double logoScale = 1;
         private List<tcLayer> layers = new List<tcLayer>();
-        private double[] penWidths = { 0.18, 0.25, 0.35, 0.5, 0.7 };
         private double[] textHeights = { 1.3, 1.8, 2.0, 2.5, 3.5, 5.0, 7.0 };
         private double[] dimOffsets = { 5, 7, 12, 17, 22 };
         // name1, name2, street, zip, city, prefixPhone, prefixFax, phone, fax, mail, web
@@ -59,9 +57,9 @@ namespace lorlarel.Detailing
         {
         }
 
+        // the pages take the stair and data each DrawPrintView is given
         public Main(StairLib.Main tcs)
         {
-            this.tcs = tcs;
         }
 
         // SetLabels passes its texts in a fixed order; one more than it passes starts them anew
@@ -89,7 +87,8 @@ namespace lorlarel.Detailing
 
         public void UpdateLayerDefinitions(List<tcLayer> l) { layers = new List<tcLayer>(l); }
 
-        public void UpdatePenWidths(double w0, double w1, double w2, double w3, double w4) { penWidths = new[] { w0, w1, w2, w3, w4 }; }
+        // the drawings carry no line widths (DrawIF gives the figures none)
+        public void UpdatePenWidths(double w0, double w1, double w2, double w3, double w4) { }
 
         public void UpdateTextHeights(double h0, double h1, double h2, double h3, double h4, double h5, double h6) { textHeights = new[] { h0, h1, h2, h3, h4, h5, h6 }; }
 
