@@ -77,8 +77,6 @@ namespace StairLib
         private const int undoMax = 100;
         private List<string> messages = new List<string>();
         private List<string> messageColors = new List<string>();
-        private int userMode;
-        private bool adminMode;
 
         #region project and stairs
         public void NewProject(string version)
@@ -200,10 +198,10 @@ namespace StairLib
 
         public void SetWorkflowStep_done(int step) { project.workflowStep_done = step; }
 
-        // 0 beginner, 1 professional
-        public void SetUserMode(int mode) { userMode = mode; }
+        // 0 beginner, 1 professional; neither mode changes what the library computes
+        public void SetUserMode(int mode) { }
 
-        public void SetAdminMode(bool admin) { adminMode = admin; }
+        public void SetAdminMode(bool admin) { }
         #endregion
 
         #region construction and profiles
