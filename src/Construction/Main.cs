@@ -208,7 +208,8 @@ namespace Construction
             d.AddCircle(p, 80, c, 1, layShape, Handle(MT.mmcExtensionLanding, i, -1, label, 0, c), colArrowsLandings);
         }
 
-        // fixed to a step (stepNo in the flight of its segment), to the top of a flight, or to the start of a landing
+        // fixed to a step (stepNo in the flight of its segment), to the top of a flight, or to the end
+        // edge of a landing, where StairLib builds it
         private void ConnectionBeamHandle(Stair s, ConnectionBeam cb)
         {
             if (cb.Segment < 0 || cb.Segment >= s.shape.segments.Count) return;
@@ -216,8 +217,8 @@ namespace Construction
             tcPoint p, q;
             if (cb.fixTo == ConnectionBeam.fixTo_Landing)
             {
-                p = g.left[0];
-                q = g.right[0];
+                p = g.left.Last();
+                q = g.right.Last();
             }
             else
             {
