@@ -12,6 +12,11 @@ namespace lorlarel.Tests
 
             Assert.StartsWith("No license is available", info);
             Assert.DoesNotContain("Serial", info);
+
+            // nor a licence type for the About box and the title block
+            string type = "licence type";
+            InfoCS.GetLicenseType(ref type);
+            Assert.Equal("", type);
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the licence service client (ValsaVel.Managed: GraitecInfo, LicenseMode). No licence
 // server is reached and no licence is ever granted: every checkout is refused with an error text,
-// there are no days left and no serial. No key, setting, file or date changes that.
+// there are no days left, no serial and no licence type. No key, setting, file or date changes that.
 namespace ValsaVel.Managed
 {
     public enum LicenseMode
@@ -53,9 +53,10 @@ namespace ValsaVel.Managed
             error = errorString;
         }
 
+        // no licence is checked out, so there is no licence type to report
         public LicenseMode GetLicenseType()
         {
-            return LicenseMode.eCommercial;
+            throw new System.InvalidOperationException(errorString);
         }
     }
 }
