@@ -354,9 +354,9 @@ namespace lorlarel
             }
             else
             {
-                // col[0] is the colour picker for steps. Storing -1 as the material marks the
+                // colPrint[0] is the colour picker for steps. Storing -1 as the material marks the
                 // colour as the one in use.
-                gs.threeD.colorSteps = ConvertToDrawingColor(col[0].SelectedColor);
+                gs.threeD.colorSteps = ConvertToDrawingColor(colPrint[0].SelectedColor);
                 gs.threeD.materialSteps = -1;
             }
             // Index 12 tracks unsaved 3D settings.
@@ -366,7 +366,7 @@ namespace lorlarel
 
         private void comboboxPrintview3DTextureBeams_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Same mapping as the step texture: 0 or none selected means the colour from col[1],
+            // Same mapping as the step texture: 0 or none selected means the colour from colPrint[1],
             // and n > 0 means material n - 1.
             if (comboboxPrintview3DTextureBeams.SelectedIndex > 0)
             {
@@ -374,7 +374,7 @@ namespace lorlarel
             }
             else
             {
-                gs.threeD.colorBeams = ConvertToDrawingColor(col[1].SelectedColor);
+                gs.threeD.colorBeams = ConvertToDrawingColor(colPrint[1].SelectedColor);
                 gs.threeD.materialBeams = -1;
             }
             printViewSettingsModified[12] = true;
@@ -383,14 +383,14 @@ namespace lorlarel
 
         private void comboboxPrintview3DTextureStepMounts_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Same mapping, using col[2] for step mounts.
+            // Same mapping, using colPrint[2] for step mounts.
             if (comboboxPrintview3DTextureStepMounts.SelectedIndex > 0)
             {
                 gs.threeD.materialStepMounts = comboboxPrintview3DTextureStepMounts.SelectedIndex - 1;
             }
             else
             {
-                gs.threeD.colorStepMounts = ConvertToDrawingColor(col[2].SelectedColor);
+                gs.threeD.colorStepMounts = ConvertToDrawingColor(colPrint[2].SelectedColor);
                 gs.threeD.materialStepMounts = -1;
             }
             printViewSettingsModified[12] = true;
@@ -399,14 +399,14 @@ namespace lorlarel
 
         private void comboboxPrintview3DTextureBackground_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Same mapping, using col[3] for the background.
+            // Same mapping, using colPrint[3] for the background.
             if (comboboxPrintview3DTextureBackground.SelectedIndex > 0)
             {
                 gs.threeD.materialBackground = comboboxPrintview3DTextureBackground.SelectedIndex - 1;
             }
             else
             {
-                gs.threeD.colorBackground = ConvertToDrawingColor(col[3].SelectedColor);
+                gs.threeD.colorBackground = ConvertToDrawingColor(colPrint[3].SelectedColor);
                 gs.threeD.materialBackground = -1;
             }
             printViewSettingsModified[12] = true;

@@ -297,7 +297,7 @@ namespace lorlarel
         /// <summary>
         /// Most of these editing toggles have both a Click and a MouseDoubleClick handler. A double
         /// click also raises Click twice first, toggling the state twice before the double click
-        /// handler runs. toggleButtonCornerToFirstLast has a Click handler only.
+        /// handler runs.
         /// </summary>
         internal ToggleButton toggleButtonCornerToCorner = new ToggleButton();
         internal ToggleButton toggleButtonCornerToHalfTurn = new ToggleButton();
@@ -769,6 +769,7 @@ namespace lorlarel
             togglebuttonConstructionViewSnapEnds.Click += togglebuttonSnapEnds_Click;
             togglebuttonConstructionViewSnapIntersection.Click += togglebuttonSnapIntersection_Click;
             buttonConstructionViewAddDimension.Click += buttonAddDimension_Click;
+            buttonConstructionViewRemoveDimension.Click += buttonDimErase_Click;
             buttonConstructionViewPan.Click += buttonPan_Click;
             buttonConstructionViewZoomPlus.Click += buttonZoomPlus_Click;
             buttonConstructionViewZoomMinus.Click += buttonZoomMinus_Click;
@@ -779,6 +780,7 @@ namespace lorlarel
             togglebuttonPrintViewSnapEnds.Click += togglebuttonSnapEnds_Click;
             togglebuttonPrintViewSnapIntersection.Click += togglebuttonSnapIntersection_Click;
             buttonPrintViewAddDimension.Click += buttonAddDimension_Click;
+            buttonPrintViewRemoveDimension.Click += buttonDimErase_Click;
             buttonPrintViewPan.Click += buttonPan_Click;
             buttonPrintViewZoomPlus.Click += buttonZoomPlus_Click;
             buttonPrintViewZoomMinus.Click += buttonZoomMinus_Click;
@@ -789,6 +791,7 @@ namespace lorlarel
             togglebuttonExportViewSnapEnds.Click += togglebuttonSnapEnds_Click;
             togglebuttonExportViewSnapIntersection.Click += togglebuttonSnapIntersection_Click;
             buttonExportViewAddDimension.Click += buttonAddDimension_Click;
+            buttonExportViewRemoveDimension.Click += buttonDimErase_Click;
             buttonPan2.Click += buttonPan_Click;
             buttonExportViewZoomPlus.Click += buttonZoomPlus_Click;
             buttonExportViewZoomMinus.Click += buttonZoomMinus_Click;
@@ -873,6 +876,7 @@ namespace lorlarel
             toggleButtonEqualStepWidths.Click += toggleButtonEqualStepWidths_Click;
             toggleButtonEqualStepWidths.MouseDoubleClick += toggleButtonEqualStepWidths_MouseDoubleClick;
             toggleButtonCornerToFirstLast.Click += toggleButtonCornerToFirstLast_Click;
+            toggleButtonCornerToFirstLast.MouseDoubleClick += toggleButtonCornerToFirstLast_MouseDoubleClick;
             toggleButtonRotateCornerStep.Click += toggleButtonRotateCornerStep_Click;
             toggleButtonRotateCornerStep.MouseDoubleClick += toggleButtonRotateCornerStep_MouseDoubleClick;
             var stepEditingGrid = new Grid();

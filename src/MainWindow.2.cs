@@ -86,7 +86,7 @@ namespace lorlarel
             // Top menu
             menuitemFile.Header = Properties.Resources.loc01000;
             menuitemSettings.Header = Properties.Resources.loc01001;
-            menuitemHelp.Header = Properties.Resources.loc01002;
+            menuitemHelp1.Header = Properties.Resources.loc01002;
 
             menuitemNew.Header = Properties.Resources.loc01003;
             menuitemOpen.Header = Properties.Resources.loc01004;

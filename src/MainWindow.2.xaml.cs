@@ -113,6 +113,8 @@ namespace lorlarel {
                                         new ColorPicker(),
                                         new ColorPicker()
                                      };
+        // the print view's own pickers, in the same order: an element has one parent
+        public ColorPicker[] colPrint = { new ColorPicker(), new ColorPicker(), new ColorPicker(), new ColorPicker() };
 
         //Drawing tools
         public DispatcherTimer clickWaitTimerCornerStep = new DispatcherTimer();
@@ -167,6 +169,7 @@ namespace lorlarel {
 
             //Initialize the main window
             InitializeComponent();
+            LayoutComponent();
 
             //Initialize array with views
             //Construction view
@@ -304,9 +307,8 @@ namespace lorlarel {
 
             #region Color Picker
 
-            // All four pickers are set up once here, since the same instances are placed into both
-            // texture combobox sets below.
-            foreach (ColorPicker cp in col) {
+            // The pickers of both texture combobox sets are set up once here.
+            foreach (ColorPicker cp in col.Concat(colPrint)) {
                 cp.ShowDropDownButton = false;
                 cp.Foreground = new SolidColorBrush(System.Windows.Media.Colors.Black);
                 cp.Width = 50;
@@ -341,10 +343,10 @@ namespace lorlarel {
             t3.Content = col[2];
             t4.Content = col[3];
 
-            t1_temp.Content = col[0];
-            t2_temp.Content = col[1];
-            t3_temp.Content = col[2];
-            t4_temp.Content = col[3];
+            t1_temp.Content = colPrint[0];
+            t2_temp.Content = colPrint[1];
+            t3_temp.Content = colPrint[2];
+            t4_temp.Content = colPrint[3];
 
             combobox3DTextureSteps.Items.Add(t1);
             combobox3DTextureBeams.Items.Add(t2);
