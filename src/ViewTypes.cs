@@ -13,8 +13,8 @@ namespace lorlarel
     }
 
     /// <summary>
-    /// A row of the stairs grid (datagridProject). The grid makes its columns from these
-    /// properties in this order: name, start, end, floor height, x, y.
+    /// A row of the stairs grid (datagridProject). Its columns show these properties in this
+    /// order: name, start, end, floor height, x, y.
     /// </summary>
     public class LocalStair
     {
