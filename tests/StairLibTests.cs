@@ -77,6 +77,40 @@ namespace lorlarel.Tests
         }
 
         [Fact]
+        public void UndoAfterRemovingTheOnlyStairGivesItBack()
+        {
+            Main tcs = NewMain();
+            tcs.AddSegmentStraight();
+            tcs.AddSegmentStraight();
+            // as buttonRemoveStair_Click: the last stair is replaced by a new one
+            tcs.RemoveActualStair();
+            tcs.NewStair();
+            tcs.SetProfileBeams(new Main.profile { nameDSTV = "X" }, -1, 0);
+
+            tcs.UndoRedo(-1);
+            Assert.Equal(1, tcs.GetStairsCount());
+            Assert.Equal(2, tcs.GetSegmentsCount(-1));
+            tcs.UndoRedo(1);
+            Assert.Equal(0, tcs.GetSegmentsCount(-1));
+            Assert.Equal("X", tcs.GetProfileBeams(-1, 0).nameDSTV);
+        }
+
+        [Fact]
+        public void UnchangedDataStoresNoStateAndKeepsTheRedo()
+        {
+            Main tcs = NewMain();
+            tcs.AddSegmentStraight();
+            tcs.SetDimensionValue(0, "l1", 3000);
+            tcs.project.TotalEditingTime = TimeSpan.FromMinutes(5);
+            tcs.SetProjectData(tcs.GetProjectData());
+            tcs.UndoRedo(-1);
+            Assert.Equal(2000, tcs.GetDimensionValue(0, 0, "l1"));
+            tcs.SetProjectData(tcs.GetProjectData());
+            tcs.UndoRedo(1);
+            Assert.Equal(3000, tcs.GetDimensionValue(0, 0, "l1"));
+        }
+
+        [Fact]
         public void ValidateAnswersForOverlap()
         {
             Main tcs = NewMain();

@@ -141,7 +141,8 @@ namespace StairLib
             if (project.stair == null) return;
             project.stairs.Remove(project.stair);
             SetActualStairIndex(Math.Min(actualStairIndex, project.stairs.Count - 1));
-            Changed();
+            // the last stair: the new stair that takes its place belongs to the same step
+            if (project.stairs.Count > 0) Changed();
         }
 
         public void SetActualStairIndex(int i)
@@ -314,6 +315,8 @@ namespace StairLib
             TimeSpan time = project.TotalEditingTime;
             undo_ix = ix;
             Restore((Project)Deserialize(project_clone[ix]));
+            // the restored state as it now stands (recalculated), to tell later equal states from it
+            project_clone[ix] = Serialize(project);
             project.TotalEditingTime = time;
         }
 
@@ -341,12 +344,17 @@ namespace StairLib
             StoreOnStack(false);
         }
 
-        // replace: the change belongs to the step on top of the stack
+        // replace: the change belongs to the step on top of the stack; a state equal to the current one is not stored
         private void StoreOnStack(bool replace)
         {
+            TimeSpan time = project.TotalEditingTime;
+            project.TotalEditingTime = TimeSpan.Zero;
+            byte[] state = Serialize(project);
+            project.TotalEditingTime = time;
+            if (!replace && undo_ix >= 0 && state.SequenceEqual(project_clone[undo_ix])) return;
             if (replace && undo_ix >= 0) project_clone.RemoveRange(undo_ix, project_clone.Count - undo_ix);
             else if (undo_ix + 1 < project_clone.Count) project_clone.RemoveRange(undo_ix + 1, project_clone.Count - undo_ix - 1);
-            project_clone.Add(Serialize(project));
+            project_clone.Add(state);
             if (project_clone.Count > undoMax) project_clone.RemoveAt(0);
             undo_ix = project_clone.Count - 1;
         }
