@@ -27,6 +27,15 @@ namespace lorlarel
 
             cRibbon.QuickAccessToolBar = new RibbonQuickAccessToolBar();
             Items(cRibbon.QuickAccessToolBar, New, Open, Save, Undo, Redo);
+            // The quick-access buttons show the captions of the matching menu items and buttons.
+            foreach (var (button, source, path) in new (RibbonButton, object, string)[] { (New, menuitemNew, "Header"),
+                (Open, menuitemOpen, "Header"), (Save, menuitemSave, "Header"), (Undo, buttonUndo, "ToolTip"), (Redo, buttonRedo, "ToolTip") })
+            {
+                button.SetBinding(RibbonButton.LabelProperty, new Binding(path) { Source = source });
+                button.SetBinding(RibbonButton.ToolTipTitleProperty, new Binding(path) { Source = source });
+            }
+            menuitemLicenceTool.Header = "Licence tool";
+            menuitemInstallationManual.Header = "Installation manual";
             Items(menuMain, Items(menuitemFile, menuitemNew, menuitemOpen, menuitemSave, menuitemSaveAs, menuitemRecent, menuitemClose),
                 Items(menuitemSettings, menuitemOptions, menuitem3D),
                 Items(menuitemHelp1, menuitemHelp, menuitemTeamViewer, menuitemSendFileToSupport, menuitemUpdateCheck,
