@@ -1616,11 +1616,11 @@ namespace lorlarel
                 }
                 else
                 {
-                    // With no special mode, corner handles (type 32) and equal-step handles (type
-                    // 64) are switched off. Other objects keep their state.
+                    // With no special mode, corner handles (type 32) and, outside the step support
+                    // mode, step handles (type 64) are switched off. Other objects keep their state.
                     for (int i = 0; i < con.d.mouseObjects.Count; i++)
                     {
-                        if (con.d.mouseObjects[i].type == (MouseObject.mouseType)64 || con.d.mouseObjects[i].type == (MouseObject.mouseType)32)
+                        if ((con.d.mouseObjects[i].type == (MouseObject.mouseType)64 && modifyMode != modifyModes.mmSupportStep) || con.d.mouseObjects[i].type == (MouseObject.mouseType)32)
                         {
                             con.d.mouseObjects[i].active = false;
                         }

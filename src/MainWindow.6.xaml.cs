@@ -454,6 +454,7 @@ namespace lorlarel
                 InputWindow iw = new InputWindow(this);
                 iw.old_dimension = tcs.GetDimensionValue(mobject.fli, Main.reservedSegSteps, mobject.label);
                 iw.precision = 1;
+                iw.fli = mobject.fli;
                 iw.seg = Main.reservedSegSteps;
                 iw.label = mobject.label;
 
@@ -504,8 +505,8 @@ namespace lorlarel
                 // The support tool is released after one use, whether or not a profile was chosen.
                 connectionStairSupport.IsChecked = false;
             }
-            else if (mobject.type.HasFlag(MouseObject.mouseType.mmcChangeStairConnectionMaterialAndProfile)
-                || mobject.type.HasFlag(MouseObject.mouseType.mmcChangeLandingConnectionMaterialAndProfile) && modifyMode == modifyModes.mmSupportLanding)
+            else if ((mobject.type.HasFlag(MouseObject.mouseType.mmcChangeStairConnectionMaterialAndProfile)
+                || mobject.type.HasFlag(MouseObject.mouseType.mmcChangeLandingConnectionMaterialAndProfile)) && modifyMode == modifyModes.mmSupportLanding)
 
                 {
                 CatalogWindow c = new CatalogWindow((int)SuppliesDatabase.Catalog.Categories.Structural);

@@ -21,6 +21,18 @@ namespace lorlarel.Tests
             return tcs;
         }
 
+        // as MainWindow.11 buttonTypeOneTurnLanding_Click builds it (left turn)
+        private static StairLib.Main OneTurnLanding()
+        {
+            StairLib.Main tcs = new StairLib.Main();
+            tcs.NewProject("1.0");
+            tcs.AddSegmentStraight();
+            tcs.AddSegmentLandingLeft(1);
+            tcs.AddSegmentStraight();
+            tcs.SetDimensionValue(0, "l1", 2000);
+            return tcs;
+        }
+
         [Fact]
         public void OneTurnBalancedPlanHasATreadPerStepInsideTheSegmentInItsKindsColour()
         {
@@ -58,6 +70,50 @@ namespace lorlarel.Tests
             Assert.Equal(2000, L1(con).mouseObject.dimValue, 6);
             Assert.Equal(2000, L1(con).p1.Distance2D(L1(con).p2), 6);
             Assert.Single(con.d.mouseObjects, m => m.label == "l1");
+        }
+
+        [Fact]
+        public void ColumnsStandUnderTheirMarkersWhereTheirPositionsSay()
+        {
+            StairLib.Main tcs = OneTurnLanding();
+            tcs.SetStairConstructionType(1);
+            // MainWindow.13 activateColumns_Click, then switchColumnPosition's cycle (MainWindow.6)
+            Column col = new Column(tcs.GetProfileBeams(-1, -1), PositionType.ColumnAndreaAndFinalLanding);
+            tcs.GetStair().columns.Add(col);
+            Segment landing = tcs.GetStair().shape.segments[1];
+            tcPoint corner = landing.right[1], middle = new tcPoint(landing.outline.Average(p => p.x), landing.outline.Average(p => p.y));
+            PositionType[] cycle = { PositionType.ColumnAndreaAndFinalLanding, PositionType.FinalLanding, PositionType.CornerAndreaTop, PositionType.CornerAndreaBottom, PositionType.InitialLanding };
+            tcPoint[][] expected = { new[] { corner, middle }, new[] { middle }, new[] { corner }, new[] { corner }, new[] { middle } };
+            for (int i = 0; i < cycle.Length; i++)
+            {
+                col.Position = cycle[i];
+                tcs.RecalcStair(false);
+                Construction.Main con = new Construction.Main();
+                con.Redraw(tcs);
+                List<tcPoint> members = tcs.GetVolumeData().memberLocations.Where(l => l.title.StartsWith("column")).Select(l => l.ki).ToList();
+                List<tcPolyline> markers = con.d.polylines.Where(pl => pl.mouseObject != null && pl.mouseObject.type == MouseObject.mouseType.mmcColumn).ToList();
+                Assert.Equal(expected[i].Length, members.Count);
+                Assert.Equal(expected[i].Length, markers.Count);
+                for (int k = 0; k < members.Count; k++)
+                {
+                    Assert.Equal(0, members[k].Distance2D(expected[i][k]), 6);
+                    Assert.Equal(0, members[k].Distance2D(new tcPoint(markers[k].vertexlist.Average(v => v.x), markers[k].vertexlist.Average(v => v.y))), 6);
+                }
+            }
+        }
+
+        [Fact]
+        public void StepProfileClickOnALandingLeavesTheStair()
+        {
+            StairLib.Main tcs = OneTurnLanding();
+            Construction.Main con = new Construction.Main();
+            con.Redraw(tcs);
+            int states = tcs.GetUndoRedoStackCount();
+            // MainWindow.6 togglebuttonStep0: a click on the landing's segment handle
+            MouseObject m = con.d.mouseObjects.Single(o => o.type == MouseObject.mouseType.mmcDimension && o.seg == 1);
+            tcs.SetProfileSteps(m.fli, new StairLib.Main.profile { type = VolumeLib.profileTypes.step_aux });
+            Assert.Equal(states, tcs.GetUndoRedoStackCount());
+            Assert.Empty(tcs.GetStair().profileSteps);
         }
 
         private static tcDimension L1(Construction.Main con)

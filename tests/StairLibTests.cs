@@ -156,6 +156,41 @@ namespace lorlarel.Tests
             Assert.True(tcs.CheckMinAndMaxRises(16));
         }
 
+        [Fact]
+        public void RotatingASingleStepTurnsItsRiser()
+        {
+            Main tcs = NewMain();
+            tcs.AddSegmentStraight();
+            tcs.AddSegmentLandingLeft(1);
+            tcs.AddSegmentStraight();
+            // MainWindow.6: a click on step 2 of flight 1, the dialog answers 10°
+            double memory = 0;
+            Assert.True(tcs.ReceiveDimensions(1, Main.reservedSegSteps, "2", 0, 10, ref memory, false, false, true));
+            Assert.Equal(10, tcs.GetDimensionValue(1, Main.reservedSegSteps, "2"));
+            Sections sc = tcs.project.stair.sections;
+            // the front edge against the back edge, right to left
+            Func<int, double> turn = i =>
+            {
+                Step t = sc.steps[i];
+                double fx = t.frontLeft.x - t.frontRight.x, fy = t.frontLeft.y - t.frontRight.y, bx = t.backLeft.x - t.backRight.x, by = t.backLeft.y - t.backRight.y;
+                return Math.Atan2(bx * fy - by * fx, bx * fx + by * fy);
+            };
+            Assert.Equal(10 * Math.PI / 180, turn(sc.flights[1].firstStep + 2), 6);
+            Assert.Equal(0, turn(sc.flights[0].firstStep + 2), 6);
+        }
+
+        [Fact]
+        public void SideDimensionsAreRefusedBelowTheirLegsMinimum()
+        {
+            Main tcs = NewMain();
+            tcs.AddSegmentStraight();
+            tcs.AddSegmentBalancedLeft();
+            // the input dialog's minimum for the sides of a flight and of a left turn (inner: left)
+            Assert.Equal(100, tcs.GetMinimumInputValue(0, 0, "dim_l1"));
+            Assert.Equal(1000, tcs.GetMinimumInputValue(1, 0, "dim_r2"));
+            Assert.Equal(0, tcs.GetMinimumInputValue(1, 0, "dim_l2"));
+        }
+
         private static double Length(List<tcPoint> l)
         {
             double s = 0;

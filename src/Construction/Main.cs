@@ -101,7 +101,7 @@ namespace Construction
                 Dim(segs[0].left[0], segs[0].right[0], 0, -1, StairLib.Main.labelWidth, tcs.GetDimensionValue(-1, 0, StairLib.Main.labelWidth));
 
             foreach (ConnectionBeam cb in s.connectionBeams) ConnectionBeamHandle(s, cb);
-            foreach (Column col in s.columns) ColumnHandle(segs, col);
+            foreach (Column col in s.columns) ColumnHandle(s, col);
         }
 
         private Color FillColor(Step.kinds k)
@@ -233,33 +233,15 @@ namespace Construction
             Strip(Shift(p, q, t / 2), Shift(q, p, -t / 2), -t, Handle(MT.ConnectionBeam, cb.Segment, g.flight, cb.ID + "_cb", 0, colConnectionBeams), colConnectionBeams, "connectionbeam_contur");
         }
 
-        // InitialLanding at the start, FinalLanding and ColumnAndreaAndFinalLanding at the end (right,
-        // left side), CornerAndreaBottom/Top at the outer corner of the first/last turn
-        private void ColumnHandle(List<Segment> segs, Column col)
+        // a marker at each place of the column, where StairLib builds it
+        private void ColumnHandle(Stair s, Column col)
         {
-            if (segs.Count == 0) return;
-            List<Segment> turns = segs.Where(g => g.type == 1).ToList();
-            Segment t;
-            tcPoint p;
-            switch (col.Position)
-            {
-                case PositionType.FinalLanding: t = segs.Last(); p = t.right.Last(); break;
-                case PositionType.ColumnAndreaAndFinalLanding: t = segs.Last(); p = t.left.Last(); break;
-                case PositionType.CornerAndreaTop:
-                case PositionType.CornerAndreaBottom:
-                    t = col.Position == PositionType.CornerAndreaTop ? turns.LastOrDefault() : turns.FirstOrDefault();
-                    if (t == null) goto default;
-                    List<tcPoint> o = t.turn > 0 ? t.right : t.left;
-                    p = Mid(o[1], o[o.Count - 2]);
-                    break;
-                default: t = segs[0]; p = t.right[0]; break;
-            }
             double x = col.Profile != null && col.Profile.width > 0 ? col.Profile.width / 2 : 50, y = col.Profile != null && col.Profile.height > 0 ? col.Profile.height / 2 : 50;
-            // outside the stair, clear of the corner handles
-            tcPoint c = Centre(t);
-            p = p.Polar(Math.Atan2(p.y - c.y, p.x - c.x), Math.Sqrt(x * x + y * y) + 60);
-            List<tcPoint> sq = new List<tcPoint> { new tcPoint(p.x - x, p.y - y), new tcPoint(p.x + x, p.y - y), new tcPoint(p.x + x, p.y + y), new tcPoint(p.x - x, p.y + y) };
-            Poly(sq, true, "columns_contur", Handle(MT.mmcColumn, -1, -1, col.ID + "_col", 0, colColumns), colColumns);
+            foreach (tcPoint p in StairLib.Main.ColumnPlaces(s, col.Position))
+            {
+                List<tcPoint> sq = new List<tcPoint> { new tcPoint(p.x - x, p.y - y), new tcPoint(p.x + x, p.y - y), new tcPoint(p.x + x, p.y + y), new tcPoint(p.x - x, p.y + y) };
+                Poly(sq, true, "columns_contur", Handle(MT.mmcColumn, -1, -1, col.ID + "_col", 0, colColumns), colColumns);
+            }
         }
 
         #region helpers
@@ -307,8 +289,6 @@ namespace Construction
             double c = Math.Cos(g.startDir), s = Math.Sin(g.startDir);
             return new tcPoint(g.start.x + x * c - y * s, g.start.y + x * s + y * c);
         }
-
-        private static tcPoint Centre(Segment g) { return new tcPoint(g.outline.Average(p => p.x), g.outline.Average(p => p.y)); }
 
         private static tcPoint Mid(tcPoint a, tcPoint b) { return new tcPoint((a.x + b.x) / 2, (a.y + b.y) / 2, a.z); }
 

@@ -132,14 +132,15 @@ namespace StairLib
         #region dimensions by label
         // labels: "l1", "l2" (the legs), labelWidth(2) (the stair's width), labelRotation (corner
         // step, degrees), labelLastStepGoing, "dim_l1" … "dim_r2" (left/right side of leg 1/2),
-        // any other label is kept per segment; seg reservedSegSteps keeps values per step (label: its number)
+        // any other label is kept per segment; seg reservedSegSteps keeps values per step (label: its
+        // number in flight fli; the value turns its riser, degrees)
         public double GetDimensionValue(int fli, int seg, string label)
         {
             Stair s = project.stair;
             double w = s.dimensions.width;
             if (label == labelWidth || label == labelWidth2) return w;
             if (label == labelLastStepGoing) return s.dimensions.lastStepGoing;
-            if (seg == reservedSegSteps) return s.stepValues.TryGetValue(label, out double v) ? v : 0;
+            if (seg == reservedSegSteps) return s.stepValues.TryGetValue(fli + "_" + label, out double v) ? v : 0;
             Segment g = Seg(seg);
             if (label == "l1") return Leg1(g, w);
             if (label == "l2") return Leg2(g, w);
@@ -172,8 +173,9 @@ namespace StairLib
         {
             if (label == labelWidth || label == labelWidth2) return 400;
             if (label == labelRotation) return -45;
-            if (seg >= 0 && seg < project.stair.shape.segments.Count && (label == "l1" || label == "l2"))
-                return Seg(seg).type == 0 && Seg(seg).landingType == 0 ? 100 : project.stair.dimensions.width;
+            // a side "dim_…": the minimum of its leg ("l1"/"l2"), less what the leg is longer (the width on an inner side)
+            if (seg >= 0 && seg < project.stair.shape.segments.Count && (label == "l1" || label == "l2" || label.StartsWith("dim_")))
+                return (Seg(seg).type == 0 && Seg(seg).landingType == 0 ? 100 : project.stair.dimensions.width) - (label.StartsWith("dim_") ? GetDimensionValue(fli, seg, "l" + label.Last()) - GetDimensionValue(fli, seg, label) : 0);
             return 0;
         }
 
@@ -198,7 +200,7 @@ namespace StairLib
             Func<string> boxes = () => (seg >= 0 && (label == labelCuvette || label == labelCuvette2) ? GetDimensionAuto(seg, label) + " " : "") + s.dimensions.lastStepGoingType + s.dimensions.construction[s.dimensions.con_ix].auto[0];
             string before = boxes();
             if (label.StartsWith("dim_")) AddToLeg(Seg(seg), label, input - dimension, s.dimensions.width);
-            else SetValue(seg, label, input);
+            else SetValue(seg, seg == reservedSegSteps ? fli + "_" + label : label, input);
             if (label == labelCuvette || label == labelCuvette2) Seg(seg).autos[label] = checkbox2IsChecked;
             else if (label == labelLastStepGoing) s.dimensions.lastStepGoingType = checkbox1IsChecked ? 1 : checkbox2IsChecked ? 2 : 0;
             else if (label == labelDistanceConcrete0 && seg == firstSeg) s.dimensions.construction[s.dimensions.con_ix].auto[0] = checkbox1IsChecked;
@@ -590,14 +592,14 @@ namespace StairLib
                 int k = 0;
                 while (k < n - 1 && u > wo[k + 1] - Lib.eps) k++;
                 Segment sg = segs[it.segs[k]];
-                double t = u - wo[k];
-                if (sg.type == 0) return new[] { lo[k] + t, ro[k] + t };
+                double t = u - wo[k], rot = (idx == cornerRiser[k] ? sg.rotation : 0) + (s.stepValues.TryGetValue(fi + "_" + idx, out double sv) ? sv : 0);
+                if (sg.type == 0 && rot == 0) return new[] { lo[k] + t, ro[k] + t };
                 bool leftInner = sg.turn > 0;
                 List<tcPoint> innerF = leftInner ? f.left : f.right, outerF = leftInner ? f.right : f.left;
                 double io = leftInner ? lo[k] : ro[k];
                 List<double[]> an = anchors[k];
                 double ui;
-                if (t <= an[0][0]) ui = t;
+                if (an == null || t <= an[0][0]) ui = t;
                 else if (t >= an.Last()[0]) ui = an.Last()[1] + t - an.Last()[0];
                 else
                 {
@@ -607,9 +609,9 @@ namespace StairLib
                 }
                 tcPoint p = PointAt(f.walk, u), q = PointAt(innerF, io + ui);
                 double dx = p.x - q.x, dy = p.y - q.y;
-                if (idx == cornerRiser[k] && sg.rotation != 0)
+                if (rot != 0)
                 {
-                    double ang = sg.rotation * Math.PI / 180, cs = Math.Cos(ang), sn = Math.Sin(ang);
+                    double ang = rot * Math.PI / 180, cs = Math.Cos(ang), sn = Math.Sin(ang);
                     double rx = dx * cs - dy * sn, ry = dx * sn + dy * cs;
                     dx = rx; dy = ry;
                     if (Ray(innerF, p, -dx, -dy, out tcPoint q2, out double qi)) ui = qi - io;

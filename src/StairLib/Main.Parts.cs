@@ -41,6 +41,25 @@ namespace StairLib
             return g.values.TryGetValue(label, out double v) ? v : PartDefault(s, label);
         }
 
+        // where a column at position p stands in plan (its member and its marker): Initial/FinalLanding
+        // the middle of the first/last landing (without landings: tread), CornerAndreaBottom/Top the
+        // outer corner of the first/last turn, landings' turns included (without turns: the last
+        // landing's place), ColumnAndreaAndFinalLanding the first turn's corner and the last landing
+        public static List<tcPoint> ColumnPlaces(Stair s, PositionType p)
+        {
+            List<Segment> turns = s.shape.segments.Where(g => g.type == 1 && g.landingType != 3).ToList();
+            List<Step> landings = s.sections.steps.Where(t => t.kind == Step.kinds.landing || t.kind == Step.kinds.ceilingLanding).ToList(), treads = s.sections.steps.Where(t => t.flight >= 0).ToList();
+            Func<Step, tcPoint> centre = t => t == null ? null : new tcPoint(t.outline.Average(q => q.x), t.outline.Average(q => q.y));
+            Func<Segment, tcPoint> corner = g => { List<tcPoint> o = g.turn > 0 ? g.right : g.left; return new tcPoint((o[1].x + o[o.Count - 2].x) / 2, (o[1].y + o[o.Count - 2].y) / 2); };
+            tcPoint last = centre(landings.LastOrDefault() ?? treads.LastOrDefault());
+            List<tcPoint> at = new List<tcPoint>();
+            if (p == PositionType.InitialLanding) at.Add(centre(landings.FirstOrDefault() ?? treads.FirstOrDefault()));
+            if (p == PositionType.CornerAndreaBottom || (p == PositionType.ColumnAndreaAndFinalLanding && turns.Count > 0)) at.Add(turns.Count > 0 ? corner(turns[0]) : last);
+            if (p == PositionType.CornerAndreaTop) at.Add(turns.Count > 0 ? corner(turns.Last()) : last);
+            if (p == PositionType.FinalLanding || p == PositionType.ColumnAndreaAndFinalLanding) at.Add(last);
+            return at.Where(q => q != null).ToList();
+        }
+
         private class PartsCalc
         {
             readonly Stair s;
@@ -506,24 +525,14 @@ namespace StairLib
             }
 
             // "column<ID>" ("a", "b" for the two of ColumnAndreaAndFinalLanding): from its foundation up
-            // under the step or landing at its place: the first or last landing, the outer corner of the
-            // first or last turn
+            // under the step or landing at its places (ColumnPlaces)
             private void Columns()
             {
-                List<Segment> turns = s.shape.segments.Where(g => g.type == 1 && g.landingType == 0).ToList();
-                List<Step> landings = s.sections.steps.Where(t => t.kind == Step.kinds.landing || t.kind == Step.kinds.ceilingLanding).ToList();
-                Func<Step, tcPoint> centre = t => t == null ? null : new tcPoint(t.outline.Average(p => p.x), t.outline.Average(p => p.y));
-                Func<Segment, tcPoint> corner = g => { List<tcPoint> o = g.turn > 0 ? g.right : g.left; return o[o.Count / 2]; };
-                tcPoint last = centre(landings.LastOrDefault() ?? treads.LastOrDefault());
+                Func<Step, tcPoint> centre = t => new tcPoint(t.outline.Average(p => p.x), t.outline.Average(p => p.y));
                 foreach (Column col in s.columns)
                 {
-                    if (col.Profile == null || last == null) continue;
-                    PositionType p = col.Position;
-                    List<tcPoint> at = new List<tcPoint>();
-                    if (p == PositionType.InitialLanding) at.Add(centre(landings.FirstOrDefault()) ?? last);
-                    if (p == PositionType.CornerAndreaBottom || p == PositionType.ColumnAndreaAndFinalLanding) at.Add(turns.Count > 0 ? corner(turns[0]) : last);
-                    if (p == PositionType.CornerAndreaTop) at.Add(turns.Count > 0 ? corner(turns.Last()) : last);
-                    if (p == PositionType.FinalLanding || p == PositionType.ColumnAndreaAndFinalLanding) at.Add(last);
+                    if (col.Profile == null) continue;
+                    List<tcPoint> at = ColumnPlaces(s, col.Position);
                     int cs = Section(col.Profile);
                     // from the foundation below the lower floor
                     double z0 = s.data.startPoint.z - s.columnFoundation, dir = s.shape.initialDirection;

@@ -261,6 +261,7 @@ namespace StairLib
 
         public void SetProfileSteps(int flight, profile p)
         {
+            if (flight < 0) return;
             List<profile> l = project.stair.profileSteps;
             while (l.Count <= flight) l.Add(null);
             l[flight] = p;
