@@ -32,7 +32,8 @@ namespace lorlarel
         /// <summary>
         /// Redraws the current main view: the construction drawing into vd and the parts of the
         /// current sub view into vdRight; page actualDrawing_ix of the print or export sub view into
-        /// vdPrint or vdExport; the 3D view. Nothing when updateDrawing is false.
+        /// vdPrint or vdExport (3D DXF: every stair's 3D parts); then the 3D control wherever it is
+        /// shown. Nothing when updateDrawing is false.
         /// </summary>
         private void UpdateDrawing(bool updateDrawing)
         {
@@ -41,6 +42,8 @@ namespace lorlarel
             if (actualView.mainView == mainViews.ConstructionView)
             {
                 con.Redraw(tcs);
+                // the redraw gives the figures new Ids: the highlighted one is gone
+                last = null;
                 dif.DrawAll(ref con.d, vd.ActiveDocument, vd.ActiveDocument.ActiveLayOut.Entities, true, protectionDemo);
                 vd.ActiveDocument.Redraw(true);
 
@@ -54,6 +57,7 @@ namespace lorlarel
             {
                 VectorDrawBaseControl vdc = actualView.mainView == mainViews.PrintView ? vdPrint : vdExport;
                 bool view3D = actualView.subView == subViews.subViewPrint3D;
+                bool export3D = vdc == vdExport && radiobuttonExportviewFormat_3.IsChecked == true;
 
                 det.DrawPrintView(tcs.GetStairConstructionType(-1), tcs.GetProjectData(), tcs.GetStairData(-1).stairName, tcs.GetVolumeData(-1), (int)actualView.subView, tcs.GetStair(-1), protectionLicenceType, vdc == vdExport);
 
@@ -64,16 +68,16 @@ namespace lorlarel
                 if (actualView.actualDrawing_ix < det.GetNumberOfDrawings())
                 {
                     // det.drawings counts from 1
-                    DrawingLib.Drawing page = det.drawings[actualView.actualDrawing_ix + 1];
+                    DrawingLib.Drawing page = export3D ? new DrawingLib.Drawing() : det.drawings[actualView.actualDrawing_ix + 1];
                     dif.DrawAll(ref page, vdc.ActiveDocument, layout.Entities, true, protectionDemo);
                 }
                 if (view3D) DrawPrint3DViewport(layout);
+                // 3D DXF: every stair's parts as the 3D view draws them, simplified as the export's box says
+                for (int i = 0; export3D && i < tcs.project.stairs.Count; i++)
+                    dif3D.DrawAll(ref tcs.project.stairs[i].volumeData, vdc.ActiveDocument, layout.Entities, i, false, true, true, true, gs.CAD3D.simplified);
                 vdc.ActiveDocument.Redraw(true);
             }
-            else if (actualView.mainView == mainViews.ThreeDView)
-            {
-                ForceRedraw3DView();
-            }
+            ForceRedraw3DView();
         }
 
         /// <summary>

@@ -120,5 +120,33 @@ namespace lorlarel.Tests
             Assert.Equal(-30, pts.Min(p => p.z), 6);
             Assert.Equal(30, pts.Max(p => p.z), 6);
         }
+
+        [Fact]
+        public void Export3DHoldsEveryStairsPartsSimplifiedAsAsked()
+        {
+            StairLib.Main tcs = new StairLib.Main();
+            tcs.NewProject("1.0");
+            tcs.AddSegmentStraight();
+            tcs.NewStair();
+            tcs.AddSegmentStraight();
+            DrawIF dif = new DrawIF();
+            dif.InitializeLayers(new GeneralSettings().layers);
+            foreach (bool simplified in new[] { false, true })
+            {
+                // as UpdateDrawing does with 3D DXF checked: an empty page sets the layers, then every stair's parts
+                vdDocument doc = new vdDocument();
+                Drawing page = new Drawing();
+                dif.DrawAll(ref page, doc, doc.Model.Entities, true);
+                for (int i = 0; i < tcs.project.stairs.Count; i++)
+                    new DrawIF3D().DrawAll(ref tcs.project.stairs[i].volumeData, doc, doc.Model.Entities, i, false, true, true, true, simplified);
+
+                Assert.Equal(tcs.project.stairs.SelectMany((s, i) => s.volumeData.memberLocations.Select(l => i + l.title)), doc.Model.Entities.Cast<vdInsert>().Select(x => x.Block.Name));
+                List<vdPolyface> beams = doc.Blocks.Where(b => b.Name.Contains("beam")).Select(b => (vdPolyface)b.Entities.Single()).ToList();
+                Assert.Equal(4, beams.Count);
+                // simplified: the beams' profile a plain box
+                Assert.All(beams, b => Assert.Equal("beams_3D", b.Layer.Name));
+                Assert.All(beams, b => Assert.Equal(simplified, b.VertexList.Select(p => Math.Round(p.y, 3) + " " + Math.Round(p.z, 3)).Distinct().Count() == 4));
+            }
+        }
     }
 }
