@@ -360,7 +360,19 @@ namespace lorlarel
 				string strFileName = dlg.FileName;
 				try
 				{
-					vdExport.ActiveDocument.SaveAs(strFileName, null, sFormat);
+					if (radiobuttonExportviewFormat_0.IsChecked == true && gs.CAD2D.singleFiles)
+					{
+						// each group's drawing into a file of its own: the chosen name with the group's added
+						for (int i = 1; i <= det.GetNumberOfDrawings(); i++)
+						{
+							DrawingLib.Drawing group = det.drawings[i];
+							dif.DrawAll(ref group, vdExport.ActiveDocument, vdExport.ActiveDocument.ActiveLayOut.Entities, true, protectionDemo);
+							vdExport.ActiveDocument.SaveAs(Path.Combine(Path.GetDirectoryName(strFileName), Path.GetFileNameWithoutExtension(strFileName) + "_" + det.groupNames[i - 1] + Path.GetExtension(strFileName)), null, sFormat);
+						}
+						// the view shows its first group again
+						UpdateDrawing(true);
+					}
+					else vdExport.ActiveDocument.SaveAs(strFileName, null, sFormat);
 				}
 				catch (Exception ex)
 				{

@@ -5,6 +5,7 @@ using System.IO.Compression;
 using System.Linq;
 using DrawingLib;
 using StairLib;
+using VectorDraw.Professional.vdObjects;
 using VolumeLib;
 using Xunit;
 
@@ -59,6 +60,59 @@ namespace lorlarel.Tests
                     Assert.InRange(v.x, 500, 20500);
                     Assert.InRange(v.y, (10 + 24) * 50, 14350);
                 }
+            }
+        }
+
+        [Fact]
+        public void BeamsPageChainsTheTreadsAlongEachBeamOnlyWhenTicked()
+        {
+            StairLib.Main tcs = NewStair(false);
+            Stair stair = tcs.GetStair(-1);
+            Detailing.Main det = NewDetailing(tcs);
+            int treads = stair.sections.steps.Count(t => t.flight >= 0);
+            foreach (bool stepDim in new[] { false, true })
+            {
+                det.UpdatePrintViewBeams(1, false, 20, true, stepDim, true, true);
+                det.DrawPrintView(0, tcs.GetProjectData(), "", stair.volumeData, 10, stair, "", false);
+                List<tcDimension> dims = det.drawings.SelectMany(d => d.dimensions).ToList();
+                List<tcDimension> chain = dims.Where(m => m.offset == 12).ToList();
+                Assert.Equal(stepDim ? 2 * treads : 0, chain.Count);
+                // each beam's chain: from its start over the treads' edges to its end, below its length
+                foreach (tcDimension beam in dims.Where(m => m.offset == 7 && m.label == ""))
+                {
+                    List<tcDimension> links = chain.Where(m => m.p1.y == beam.p1.y && m.p1.x >= beam.p1.x && m.p2.x <= beam.p2.x).ToList();
+                    Assert.Equal(stepDim ? treads : 0, links.Count);
+                    Assert.Equal(stepDim ? beam.p1.Distance2D(beam.p2) : 0, links.Sum(m => m.p1.Distance2D(m.p2)), 6);
+                    Assert.All(links.Skip(1), m => Assert.Equal(stair.sections.flights[0].going, m.p1.Distance2D(m.p2), 6));
+                }
+            }
+        }
+
+        [Fact]
+        public void SingleFilesWriteEachExportGroupToAFileWithItsName()
+        {
+            StairLib.Main tcs = NewStair(false);
+            Stair stair = tcs.GetStair(-1);
+            Detailing.Main det = NewDetailing(tcs);
+            det.UpdateExportView(true, true, true, true, false, true, true, false);
+            det.DrawPrintView(0, tcs.GetProjectData(), "", stair.volumeData, 14, stair, "", true);
+            DrawIF dif = new DrawIF();
+            dif.InitializeLayers(new GeneralSettings().layers);
+            vdDocument doc = new vdDocument();
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, file = Path.Combine(dir, "stair.dxf");
+            // as the Export button does with single files
+            for (int i = 1; i <= det.GetNumberOfDrawings(); i++)
+            {
+                Drawing group = det.drawings[i];
+                dif.DrawAll(ref group, doc, doc.ActiveLayOut.Entities, true);
+                doc.SaveAs(Path.Combine(Path.GetDirectoryName(file), Path.GetFileNameWithoutExtension(file) + "_" + det.groupNames[i - 1] + Path.GetExtension(file)), null, "DXF2013");
+            }
+            Assert.Equal(4, det.GetNumberOfDrawings());
+            foreach (string[] g in new[] { new[] { "floorplan", "floorplan_shape" }, new[] { "steps", "steps_contur" }, new[] { "stepmounts", "stepmounts_contur" }, new[] { "beams", "beams_contur" } })
+            {
+                string[] lines = File.ReadAllLines(Path.Combine(dir, "stair_" + g[0] + ".dxf"));
+                Assert.StartsWith("block " + g[0] + " ", lines.Single(l => l.StartsWith("block ")));
+                Assert.Contains(lines, l => l.Contains("layer=" + g[1]));
             }
         }
 

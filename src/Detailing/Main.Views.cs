@@ -159,9 +159,10 @@ namespace lorlarel.Detailing
         /// A parts drawing (beams.d, stringers.d, stepmounts.d: its parts in rows) cut into its rows,
         /// the figures whose heights overlap or lie less than 5 paper mm apart; without dimensions
         /// or position numbers if the options say so; level: each row turned so that the longest
-        /// edge of its outline runs along x.
+        /// edge of its outline runs along x; stepDims: the treads along a beam or stringer dimensioned
+        /// as a chain from its start to its end, below its standard dimension.
         /// </summary>
-        private List<Drawing> Parts(Drawing d, double sc, bool dims, bool numbers, bool level)
+        private List<Drawing> Parts(Drawing d, double sc, bool dims, bool numbers, bool level, bool stepDims = false)
         {
             Drawing all = new Drawing();
             if (d != null) Copy(d, all, 0, 0, 0);
@@ -189,6 +190,13 @@ namespace lorlarel.Detailing
                 p.texts.AddRange(all.texts.Where(x => In(x.insertPoint.y)));
                 p.dimensions.AddRange(all.dimensions.Where(x => In(x.p1.y)));
                 tcPolyline o = p.polylines.Where(x => x.layer.EndsWith("_contur")).OrderByDescending(x => x.vertexlist.Count).FirstOrDefault();
+                List<double> xs = p.polylines.Where(x => x.layer == "beams_steps").SelectMany(x => x.vertexlist).Select(v => v.x).ToList();
+                if (stepDims && o != null && xs.Count > 0)
+                {
+                    double x0 = o.vertexlist.Min(v => v.x), x1 = o.vertexlist.Max(v => v.x), y0 = o.vertexlist.Min(v => v.y);
+                    xs = xs.Where(x => x > x0 && x < x1).Concat(new[] { x0, x1 }).Distinct().OrderBy(x => x).ToList();
+                    for (int i = 0; i + 1 < xs.Count; i++) p.AddDimension(new tcPoint(xs[i], y0), new tcPoint(xs[i + 1], y0), dimOffsets[2], sc, 0, 0, "beams_dimensions", "", Color.Empty);
+                }
                 if (level && o != null)
                 {
                     List<tcVertex> v = o.vertexlist;
@@ -216,6 +224,7 @@ namespace lorlarel.Detailing
             const double sc = 20, gap = 500;
             List<Drawing> groups = new List<Drawing>();
             string[] names = { "floorplan", "steps", "stepmounts", "beams" };
+            groupNames.Clear();
             for (int k = 0; k < 4; k++)
             {
                 if (!exportView[k] || s == null) continue;
@@ -224,10 +233,11 @@ namespace lorlarel.Detailing
                 foreach (Drawing p in k == 3 && s.singleStringersExport ? parts : new List<Drawing> { Row(parts, gap) })
                 {
                     Drawing g = p;
+                    groupNames.Add(names[k] + (k == 3 && s.singleStringersExport ? groups.Count.ToString() : ""));
                     if (!exportView[6]) g.dimensions.Clear();
                     if (!exportView[4])
                     {
-                        tcBlock b = new tcBlock { name = names[k] + (k == 3 && s.singleStringersExport ? groups.Count.ToString() : ""), entities = g };
+                        tcBlock b = new tcBlock { name = groupNames.Last(), entities = g };
                         g = new Drawing();
                         g.AddBlock(b);
                         g.AddInsert(new tcPoint(0, 0), 0, b);

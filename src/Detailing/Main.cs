@@ -20,6 +20,8 @@ namespace lorlarel.Detailing
         public PrintViewSettings1 ds = new PrintViewSettings1();
         // the pages of the last DrawPrintView, counted from 1 (drawings[0] is unused)
         public List<Drawing> drawings = new List<Drawing> { new Drawing() };
+        // the names of the export drawing's groups, in the order of its single files
+        public List<string> groupNames = new List<string>();
 
         // the texts SetLabels passes, by position (T)
         private List<string> texts = new List<string>();
@@ -170,7 +172,7 @@ namespace lorlarel.Detailing
                 case 7: pages = ProjectDataPages(constructionType, stair, sc); break;
                 case 8: pages = Flow(new List<Drawing> { FloorPlan(stair, volumeData, sc) }, sc, true); break;
                 case 9: pages = Flow(StepParts(stair, sc), sc, ds.steps.single); break;
-                case 10: pages = Flow(Parts(stair == null ? null : constructionType < 2 ? stair.beams.d : stair.stringers.d, sc, ds.beams.standardDimension, ds.beams.positionNumbers, ds.beams.orientation == 0), sc, ds.beams.single || stair != null && stair.singleStringersPrint); break;
+                case 10: pages = Flow(Parts(stair == null ? null : constructionType < 2 ? stair.beams.d : stair.stringers.d, sc, ds.beams.standardDimension, ds.beams.positionNumbers, ds.beams.orientation == 0, ds.beams.stepDimension), sc, ds.beams.single || stair != null && stair.singleStringersPrint); break;
                 case 11: pages = Flow(Parts(stair?.stepmounts.d, sc, ds.stepmounts.standardDimension, ds.stepmounts.positionNumbers, false), sc, false); break;
                 case 12: pages = new List<Drawing> { new Drawing() }; break;
                 case 13: pages = PartsListPages(volumeData, sc); break;
