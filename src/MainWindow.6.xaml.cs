@@ -504,6 +504,7 @@ namespace lorlarel
 
                 // The support tool is released after one use, whether or not a profile was chosen.
                 connectionStairSupport.IsChecked = false;
+                modifyMode = modifyModes.mmNone;
             }
             else if ((mobject.type.HasFlag(MouseObject.mouseType.mmcChangeStairConnectionMaterialAndProfile)
                 || mobject.type.HasFlag(MouseObject.mouseType.mmcChangeLandingConnectionMaterialAndProfile)) && modifyMode == modifyModes.mmSupportLanding)
@@ -557,6 +558,7 @@ namespace lorlarel
                 // The landing support tool is released after one use, whether or not a profile was
                 // chosen.
                 connectionLandingSupport.IsChecked = false;
+                modifyMode = modifyModes.mmNone;
             }
             else if (mobject.type.HasFlag(MouseObject.mouseType.mmcChangeColumnConnectionMaterialAndProfile) && modifyMode == modifyModes.mmDeleteConnectionBeam)
             {

@@ -111,6 +111,36 @@ namespace lorlarel.Tests
         }
 
         [Fact]
+        public void EditsTheWindowMakesOnTheStairAreUndoSteps()
+        {
+            Main tcs = NewMain();
+            tcs.AddSegmentStraight();
+            tcs.SetStairConstructionType(1);
+            tcs.SetDimensionValue(0, "l1", 3000);
+            // as vdMouseDown adds a stair support, then UpdateViewLayout recalculates
+            tcs.GetStair().connectionBeams.Add(new ConnectionBeam(tcs.GetProfileBeams(), 3, -1));
+            tcs.RecalcStair(false);
+            int top = tcs.GetUndoRedoStackActual_ix();
+
+            tcs.UndoRedo(-1);
+            tcs.RecalcStair(false);
+            Assert.Equal(3000, tcs.GetDimensionValue(0, 0, "l1"));
+            Assert.Empty(tcs.GetStair().connectionBeams);
+            tcs.UndoRedo(1);
+            tcs.RecalcStair(false);
+            Assert.Single(tcs.GetStair().connectionBeams);
+            Assert.Equal(top, tcs.GetUndoRedoStackCount());
+
+            string path = Path.GetTempFileName();
+            tcs.FileSave(path);
+            Main read = new Main();
+            read.FileOpen(path);
+            read.RecalcStair(false);
+            Assert.Equal(0, read.GetUndoRedoStackCount());
+            File.Delete(path);
+        }
+
+        [Fact]
         public void ValidateAnswersForOverlap()
         {
             Main tcs = NewMain();

@@ -21,6 +21,8 @@ namespace StairLib
         {
             if (allStairs) project.stairs.ForEach(Calc);
             else if (project.stair != null) Calc(project.stair);
+            // the window's own edits on the stair become an undo step here; an unchanged state is not stored
+            StoreOnStack(false);
         }
 
         private void Calc(Stair s)
