@@ -147,15 +147,18 @@ namespace lorlarel
             {
                 return;
             }
-            // Layers are rebuilt on every call, including the nested calls from DrawBlocks, so
-            // figures must only reference names in the layers list.
-            ad.Layers.RemoveAll();
-            foreach (DrawingLib.tcLayer layer in layers)
+            // Layers are rebuilt when the drawing is erased, not in the nested calls from
+            // DrawBlocks, so figures must only reference names in the layers list.
+            if (erase)
             {
-                VectorDraw.Professional.vdPrimaries.vdLayer l0 = new VectorDraw.Professional.vdPrimaries.vdLayer();
-                l0.Name = layer.name;
-                l0.PenColor.SystemColor = layer.penColor;
-                ad.Layers.Add(l0);
+                ad.Layers.RemoveAll();
+                foreach (DrawingLib.tcLayer layer in layers)
+                {
+                    VectorDraw.Professional.vdPrimaries.vdLayer l0 = new VectorDraw.Professional.vdPrimaries.vdLayer();
+                    l0.Name = layer.name;
+                    l0.PenColor.SystemColor = layer.penColor;
+                    ad.Layers.Add(l0);
+                }
             }
             // Without erase, entities, blocks and mouse objects accumulate; block entities are
             // drawn with erase false so the outer drawing is kept.

@@ -44,7 +44,8 @@ namespace lorlarel
         public void DrawAll(ref VolumeData vdata, vdDocument ad, vdEntities en, int stair_ix, bool erase = true, bool showSteps = true, bool showBeams = true, bool showStepMounts = true, bool showSimplified = false, int colorMode = 0)
         {
             // Only the active layout's entities are removed; blocks already in ad.Blocks are kept,
-            // and new blocks with the same name are added next to them.
+            // and new blocks with the same name are added next to them. Each insert takes the
+            // block just built, not an older one of the same name.
             if (erase) ad.ActiveLayOut.Entities.RemoveAll();
 
             // Each location gets one block and one insert, so a member used at several locations
@@ -59,6 +60,7 @@ namespace lorlarel
                 if (mem.memType == Member.memTypes.support && !showSteps) continue;
                 // HasFlag, so any member type that includes the beam flag is hidden.
                 if (mem.memType.HasFlag(Member.memTypes.beam) && !showBeams) continue;
+                if (mem.memType.HasFlag(Member.memTypes.stepmount) && !showStepMounts) continue;
                 
                 // Only the curved branch below keeps this block; the straight branch replaces it
                 // with the one GetVDPartBlock returns.
@@ -74,8 +76,7 @@ namespace lorlarel
                     // gets no block and no insert.
                     if (block == null) continue;
 
-                    // The stair index prefix keeps block names from different stairs apart;
-                    // FindName below looks the block up by this name.
+                    // The stair index prefix keeps block names from different stairs apart.
                     block.Name = stair_ix.ToString() + memloc.title;
 
                     // Polyline profiles and supports are placed untrimmed; every other profile is
@@ -168,7 +169,6 @@ namespace lorlarel
 
                     }
 
-                    // The block must be in ad.Blocks before FindName below can return it.
                     ad.Blocks.AddItem(block);
 
                     insert = new vdInsert();
@@ -238,7 +238,7 @@ namespace lorlarel
                         insert.Transformby(m);
                     }
 
-                    insert.Block = ad.Blocks.FindName(block.Name);
+                    insert.Block = block;
                     en.AddItem(insert);
                 }
                 else if (cs.pl != null && cs.pl.vertexlist.Count!= 0)
@@ -286,9 +286,9 @@ namespace lorlarel
                     double da = 0;
                     // 1° segments: a 90° arc gives about 90 polyfaces in the block.
                     double step = 1 * Math.PI / 180;
-                    // Runs through the arc angle less the left part dh. Lib comparisons use a
+                    // Runs through the arc angle and the left part dh. Lib comparisons use a
                     // tolerance, so a final partial step does not add a sliver.
-                    while (Lib.IsSmaller(da, Math.Abs(totalBow - dh)))
+                    while (Lib.IsSmaller(da, Math.Abs(totalBow) + dh))
                     {
 
                         // The profile x range covered by this segment, as arc length from the
@@ -386,9 +386,9 @@ namespace lorlarel
                             // front face
                             polyface.AddFaceItem(1, 2, 6, 5, clr);
                         }
-                        // The far end face is added only when da reaches the full angle within
-                        // Lib's tolerance.
-                        if(Lib.IsGreaterEqual(da,Math.Abs(totalBow-dh)))
+                        // The far end face goes on the last segment, the one that reaches the full
+                        // angle within Lib's tolerance.
+                        if(Lib.IsGreaterEqual(da + step,Math.Abs(totalBow) + dh))
                         {
                             // back face
                             polyface.AddFaceItem(4, 3, 7, 8, clr);
@@ -416,7 +416,7 @@ namespace lorlarel
                     insert.Transformby(mx);
                   
 
-                    insert.Block = ad.Blocks.FindName(block.Name);
+                    insert.Block = block;
                     en.AddItem(insert);
                 }
             }
@@ -500,9 +500,10 @@ namespace lorlarel
                 else
                 {
                     // Used by the simplified view and by rectMake_short: a sharp box from
-                    // doubles[0] and doubles[1].
+                    // doubles[0] and doubles[1], or from doubles[0] alone for square and round
+                    // sections.
                     offsetX = cs.doubles[0] / 2;
-                    offsetY = cs.doubles[1] / 2;
+                    offsetY = (cs.type == profileTypes.rhsMake_short || cs.type == profileTypes.rhs || cs.type == profileTypes.ThickStepFront || cs.type == profileTypes.ThickStepSide || cs.type == profileTypes.circle || cs.type == profileTypes.circle2) ? offsetX : cs.doubles[1] / 2;
                     roundness = 0;
                 }
 

@@ -92,8 +92,8 @@ namespace lorlarel
             }
 
             // Each tick turns the view by 2 degrees. At 100 ms that is 20 degrees per second, or
-            // 18 seconds per full turn. Timers.Timer raises Elapsed on a thread-pool thread, not
-            // on the UI thread.
+            // 18 seconds per full turn. Timers.Timer raises Elapsed on a thread-pool thread, so
+            // the handlers turn the view on the UI thread through the Dispatcher.
             aTimerL.Elapsed += new ElapsedEventHandler(OnTimedEventLeft);
             aTimerR.Elapsed += new ElapsedEventHandler(OnTimedEventRight);
             aTimerL.Interval = 100;
@@ -113,6 +113,9 @@ namespace lorlarel
             // single Save call that follows.
             Properties.Settings.Default.ThreeDWindowState = WindowState;
             Properties.Settings.Default.Save();
+            // The rotation ends with the window.
+            aTimerL.Dispose();
+            aTimerR.Dispose();
         }
 
         /// <summary>
@@ -588,8 +591,11 @@ namespace lorlarel
             double angle = 2;
             VectorDraw.Geometry.Matrix m = new VectorDraw.Geometry.Matrix();
             m.RotateYMatrix(VectorDraw.Geometry.Globals.DegreesToRadians(-angle));
-            _mw.vd3D.ActiveDocument.World2ViewMatrix = _mw.vd3D.ActiveDocument.World2ViewMatrix * m;
-            _mw.vd3D.ActiveDocument.Redraw(false);
+            Dispatcher.Invoke(() =>
+            {
+                _mw.vd3D.ActiveDocument.World2ViewMatrix = _mw.vd3D.ActiveDocument.World2ViewMatrix * m;
+                _mw.vd3D.ActiveDocument.Redraw(false);
+            });
         }
 
         private void OnTimedEventRight(object source, ElapsedEventArgs e)
@@ -597,8 +603,11 @@ namespace lorlarel
             double angle = 2;
             VectorDraw.Geometry.Matrix m = new VectorDraw.Geometry.Matrix();
             m.RotateYMatrix(VectorDraw.Geometry.Globals.DegreesToRadians(angle));
-            _mw.vd3D.ActiveDocument.World2ViewMatrix = _mw.vd3D.ActiveDocument.World2ViewMatrix * m;
-            _mw.vd3D.ActiveDocument.Redraw(false);
+            Dispatcher.Invoke(() =>
+            {
+                _mw.vd3D.ActiveDocument.World2ViewMatrix = _mw.vd3D.ActiveDocument.World2ViewMatrix * m;
+                _mw.vd3D.ActiveDocument.Redraw(false);
+            });
         }
         /// <summary>
         /// Item 0 of each texture combo box holds the colour picker and materials start at item 1,
@@ -614,6 +623,7 @@ namespace lorlarel
                 _mw.gs.ThreeD.colorSteps = ConvertToDrawingColor(col[0].SelectedColor);
                 _mw.gs.ThreeD.materialSteps = -1;
             }
+            _mw.printViewSettingsModified[15] = true;
             UpdateViewLayout();
         }
 
@@ -626,6 +636,7 @@ namespace lorlarel
                 _mw.gs.ThreeD.colorBeams = ConvertToDrawingColor(col[1].SelectedColor);
                 _mw.gs.ThreeD.materialBeams = -1;
             }
+            _mw.printViewSettingsModified[15] = true;
             UpdateViewLayout();
         }
 
@@ -638,6 +649,7 @@ namespace lorlarel
                 _mw.gs.ThreeD.colorStepMounts = ConvertToDrawingColor(col[2].SelectedColor);
                 _mw.gs.ThreeD.materialStepMounts = -1;
             }
+            _mw.printViewSettingsModified[15] = true;
             UpdateViewLayout();
         }
 
@@ -656,6 +668,7 @@ namespace lorlarel
             {
                 _mw.vd3D.ActiveDocument.ActiveLayOut.BkColorEx = System.Drawing.Color.White;
             }
+            _mw.printViewSettingsModified[15] = true;
 
             UpdateViewLayout();
         }

@@ -44,6 +44,8 @@ namespace lorlarel.Tests
             List<vdFigure> en = doc.ActiveLayOut.Entities.ToList();
             vdPolyline pl = en.OfType<vdPolyline>().Single();
             Assert.Equal("floorplan_shape", pl.Layer.Name);
+            // the block's nested drawing keeps the layers the figures before it are on
+            Assert.Same(doc.Layers.FindName("floorplan_shape"), pl.Layer);
             // closed: back to the first vertex, the arc kept
             Assert.Equal(new[] { "(0 0 0)", "(100 0 0)", "(100 50 0)b0.5", "(0 0 0)" }, pl.VertexList.Select(v => v.ToString()));
             Assert.Equal(VdConstFill.VdFillModeSolid, pl.HatchProperties.FillMode);
@@ -119,6 +121,62 @@ namespace lorlarel.Tests
             Assert.Equal(120, pts.Max(p => p.x), 6);
             Assert.Equal(-30, pts.Min(p => p.z), 6);
             Assert.Equal(30, pts.Max(p => p.z), 6);
+
+            // a step mount is left out when asked
+            v.members.Add(new Member { memType = Member.memTypes.stepmount, name = "mount", length = 100, startVector = new Vec3D(-1, 0, 0), endVector = new Vec3D(1, 0, 0) });
+            v.memberLocations.Add(new MemerLocation { member_ix = 1, title = "m", kj = new tcPoint(0, 100, 0) });
+            new DrawIF3D().DrawAll(ref v, doc, doc.ActiveLayOut.Entities, 0, true, true, true, false);
+            Assert.Equal("0b", ((vdInsert)doc.ActiveLayOut.Entities.Single()).Block.Name);
+        }
+
+        [Fact]
+        public void SimplifiedViewDrawsEachSectionAsABoxOfItsOwnSize()
+        {
+            VolumeData v = new VolumeData();
+            // square and round sections give their size in the first value alone
+            v.crosssections.Add(new CrossSection { type = profileTypes.rhs, doubles = { 50 } });
+            v.crosssections.Add(new CrossSection { type = profileTypes.circle, doubles = { 40 } });
+            v.crosssections.Add(new CrossSection { type = profileTypes.rhsMake_short, doubles = { 60, 5 } });
+            for (int i = 0; i < 3; i++)
+            {
+                v.members.Add(new Member { memType = Member.memTypes.beam, crossSection_ix = i, length = 1000, startVector = new Vec3D(-1, 0, 0), endVector = new Vec3D(1, 0, 0) });
+                v.memberLocations.Add(new MemerLocation { member_ix = i, title = "b" + i, kj = new tcPoint(0, 1000, 0), kr = new tcPoint(-100, 0, 0) });
+            }
+            vdDocument doc = new vdDocument();
+
+            new DrawIF3D().DrawAll(ref v, doc, doc.ActiveLayOut.Entities, 0, true, true, true, true, true);
+
+            double[] sizes = { 50, 40, 60 };
+            List<vdInsert> inserts = doc.ActiveLayOut.Entities.Cast<vdInsert>().ToList();
+            for (int i = 0; i < 3; i++)
+            {
+                List<gPoint> pts = ((vdPolyface)inserts[i].Block.Entities.Single()).VertexList.Select(p => inserts[i].WorldPoint(p)).ToList();
+                Assert.Equal(sizes[i], pts.Max(p => p.x) - pts.Min(p => p.x), 6);
+                Assert.Equal(sizes[i], pts.Max(p => p.z) - pts.Min(p => p.z), 6);
+            }
+        }
+
+        [Fact]
+        public void DrawAll3DSweepsACurvedMemberOverItsWholeProfile()
+        {
+            VolumeData v = new VolumeData();
+            // 100 left of the origin, 300 right of it, 50 high
+            tcPolyline pl = new tcPolyline { closed = true };
+            foreach (tcPoint p in new[] { new tcPoint(-100, 0), new tcPoint(300, 0), new tcPoint(300, 50), new tcPoint(-100, 50) })
+                pl.AddVertex(new tcVertex(p, 0));
+            v.crosssections.Add(new CrossSection { type = profileTypes.polyline, width = 40, pl = pl });
+            // a quarter turn over the 300 right of the origin
+            v.members.Add(new Member { memType = Member.memTypes.beam, bulge = Math.Tan(Math.PI / 8), length = 400 });
+            v.memberLocations.Add(new MemerLocation { title = "c", kj = new tcPoint(0, 1000, 0) });
+            vdDocument doc = new vdDocument();
+
+            new DrawIF3D().DrawAll(ref v, doc, doc.ActiveLayOut.Entities, 0);
+
+            List<vdPolyface> segments = ((vdInsert)doc.ActiveLayOut.Entities.Single()).Block.Entities.Cast<vdPolyface>().ToList();
+            // 1 degree a segment: 90 for the right part and 30 for the 100 left of the origin
+            Assert.Equal(120, segments.Count);
+            // both ends closed, the joints between segments open
+            Assert.Equal(new[] { 5, 4, 5 }, new[] { segments.First(), segments[1], segments.Last() }.Select(s => s.FaceList.Count / 5));
         }
 
         [Fact]
