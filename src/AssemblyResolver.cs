@@ -167,7 +167,7 @@ namespace lorlarel
 									asm = Assembly.LoadFrom(fullDLLPath);
 								}
 							}
-							catch (Exception) { }
+							catch (Exception ex) { Trace.Write(ex, "EXCEPTION"); }
 							
 							if (null != asm)
 							{
@@ -196,7 +196,7 @@ namespace lorlarel
 										asm = Assembly.LoadFrom(fullDLLPath);
 									}
 								}
-								catch (Exception) { }
+								catch (Exception ex) { Trace.Write(ex, "EXCEPTION"); }
  
 								if (null != asm)
 								{

@@ -183,11 +183,12 @@ namespace lorlarel
             }
 
             // Filling clamps actualList and actualEntity to the sizes of the lists. The indexes
-            // are then set again from the values located by key (0 when not found).
+            // are then set again from the values located by key (0 when not found), or stay -1
+            // where filling found the list empty.
             FillDataGrids();
 			actualShape = shapeID;
-			actualList = listID;
-			actualEntity = entityID;
+			actualList = Math.Min(listID, actualList);
+			actualEntity = Math.Min(entityID, actualEntity);
             // A material name that is missing from the catalogue falls back to the first material.
             // This assumes the catalogue has at least one material.
             actualMaterial = catalog.materials.FindIndex(mat => mat.name == materialKey);
@@ -658,10 +659,12 @@ namespace lorlarel
 		{
 			if ((actualCategory > -1) && (actualShape > -1) && (actualList > -1) && (actualEntity > -1))
 			{
-				// The clone is appended to the list titled "user". Find returns null when a shape
-				// has no such list.
+				// The clone is appended to the list titled "user"; a shape with no such list gets
+				// nothing added.
 				Entity entity = catalog.categories[actualCategory].shapes[actualShape].lists[actualList].entities[actualEntity].Clone();
-				catalog.categories[actualCategory].shapes[actualShape].lists.Find(l => l.title == "user").entities.Add(entity);
+				EntityList userList = catalog.categories[actualCategory].shapes[actualShape].lists.Find(l => l.title == "user");
+				if (userList == null) return;
+				userList.entities.Add(entity);
 				// The selection jumps to the last list and its last entity. This points to the new
 				// clone only when the "user" list is the last list of the shape.
 				actualList = catalog.categories[actualCategory].shapes[actualShape].lists.Count - 1;
@@ -1182,8 +1185,8 @@ namespace lorlarel
 
 				block.entities.AddPolyline(pline.vertexlist, 1, 1, "", null, System.Drawing.Color.LightSteelBlue, null);
 
-                //dimensione d2
-                dim = new tcDimension(new tcPoint(-s / 2, -yh, 0), new tcPoint(s / 2, -yh, 0), 7, factor, 0, 0, "", "d2",System.Drawing.Color.Blue);
+                //dimensione d2: the web, r thick
+                dim = new tcDimension(new tcPoint(-r / 2, -yh, 0), new tcPoint(r / 2, -yh, 0), 7, factor, 0, 0, "", "d2",System.Drawing.Color.Blue);
                 dim.appearance = dimapp;
                 block.entities.dimensions.Add(dim);
 			}
@@ -1307,6 +1310,14 @@ namespace lorlarel
 			Entity entity = catalog.categories[actualCategory].shapes[actualShape].lists[actualList].entities[actualEntity];
 			
 			string value = ((System.Windows.Controls.TextBox)e.EditingElement).Text;
+			// Rows from 2 on hold numbers: text that is not one leaves the entity as it was, and
+			// the refresh shows its values again.
+			double number;
+			if (index >= 2 && !Double.TryParse(value, out number))
+			{
+				datagridList_SelectionChanged(null, null);
+				return;
+			}
 			int type = entity.type;
 			switch (type)
 			{

@@ -123,7 +123,7 @@ namespace lorlarel
             labelLogoPath.Content = Properties.Resources.loc01371;
 
             datagridtextcolumnNormalwidth.Header = Properties.Resources.loc01373;
-            datagridtextcolumnName.Header = Properties.Resources.loc01374;
+            datagridtextcolumnWidth.Header = Properties.Resources.loc01374;
             datagridtextcolumnNormalheight.Header = Properties.Resources.loc01375;
             datagridtextcolumnHeight.Header = Properties.Resources.loc01376;
             datagridtextcolumnPurpose.Header = Properties.Resources.loc01377;
@@ -444,14 +444,23 @@ namespace lorlarel
 
         private void buttonPresetDelete_Click(object sender, RoutedEventArgs e)
         {
-            setIF.printSets.RemoveAt(setIF.printSets.Count - 1);
+            // the chosen preset goes; the last one left stays
+            if(setIF.printSets.Count < 2)     return;
+            setIF.printSets.RemoveAt(setIF.actualPrintSet_ix);
             setIF.actualPrintSet_ix = 0;
             UpdateMyControls();
         }
 
         private void buttonPaperDelete_Click(object sender, RoutedEventArgs e)
         {
-            setIF.papers.RemoveAt(setIF.papers.Count - 1);
+            // the chosen paper goes, unless it is one of the five DIN papers; presets on a later
+            // paper keep theirs, those on the deleted one get the first
+            int paper_ix = setIF.printSets[setIF.actualPrintSet_ix].actualPaper_ix;
+            if(paper_ix < 5)     return;
+            setIF.papers.RemoveAt(paper_ix);
+            foreach(PrintSet set in setIF.printSets){
+                if(set.actualPaper_ix >= paper_ix) set.actualPaper_ix = set.actualPaper_ix == paper_ix ? 0 : set.actualPaper_ix - 1;
+            }
             setIF.printSets[setIF.actualPrintSet_ix].actualPaper_ix = 0;
             UpdateMyControls();
         }
@@ -544,7 +553,8 @@ namespace lorlarel
         {
             if(on_init)     return;
 
-            setIF.papers[setIF.printSets[setIF.actualPrintSet_ix].actualPaper_ix].paperHeight = Convert.ToDouble(textboxPresetPaperHeight.Text);
+            double value;
+            if(Double.TryParse(textboxPresetPaperHeight.Text, out value))     setIF.papers[setIF.printSets[setIF.actualPrintSet_ix].actualPaper_ix].paperHeight = value;
             UpdateMyControls();
         }
 
@@ -552,7 +562,8 @@ namespace lorlarel
         {
             if(on_init)     return;
 
-            setIF.papers[setIF.printSets[setIF.actualPrintSet_ix].actualPaper_ix].paperWidth = Convert.ToDouble(textboxPresetPaperWidth.Text);
+            double value;
+            if(Double.TryParse(textboxPresetPaperWidth.Text, out value))     setIF.papers[setIF.printSets[setIF.actualPrintSet_ix].actualPaper_ix].paperWidth = value;
             UpdateMyControls();
         }
 
@@ -560,7 +571,8 @@ namespace lorlarel
         {
             if(on_init)     return;
 
-            setIF.printSets[setIF.actualPrintSet_ix].leftMargin = Convert.ToDouble(textboxPresetMarginLeft.Text);
+            double value;
+            if(Double.TryParse(textboxPresetMarginLeft.Text, out value))     setIF.printSets[setIF.actualPrintSet_ix].leftMargin = value;
             UpdateMyControls();
         }
 
@@ -568,7 +580,8 @@ namespace lorlarel
         {
             if(on_init)     return;
 
-            setIF.printSets[setIF.actualPrintSet_ix].rightMargin = Convert.ToDouble(textboxPresetMarginRight.Text);
+            double value;
+            if(Double.TryParse(textboxPresetMarginRight.Text, out value))     setIF.printSets[setIF.actualPrintSet_ix].rightMargin = value;
             UpdateMyControls();
         }
 
@@ -576,7 +589,8 @@ namespace lorlarel
         {
             if(on_init)     return;
 
-            setIF.printSets[setIF.actualPrintSet_ix].topMargin = Convert.ToDouble(textboxPresetMarginTop.Text);
+            double value;
+            if(Double.TryParse(textboxPresetMarginTop.Text, out value))     setIF.printSets[setIF.actualPrintSet_ix].topMargin = value;
             UpdateMyControls();
         }
 
@@ -584,7 +598,8 @@ namespace lorlarel
         {
             if(on_init)     return;
 
-            setIF.printSets[setIF.actualPrintSet_ix].bottomMargin = Convert.ToDouble(textboxPresetMarginBottom.Text);
+            double value;
+            if(Double.TryParse(textboxPresetMarginBottom.Text, out value))     setIF.printSets[setIF.actualPrintSet_ix].bottomMargin = value;
             UpdateMyControls();
         }
 
@@ -733,7 +748,8 @@ namespace lorlarel
         {
             if(on_init)     return;
 
-            setIF.logo.scale = Convert.ToDouble(textboxLogoScale.Text);
+            double value;
+            if(Double.TryParse(textboxLogoScale.Text, out value))     setIF.logo.scale = value;
             UpdateMyControls();
         }
 
@@ -751,7 +767,12 @@ namespace lorlarel
 
         private void LoadLogo()
         {
-            setIF.logo.bmp = new System.Drawing.Bitmap(setIF.logo.path);
+            System.Drawing.Bitmap previous = setIF.logo.bmp;
+            // a copy, so the file is not kept open
+            using(System.Drawing.Bitmap file = new System.Drawing.Bitmap(setIF.logo.path)){
+                setIF.logo.bmp = new System.Drawing.Bitmap(file);
+            }
+            if(previous != null)     previous.Dispose();
             int width = setIF.logo.bmp.Width;
             int height = setIF.logo.bmp.Height;
             setIF.logo.scale = 1.0;
@@ -768,8 +789,11 @@ namespace lorlarel
             // Get the selected file name and load the logo
             if (result == true)
             {
+                string previousPath = setIF.logo.path;
                 setIF.logo.path = dlg.FileName;
-                LoadLogo();
+                // a file that is no image keeps the logo as it was
+                try { LoadLogo(); }
+                catch (ArgumentException) { setIF.logo.path = previousPath; }
             }
       
         }
@@ -783,12 +807,14 @@ namespace lorlarel
 
         private void textboxAdminHeight_LostFocus(object sender, RoutedEventArgs e)
         {
-            adminSettings.appHeight = Convert.ToInt32(textboxAdminHeight.Text);
+            int value;
+            if(Int32.TryParse(textboxAdminHeight.Text, out value))     adminSettings.appHeight = value;
         }
 
         private void textboxAdminWidth_LostFocus(object sender, RoutedEventArgs e)
         {
-            adminSettings.appWidth = Convert.ToInt32(textboxAdminWidth.Text);
+            int value;
+            if(Int32.TryParse(textboxAdminWidth.Text, out value))     adminSettings.appWidth = value;
         }
 
         private void checkboxAdminUse_Click(object sender, RoutedEventArgs e)

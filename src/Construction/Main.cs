@@ -20,7 +20,7 @@ namespace Construction
 
         // the settings' defaults (GeneralSettings) until UpdateColors
         private Color colLandings = Color.LightBlue, colCeilings = Color.LightGray, colCeilingsLikeLandings = Color.Plum;
-        private Color colRectangleSteps = Color.LightYellow, colBalancedSteps = Color.LightSalmon, colCornerSteps = Color.FromArgb(0, 255, 128, 128);
+        private Color colRectangleSteps = Color.LightYellow, colBalancedSteps = Color.LightSalmon, colCornerSteps = Color.FromArgb(255, 255, 128, 128);
         private Color colArrowsBalancing = Color.Red, colArrowsLandings = Color.Blue, colBackground = Color.White;
         private Color colColumns = Color.LightSteelBlue, colConnectionBeams = Color.LightSteelBlue;
 
