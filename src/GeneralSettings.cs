@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows;
 using System.Drawing;
@@ -436,8 +438,7 @@ namespace lorlarel
             this.colorCeilingsLikeLandings = System.Drawing.Color.Plum;
             this.colorRectangleSteps = System.Drawing.Color.LightYellow;
             this.colorBalancedSteps = System.Drawing.Color.LightSalmon;
-            // Alpha 0 makes this colour fully transparent, unlike the other area colours.
-            this.colorCornerSteps = System.Drawing.Color.FromArgb(0, 255, 128, 128);
+            this.colorCornerSteps = System.Drawing.Color.FromArgb(255, 255, 128, 128);
             this.colorArrowsBalancing = System.Drawing.Color.Red;
             this.colorArrowsLandings = System.Drawing.Color.Blue;
             this.colorBackground = System.Drawing.Color.White;
@@ -573,7 +574,7 @@ namespace lorlarel
             this.layers.Add(new tcLayer("Grundriss Bemassung", "floorplan_dimensions", "floorplan_dimensions", System.Drawing.Color.Black, System.Drawing.Color.Black, this.PW25, true));
             this.layers.Add(new tcLayer("Grundriss Umriss", "floorplan_shape", "floorplan_shape", System.Drawing.Color.Black, System.Drawing.Color.LightYellow, this.PW35, true));
             this.layers.Add(new tcLayer("Grundriss Holme", "floorplan_beams", "floorplan_beams", System.Drawing.Color.Blue, System.Drawing.Color.LightBlue, this.PW25, true));
-            this.layers.Add(new tcLayer("Grundriss Holme", "floorplan_stepmounts", "floorplan_stepmounts", System.Drawing.Color.Green, System.Drawing.Color.LightGreen, this.PW25, true));
+            this.layers.Add(new tcLayer("Grundriss Stufenauflagen", "floorplan_stepmounts", "floorplan_stepmounts", System.Drawing.Color.Green, System.Drawing.Color.LightGreen, this.PW25, true));
             this.layers.Add(new tcLayer("Grundriss Lauflinie", "floorplan_walkingline", "floorplan_walkingline", System.Drawing.Color.Black, System.Drawing.Color.Black, this.PW25, true));
             this.layers.Add(new tcLayer("Gundriss Positionsnummern", "floorplan_positionnumbers", "floorplan_positionnumbers", System.Drawing.Color.Black, System.Drawing.Color.Black, this.PW25, true));
             this.layers.Add(new tcLayer("Stufen Kontur", "steps_contur", "steps_contur", System.Drawing.Color.Blue, System.Drawing.Color.LightBlue,this.PW50, true));
@@ -645,4 +646,32 @@ namespace lorlarel
             return tmp_generalSettings;
         }
     }//GeneralSettings Class
+
+    /// <summary>
+    /// Lets the settings file be read back only as the types a GeneralSettings is made of (its
+    /// fields, theirs and so on); any other type in the file stops the reading.
+    /// </summary>
+    public class GeneralSettingsBinder : SerializationBinder
+    {
+        static readonly HashSet<Type> settingsTypes = new HashSet<Type>();
+
+        static GeneralSettingsBinder() { AddType(typeof(GeneralSettings)); }
+
+        static void AddType(Type type)
+        {
+            if (type == null || !settingsTypes.Add(type)) return;
+            AddType(type.GetElementType());
+            foreach (Type argument in type.GetGenericArguments()) AddType(argument);
+            for (Type t = type; t != null; t = t.BaseType)
+                foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!field.IsNotSerialized) AddType(field.FieldType);
+        }
+
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type type = Type.GetType(typeName + ", " + assemblyName);
+            if (type == null || !settingsTypes.Contains(type)) throw new SerializationException("not a settings type: " + typeName);
+            return type;
+        }
+    }
 }//namespace

@@ -65,17 +65,20 @@ namespace lorlarel
                 value = parts[1];
             else
                 value = parts[0];
-            // Convert.ToInt32 throws on text that is not a whole number, such as "" or "1:x".
-            gs.stepmounts.scale = Convert.ToInt32(value);
+            // Text that is not a whole number, such as "" or "1:x", leaves the scale as it was.
+            int scale;
+            if (!Int32.TryParse(value, out scale)) return;
+            gs.stepmounts.scale = scale;
             printViewSettingsModified[11] = true;
             UpdateViewLayout(true, true);
         }
 
         private void textboxStepmountsScale_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            // Return and Tab apply the scale at once instead of waiting for focus to leave. The
-            // sender is passed as null because the handler reads the text box directly.
-            if (e.Key == Key.Return || e.Key == Key.Tab)
+            // Return applies the scale at once instead of waiting for focus to leave; Tab leaves
+            // the box, and LostFocus applies it then. The sender is passed as null because the
+            // handler reads the text box directly.
+            if (e.Key == Key.Return)
                 textboxStepmountsScale_LostFocus(null, null);
         }
 
@@ -192,14 +195,16 @@ namespace lorlarel
                 value = parts[1];
             else
                 value = parts[0];
-            gs.beams.scale = Convert.ToInt32(value);
+            int scale;
+            if (!Int32.TryParse(value, out scale)) return;
+            gs.beams.scale = scale;
             UpdateViewLayout(true, true);
             printViewSettingsModified[10] = true;
         }
 
         private void textboxBeamsScale_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Return || e.Key == Key.Tab)
+            if (e.Key == Key.Return)
                 textboxBeamsScale_LostFocus(null, null);
         }
 

@@ -26,12 +26,14 @@ namespace lorlarel
         private void menuitemOpen_Click(object sender, RoutedEventArgs e)
         {
             // The prompt is offered only when the project has more than one entry in
-            // project_clone; Cancel is treated like No and the open dialog still appears.
+            // project_clone; Cancel keeps the current project and opens nothing.
             if (tcs.project_clone.Count > 1)
             {
                 var res = System.Windows.MessageBox.Show(Properties.Resources.loc00123, Properties.Resources.loc00124, MessageBoxButton.YesNoCancel);
                 if (res == MessageBoxResult.Yes)
                     menuitemSave_Click(null, null);
+                else if (res == MessageBoxResult.Cancel)
+                    return;
             }
 
             OpenFileDialog opfd = new OpenFileDialog();
@@ -608,12 +610,15 @@ namespace lorlarel
             if ((returnText = megareader.ReadLine()) != null)
             {
                 // The first line is expected to start with a quote; the path is the text between
-                // that quote and the next one. Example: "C:\Mega\" yields C:\Mega\. With no second
-                // quote, IndexOf returns -1 and Substring throws, leaving the reader open.
-                cuttextat = returnText.IndexOf("\"", 1);
-                returnPath = returnText.Substring(1, cuttextat - 1);
-                megareader.Close();
-                return true;
+                // that quote and the next one. Example: "C:\Mega\" yields C:\Mega\. A line with no
+                // second quote returns false.
+                cuttextat = returnText.Length > 1 ? returnText.IndexOf("\"", 1) : -1;
+                if (cuttextat > 0)
+                {
+                    returnPath = returnText.Substring(1, cuttextat - 1);
+                    megareader.Close();
+                    return true;
+                }
             }
             megareader.Close();
             return false;

@@ -303,7 +303,7 @@ namespace lorlarel
 
         private void columnFoundation_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Return || e.Key == Key.Tab)
+            if (e.Key == Key.Return)
             {
                 columnFoundation_LostFocus(null, null);
             }
@@ -358,7 +358,7 @@ namespace lorlarel
 
         private void textBoxLastStepThickness_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Return || e.Key == Key.Tab)
+            if (e.Key == Key.Return)
             {
                 textBoxLastStepThickness_LostFocus(null, null);
             }

@@ -633,6 +633,7 @@ namespace lorlarel {
                     }
                     catch (Exception)
                     {
+                        MessageBox.Show(string.Format("Could not open file {0}", filePath));
                     }
   
                 }
@@ -651,7 +652,7 @@ namespace lorlarel {
                     win.Left = Settings.Default.ThreeDWindowLocation.X;
                     win.Top = Settings.Default.ThreeDWindowLocation.Y;
                 }
-                if (Settings.Default.AppWindowSize != null) {
+                if (Settings.Default.ThreeDWindowSize != null) {
                     win.Width = Settings.Default.ThreeDWindowSize.Width;
                     win.Height = Settings.Default.ThreeDWindowSize.Height;
                 }

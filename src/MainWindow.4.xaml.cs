@@ -179,28 +179,34 @@ namespace lorlarel
             String settingsFilename = System.IO.Path.Combine(AppInfos.PathToProgramData, "settings.xml");
             try
             {
-                FileStream settingsFilestream = new FileStream(settingsFilename, FileMode.Open);
-                BinaryFormatter BF = new BinaryFormatter();
-                set = (GeneralSettings)BF.Deserialize(settingsFilestream);
-                settingsFilestream.Close();
+                using (FileStream settingsFilestream = new FileStream(settingsFilename, FileMode.Open))
+                {
+                    BinaryFormatter BF = new BinaryFormatter();
+                    // the file lies in a folder other users can write: only settings types are read
+                    BF.Binder = new GeneralSettingsBinder();
+                    set = (GeneralSettings)BF.Deserialize(settingsFilestream);
+                    settingsFilestream.Close();
+                }
             }
             catch
             {
                 set = new GeneralSettings();
-                SaveGeneralSettings(set);
+                // defaults that cannot be written are still used
+                try { SaveGeneralSettings(set); } catch { }
             }
         }
+        /// <summary>
+        /// A settings file that cannot be written throws, so the callers keep their modified flags.
+        /// </summary>
         public void SaveGeneralSettings(GeneralSettings set)
         {
             string settingsFilename = System.IO.Path.Combine(AppInfos.PathToProgramData, "settings.xml");
-            try
+            using (FileStream settingsFilestream = new FileStream(settingsFilename, FileMode.Create))
             {
-                FileStream settingsFilestream = new FileStream(settingsFilename, FileMode.Create);
                 BinaryFormatter BF = new BinaryFormatter();
                 BF.Serialize(settingsFilestream, set);
                 settingsFilestream.Close();
             }
-            catch { }
         }
 
         public void GetDataForTitle(ref SuppliesDatabase.Entity ent)

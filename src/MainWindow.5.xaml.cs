@@ -172,10 +172,12 @@ namespace lorlarel
                 // The icon is fetched by name from the project resources as a System.Drawing.Icon.
                 System.Drawing.Icon icon = (System.Drawing.Icon)global::lorlarel.Properties.Resources.ResourceManager.GetObject(iconName);
 
-                // The Icon is written to a stream so WPF's IconBitmapDecoder can read it.
-                // BitmapCacheOption.OnLoad makes the decoder read the data when it is constructed.
+                // The Icon is written to a stream so WPF's IconBitmapDecoder can read it from its
+                // start. BitmapCacheOption.OnLoad makes the decoder read the data when it is
+                // constructed.
                 MemoryStream iconStream = new MemoryStream();
                 icon.Save(iconStream);
+                iconStream.Position = 0;
                 IconBitmapDecoder decoder = new IconBitmapDecoder(iconStream, BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
 
                 System.Windows.Controls.Image image = new System.Windows.Controls.Image();
@@ -586,6 +588,20 @@ namespace lorlarel
                         pl.Update();
                     }
                 }
+                #endregion
+
+                #region type steps
+
+                else if (mouse_obj_tmp.type == DrawingLib.MouseObject.mouseType.Step || mouse_obj_tmp.type == DrawingLib.MouseObject.mouseType.Step2)
+                {
+                    // Steps are drawn with the layer's pen.
+                    VectorDraw.Professional.vdFigures.vdPolyline pl = (vdPolyline)last;
+                    pl.HatchProperties.FillColor.SystemColor = mouse_obj_tmp.normalColor;
+                    pl.HatchProperties.FillColor.AlphaBlending = mouse_obj_tmp.Solid2dTransparency;
+                    pl.PenColor.ByLayer = true;
+                    pl.Update();
+                }
+
                 #endregion
 
                 // Invalidate redraws the restored figure. Clearing last ends the tracking, so the

@@ -218,9 +218,10 @@ namespace lorlarel
 
         private void textboxDate_LostFocus(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime throws on text it cannot parse, and then the project data is not
-            // updated.
-            localProjectData.date = Convert.ToDateTime(((TextBox)sender).Text);
+            // Text that is not a date leaves the project data as it was.
+            DateTime date;
+            if (!DateTime.TryParse(((TextBox)sender).Text, out date)) return;
+            localProjectData.date = date;
             tcs.SetProjectData(localProjectData);
         }
 
@@ -542,11 +543,11 @@ namespace lorlarel
 
         private void textboxStartDirection_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Enter || e.Key == Key.Tab)
+            if (e.Key == Key.Enter)
             {
-                // Enter and Tab commit at once through the LostFocus handler, passing null sender
-                // and args. That handler reads the textbox field directly, so the nulls do no
-                // harm.
+                // Enter commits at once through the LostFocus handler, passing null sender and
+                // args; Tab leaves the box, which commits it. That handler reads the textbox field
+                // directly, so the nulls do no harm.
                 textboxStartDirection_LostFocus(null, null);
             }
         }
@@ -735,7 +736,7 @@ namespace lorlarel
 
         private void textboxOverlap_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Enter || e.Key == Key.Tab)
+            if (e.Key == Key.Enter)
             {
                 textboxOverlap_LostFocus(null, null);
             }

@@ -407,12 +407,13 @@ namespace lorlarel
             UpdateViewLayout();
         }
         /// <summary>
-        /// Return and Tab commit the value straight away through the LostFocus handler. Null
-        /// arguments are passed, and that handler does not read them.
+        /// Return commits the value straight away through the LostFocus handler; Tab leaves the
+        /// box, and LostFocus commits it then. Null arguments are passed, and that handler does
+        /// not read them.
         /// </summary>
         private void textboxStepThickness_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Return || e.Key == Key.Tab)
+            if (e.Key == Key.Return)
             {
                 textboxStepThickness_LostFocus(null, null);
             }
@@ -651,11 +652,14 @@ namespace lorlarel
             vdLoc.ActiveDocument.CommandAction.CmdErase("USER");
             vdLoc.ActiveDocument.Redraw(true);
 
-            // Unlike adding a dimension, this reactivation does not check protectionReadOnly.
-            for (int i = 0; i < con.d.mouseObjects.Count; i++)
+            // As after adding a dimension, the mouse objects stay inactive in read-only protection.
+            if (!protectionReadOnly)
             {
-                if (con.d.mouseObjects[i].type == MouseObject.mouseType.mtClick || con.d.mouseObjects[i].type == MouseObject.mouseType.mtText) { con.d.mouseObjects[i].active = true; }
-                else { con.d.mouseObjects[i].active = false; }
+                for (int i = 0; i < con.d.mouseObjects.Count; i++)
+                {
+                    if (con.d.mouseObjects[i].type == MouseObject.mouseType.mtClick || con.d.mouseObjects[i].type == MouseObject.mouseType.mtText) { con.d.mouseObjects[i].active = true; }
+                    else { con.d.mouseObjects[i].active = false; }
+                }
             }
         }
         /// <summary>

@@ -1000,7 +1000,9 @@ namespace lorlarel
                 letter = array[0];
             }
 
-            gs.floorplan.scale = Convert.ToInt32(letter);
+            int scale;
+            if (!Int32.TryParse(letter, out scale)) return;
+            gs.floorplan.scale = scale;
 
             printViewSettingsModified[8] = true;
 
@@ -1009,9 +1011,9 @@ namespace lorlarel
 
         private void textboxFloorplanScale_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            // Return and Tab apply the typed scale at once, through the same code as leaving the
-            // field.
-            if (e.Key == Key.Return || e.Key == Key.Tab) textboxFloorplanScale_LostFocus(null, null);
+            // Return applies the typed scale at once, through the same code as leaving the field;
+            // Tab leaves it.
+            if (e.Key == Key.Return) textboxFloorplanScale_LostFocus(null, null);
         }
 
         /// <summary>
@@ -1163,7 +1165,9 @@ namespace lorlarel
                 letter = array[0];
             }
 
-            gs.steps.scale = Convert.ToInt32(letter);
+            int scale;
+            if (!Int32.TryParse(letter, out scale)) return;
+            gs.steps.scale = scale;
 
             printViewSettingsModified[9] = true;
 
@@ -1172,7 +1176,7 @@ namespace lorlarel
 
         private void textboxStepsScale_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            if (e.Key == Key.Return || e.Key == Key.Tab) textboxStepsScale_LostFocus(null, null);
+            if (e.Key == Key.Return) textboxStepsScale_LostFocus(null, null);
         }
 
         /// <summary>

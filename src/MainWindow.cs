@@ -616,23 +616,29 @@ namespace lorlarel
 		/// <summary>
 		/// Each tick turns the view a further 2 degrees about Y on top of the current matrix, so
 		/// the rotation keeps adding up until it is stopped. System.Timers raises Elapsed on a pool
-		/// thread, not the UI thread.
+		/// thread, so the view is turned on the UI thread through the Dispatcher.
 		/// </summary>
 		private void OnTimedEventLeft(Object source, ElapsedEventArgs e)
 		{
 			double a = 2;
 			VectorDraw.Geometry.Matrix m = new VectorDraw.Geometry.Matrix();
 			m.RotateYMatrix(Globals.DegreesToRadians(-a));
-			vd3D.ActiveDocument.World2ViewMatrix *= m;
-			vd3D.ActiveDocument.Redraw(false);
+			Dispatcher.Invoke(() =>
+			{
+				vd3D.ActiveDocument.World2ViewMatrix *= m;
+				vd3D.ActiveDocument.Redraw(false);
+			});
 		}
 		private void OnTimedEventRight(Object source, ElapsedEventArgs e)
 		{
 			double a = 2;
 			VectorDraw.Geometry.Matrix m = new VectorDraw.Geometry.Matrix();
 			m.RotateYMatrix(Globals.DegreesToRadians(a));
-			vd3D.ActiveDocument.World2ViewMatrix *= m;
-			vd3D.ActiveDocument.Redraw(false);
+			Dispatcher.Invoke(() =>
+			{
+				vd3D.ActiveDocument.World2ViewMatrix *= m;
+				vd3D.ActiveDocument.Redraw(false);
+			});
 		}
 		private void buttonTake2D_Click(object sender, RoutedEventArgs e)
 		{
