@@ -10,7 +10,7 @@ namespace lorlarel.Tests
 {
     public class ConstructionTests
     {
-        // as MainWindow.11 buttonTypeOneTurnBalanced_Click builds it
+        // as MainWindow.Menu buttonTypeOneTurnBalanced_Click builds it
         private static StairLib.Main OneTurnBalanced()
         {
             StairLib.Main tcs = new StairLib.Main();
@@ -21,7 +21,7 @@ namespace lorlarel.Tests
             return tcs;
         }
 
-        // as MainWindow.11 buttonTypeOneTurnLanding_Click builds it (left turn)
+        // as MainWindow.Menu buttonTypeOneTurnLanding_Click builds it (left turn)
         private static StairLib.Main OneTurnLanding()
         {
             StairLib.Main tcs = new StairLib.Main();
@@ -77,7 +77,7 @@ namespace lorlarel.Tests
         {
             StairLib.Main tcs = OneTurnLanding();
             tcs.SetStairConstructionType(1);
-            // MainWindow.13 activateColumns_Click, then switchColumnPosition's cycle (MainWindow.6)
+            // MainWindow.DrawingAndTools activateColumns_Click, then switchColumnPosition's cycle (MainWindow.MouseDown)
             Column col = new Column(tcs.GetProfileBeams(-1, -1), PositionType.ColumnAndreaAndFinalLanding);
             tcs.GetStair().columns.Add(col);
             Segment landing = tcs.GetStair().shape.segments[1];
@@ -109,7 +109,7 @@ namespace lorlarel.Tests
             Construction.Main con = new Construction.Main();
             con.Redraw(tcs);
             int states = tcs.GetUndoRedoStackCount();
-            // MainWindow.6 togglebuttonStep0: a click on the landing's segment handle
+            // MainWindow.MouseDown togglebuttonStep0: a click on the landing's segment handle
             MouseObject m = con.d.mouseObjects.Single(o => o.type == MouseObject.mouseType.mmcDimension && o.seg == 1);
             tcs.SetProfileSteps(m.fli, new StairLib.Main.profile { type = VolumeLib.profileTypes.step_aux });
             Assert.Equal(states, tcs.GetUndoRedoStackCount());

@@ -227,7 +227,7 @@ namespace lorlarel.Tests
             tcs.AddSegmentStraight();
             tcs.AddSegmentLandingLeft(1);
             tcs.AddSegmentStraight();
-            // MainWindow.6: a click on step 2 of flight 1, the dialog answers 10°
+            // MainWindow.MouseDown: a click on step 2 of flight 1, the dialog answers 10°
             double memory = 0;
             Assert.True(tcs.ReceiveDimensions(1, Main.reservedSegSteps, "2", 0, 10, ref memory, false, false, true));
             Assert.Equal(10, tcs.GetDimensionValue(1, Main.reservedSegSteps, "2"));

@@ -10,9 +10,10 @@ namespace Construction
 {
     /// <summary>
     /// The construction view's drawing: the plan of the project's stairs as StairLib computed them,
-    /// the current stair in full with the handles the window switches (MainWindow.3), highlights
-    /// (MainWindow.5) and acts on (MainWindow.6). Each handle is the mouseObject of its figure and
-    /// is listed in d.mouseObjects; DrawIF gives it the Id of the figure it draws.
+    /// the current stair in full with the handles the window switches (MainWindow.UpdateViewLayout),
+    /// highlights (MainWindow.TreeAndHover) and acts on (MainWindow.MouseDown). Each handle is the
+    /// mouseObject of its figure and is listed in d.mouseObjects; DrawIF gives it the Id of the
+    /// figure it draws.
     /// </summary>
     public class Main
     {

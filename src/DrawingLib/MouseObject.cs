@@ -9,12 +9,12 @@ namespace DrawingLib
     [Serializable]
     public class MouseObject
     {
-        // One set of bits for the hover (MainWindow.5), click (MainWindow.6) and mode (MainWindow.3)
-        // code. Names that the files test on the same kind of figure share a value: 1 the value
-        // dimensions (clicked into the input dialog, switched off when read-only), 2 the segment
-        // handles of the corner tools, 16 the leaders, 32 the corner steps, 64 the steps of the
-        // rotate/support/equal-steps tools, 128 the beam corners, 512 the columns, 1024/2048 the
-        // stair/landing supports, 4096 the connection beams.
+        // One set of bits for the hover (MainWindow.TreeAndHover), click (MainWindow.MouseDown) and
+        // mode (MainWindow.UpdateViewLayout) code. Names that the files test on the same kind of
+        // figure share a value: 1 the value dimensions (clicked into the input dialog, switched off
+        // when read-only), 2 the segment handles of the corner tools, 16 the leaders, 32 the corner
+        // steps, 64 the steps of the rotate/support/equal-steps tools, 128 the beam corners, 512 the
+        // columns, 1024/2048 the stair/landing supports, 4096 the connection beams.
         [Flags]
         public enum mouseType
         {
