@@ -45,7 +45,7 @@ namespace lorlarel.Detailing
         /// </summary>
         private List<Kind> Kinds(VolumeData vd)
         {
-            PrintViewSettings1.PrintViewPartslist o = ds.partslist;
+            PrintViewSettings.PrintViewPartslist o = ds.partslist;
             List<Kind> kinds = new List<Kind>();
             for (int i = 0; vd != null && i < vd.members.Count; i++)
             {

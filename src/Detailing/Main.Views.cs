@@ -30,7 +30,7 @@ namespace lorlarel.Detailing
         /// </summary>
         private List<Drawing> ProjectDataPages(int constructionType, Stair s, double sc)
         {
-            PrintViewSettings1.PrintViewProjectdata o = ds.projectdata;
+            PrintViewSettings.PrintViewProjectdata o = ds.projectdata;
             List<string[]> rows = new List<string[]>();
             if (o.projectData)
             {
@@ -98,7 +98,7 @@ namespace lorlarel.Detailing
         private Drawing FloorPlan(Stair s, VolumeData vd, double sc)
         {
             Drawing d = new Drawing();
-            PrintViewSettings1.PrintViewFloorplan o = ds.floorplan;
+            PrintViewSettings.PrintViewFloorplan o = ds.floorplan;
             if (s == null) return d;
             List<Step> steps = s.sections.steps;
             if (o.showSteps) foreach (Step st in steps) d.AddPolyline(V(st.outline), 1, 1, "floorplan_shape", null, Color.Empty);

@@ -17,7 +17,7 @@ namespace lorlarel.Detailing
     /// </summary>
     public partial class Main
     {
-        public PrintViewSettings1 ds = new PrintViewSettings1();
+        public PrintViewSettings ds = new PrintViewSettings();
         // the pages of the last DrawPrintView, counted from 1 (drawings[0] is unused)
         public List<Drawing> drawings = new List<Drawing> { new Drawing() };
         // the names of the export drawing's groups, in the order of its single files
@@ -115,32 +115,32 @@ namespace lorlarel.Detailing
 
         public void UpdatePrintViewProjectdata(bool projectData, bool stairData, bool normCheck, int normType)
         {
-            ds.projectdata = new PrintViewSettings1.PrintViewProjectdata { projectData = projectData, stairData = stairData, normCheck = normCheck, normType = normType };
+            ds.projectdata = new PrintViewSettings.PrintViewProjectdata { projectData = projectData, stairData = stairData, normCheck = normCheck, normType = normType };
         }
 
         public void UpdatePrintViewFloorplan(int scale, bool std, bool user, bool stepLengths, bool beamLengths, bool showSteps, bool showBeams, bool showStepmounts, bool showPositionNumbers)
         {
-            ds.floorplan = new PrintViewSettings1.PrintViewFloorplan { scale = scale, standardDimension = std, userDimension = user, stepLengths = stepLengths, beamLengths = beamLengths, showSteps = showSteps, showBeams = showBeams, showStepmounts = showStepmounts, positionNumbers = showPositionNumbers, layout = ds.floorplan.layout };
+            ds.floorplan = new PrintViewSettings.PrintViewFloorplan { scale = scale, standardDimension = std, userDimension = user, stepLengths = stepLengths, beamLengths = beamLengths, showSteps = showSteps, showBeams = showBeams, showStepmounts = showStepmounts, positionNumbers = showPositionNumbers, layout = ds.floorplan.layout };
         }
 
         public void UpdatePrintViewSteps(bool single, int scale, bool std, bool user, bool positionNumbers)
         {
-            ds.steps = new PrintViewSettings1.PrintViewSteps { single = single, scale = scale, standardDimension = std, userDimension = user, positionNumbers = positionNumbers };
+            ds.steps = new PrintViewSettings.PrintViewSteps { single = single, scale = scale, standardDimension = std, userDimension = user, positionNumbers = positionNumbers };
         }
 
         public void UpdatePrintViewBeams(int orientation, bool single, int scale, bool standardDim, bool stepDim, bool userDim, bool positionNumbers)
         {
-            ds.beams = new PrintViewSettings1.PrintViewBeams { orientation = orientation, single = single, scale = scale, standardDimension = standardDim, stepDimension = stepDim, userDimension = userDim, positionNumbers = positionNumbers };
+            ds.beams = new PrintViewSettings.PrintViewBeams { orientation = orientation, single = single, scale = scale, standardDimension = standardDim, stepDimension = stepDim, userDimension = userDim, positionNumbers = positionNumbers };
         }
 
         public void UpdatePrintViewStepmounts(int scale, bool std, bool user, bool positionNumbers)
         {
-            ds.stepmounts = new PrintViewSettings1.PrintViewStepmounts { scale = scale, standardDimension = std, userDimension = user, positionNumbers = positionNumbers };
+            ds.stepmounts = new PrintViewSettings.PrintViewStepmounts { scale = scale, standardDimension = std, userDimension = user, positionNumbers = positionNumbers };
         }
 
         public void UpdatePrintViewPartslist(int sort, int precision, int length, int cut)
         {
-            ds.partslist = new PrintViewSettings1.PrintViewPartslist { sort = sort, precision = precision, length = length, cut = cut };
+            ds.partslist = new PrintViewSettings.PrintViewPartslist { sort = sort, precision = precision, length = length, cut = cut };
         }
         #endregion
 
@@ -195,7 +195,7 @@ namespace lorlarel.Detailing
         // left, bottom, right, top of the space for the drawing: inside the margins above the title block, paper mm
         private double[] Area()
         {
-            PrintViewSettings1.PrintViewGeneral g = ds.general;
+            PrintViewSettings.PrintViewGeneral g = ds.general;
             return new[] { g.leftMargin, g.bottomMargin + titleHeight, PaperW - g.rightMargin, PaperH - g.topMargin };
         }
 
@@ -214,7 +214,7 @@ namespace lorlarel.Detailing
         /// </summary>
         private void Frame(Drawing d, string view, double sc, int page, int pages)
         {
-            PrintViewSettings1.PrintViewGeneral g = ds.general;
+            PrintViewSettings.PrintViewGeneral g = ds.general;
             double x0 = g.leftMargin, y0 = g.bottomMargin, x1 = PaperW - g.rightMargin, y1 = PaperH - g.topMargin, yt = y0 + titleHeight;
             d.AddPolyline(Rect(0, 0, PaperW, PaperH, sc), 1, 0, "paper", null, Color.Empty);
             tcPolyline frame = d.AddPolyline(Rect(x0, y0, x1, y1, sc), 1, 0, "frame", null, Color.Empty);

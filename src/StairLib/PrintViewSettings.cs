@@ -9,7 +9,7 @@ namespace StairLib
     /// serializable for this class to serialize.
     /// </summary>
     [Serializable]
-    public class PrintViewSettings1
+    public class PrintViewSettings
     {
         public int actualPrintSet_ix = 0;
 
@@ -137,7 +137,7 @@ namespace StairLib
         /// general is never set here, so its numbers, including margins and paper size, start at 0
         /// and its strings at null.
         /// </summary>
-        public PrintViewSettings1()
+        public PrintViewSettings()
         {
             projectdata.projectData = true;
             projectdata.stairData = true;
