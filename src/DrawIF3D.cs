@@ -275,9 +275,9 @@ namespace lorlarel
 
                     // The centre lies radx from the origin, on the side given by the bulge sign.
                     tcPoint center = tcPoint.O.Polar(-(totalBow + Math.PI / 2), radx);
-                    // This holds a profile x coordinate, not an angle: x_start = start_angle +
-                    // radx·da maps arc length back to the profile.
-                    double start_angle = -minx;
+                    // The profile's left edge: x_start = x_left + radx·da maps arc length back to
+                    // the profile.
+                    double x_left = -minx;
                     double end_angle = (Math.PI / 2) - (totalBow - dh);
                     // Lib.IsPositive selects the start angle for a positive bulge; a negative
                     // bulge uses the value above.
@@ -293,8 +293,8 @@ namespace lorlarel
 
                         // The profile x range covered by this segment, as arc length from the
                         // profile's left edge.
-                        double x_start = start_angle + (radx * da);
-                        double x_end = start_angle + (radx * (da + step));
+                        double x_start = x_left + (radx * da);
+                        double x_end = x_left + (radx * (da + step));
                         // Stops once the profile is used up, which can happen before the angle
                         // when radx is the stair plan distance.
                         if (Lib.IsGreater(x_start, maxx))
@@ -310,14 +310,13 @@ namespace lorlarel
                         // The profile must have points at every sampled x; an empty result makes
                         // Max throw InvalidOperationException. Top and bottom come from the
                         // highest and lowest crossing.
-                        List<tcPoint> ips_left_front = cs.pl.GetPointOnXCoord(x_start);
-                        double zlf = ips_left_front.Max(p => p.y);
-                        double zlb = ips_left_front.Min(p => p.y);
+                        List<tcPoint> ips_start = cs.pl.GetPointOnXCoord(x_start);
+                        double zlf = ips_start.Max(p => p.y);
+                        double zlb = ips_start.Min(p => p.y);
 
-                        List<tcPoint> ips_left_back = cs.pl.GetPointOnXCoord(x_end);
-                        // Named "left_back" but this is the far edge (x_end) of the segment.
-                        double zrf = ips_left_back.Max(p => p.y);
-                        double zrb = ips_left_back.Min(p => p.y);
+                        List<tcPoint> ips_end = cs.pl.GetPointOnXCoord(x_end);
+                        double zrf = ips_end.Max(p => p.y);
+                        double zrb = ips_end.Min(p => p.y);
 
                         tcPoint ptlf, ptlb, ptrf, ptrb, ptlf1, ptlb1, ptrf1, ptrb1;
 
@@ -752,28 +751,28 @@ namespace lorlarel
                 double vecW = cs.doubles[1] - cs.doubles[3] - cs.doubles[6];
                 double yOff = cs.doubles[2];
                 double yOff1 = cs.doubles[5];
-                double opencong = 3;
+                double plateThickness = 3;
                 double fullWidth = cs.doubles[1];
                 double ybhalf = cs.doubles[0];
                 double by = cs.doubles[7];
                 double bx = 20;
                 double distance = 30;
 
-                vdPolyline all = new vdPolyline();
-                all.SetUnRegisterDocument(ad);
-                all.setDocumentDefaults();
+                vdPolyline plateOutline = new vdPolyline();
+                plateOutline.SetUnRegisterDocument(ad);
+                plateOutline.setDocumentDefaults();
 
-                all.VertexList.Add(new gPoint(0, 0, 0));
-                all.VertexList.Add(new gPoint(fullWidth, 0, 0));
-                all.VertexList.Add(new gPoint(fullWidth, -(stepWidth-distance), 0));
-                all.VertexList.Add(new gPoint(fullWidth-distance, -stepWidth, 0));
-                all.VertexList.Add(new gPoint(0, -stepWidth, 0));
-                all.VertexList.Add(new gPoint(0,0, 0));
-                all.HatchProperties = new vdHatchProperties();
-                all.HatchProperties.FillMode = VectorDraw.Professional.Constants.VdConstFill.VdFillModeSolid;
+                plateOutline.VertexList.Add(new gPoint(0, 0, 0));
+                plateOutline.VertexList.Add(new gPoint(fullWidth, 0, 0));
+                plateOutline.VertexList.Add(new gPoint(fullWidth, -(stepWidth-distance), 0));
+                plateOutline.VertexList.Add(new gPoint(fullWidth-distance, -stepWidth, 0));
+                plateOutline.VertexList.Add(new gPoint(0, -stepWidth, 0));
+                plateOutline.VertexList.Add(new gPoint(0,0, 0));
+                plateOutline.HatchProperties = new vdHatchProperties();
+                plateOutline.HatchProperties.FillMode = VectorDraw.Professional.Constants.VdConstFill.VdFillModeSolid;
                 // The plate outline is given a thickness, so ToMesh turns it into a solid plate
-                // opencong thick with one corner chamfered by distance.
-                all.Thickness = opencong;
+                // plateThickness thick with one corner chamfered by distance.
+                plateOutline.Thickness = plateThickness;
 
                 vdCircle circ1 = new vdCircle(); circ1.SetUnRegisterDocument(ad); circ1.setDocumentDefaults();
                 circ1.Radius = by / 2; circ1.Center = new gPoint(fullWidth - vecW - zHlfBm, -yOff1, 0);
@@ -791,45 +790,45 @@ namespace lorlarel
 
                 // Turned upright and swung about Z, so the plate stands in a plane of constant X
                 // and runs along Y.
-                vdPolyface poly_2 = all.ToMesh(8);
+                vdPolyface poly_2 = plateOutline.ToMesh(8);
                 VectorDraw.Geometry.Matrix M = new VectorDraw.Geometry.Matrix();
                 M.RotateXMatrix(Math.PI / 2); M.RotateZMatrix(Math.PI / 2);
                 poly_2.Transformby(M);
 
-                // The two plates sit at ±(ybhalf/2 − opencong/2), so their outer faces are ybhalf
+                // The two plates sit at ±(ybhalf/2 − plateThickness/2), so their outer faces are ybhalf
                 // apart.
                 vdPolyface poly_cpy = (vdPolyface)poly_2.Clone(ad);
                 
                 VectorDraw.Geometry.Matrix m = new VectorDraw.Geometry.Matrix();
-                m.TranslateMatrix(ybhalf / 2 - opencong / 2, 0, 0);
+                m.TranslateMatrix(ybhalf / 2 - plateThickness / 2, 0, 0);
                 poly_2.Transformby(m);
                 poly_2.Layer = ad.Layers.FindName("steps_3D");
 
                 VectorDraw.Geometry.Matrix m1 = new VectorDraw.Geometry.Matrix();
-                m1.TranslateMatrix(-(ybhalf / 2 - opencong / 2), 0, 0);
+                m1.TranslateMatrix(-(ybhalf / 2 - plateThickness / 2), 0, 0);
                 poly_cpy.Transformby(m1);
                 poly_cpy.Layer = ad.Layers.FindName("steps_3D");
 
                 if (!showSimplified)
                 {
                     // uitsparingen
-                    for (double i = fullWidth - opencong / 2; i > 40 + opencong / 2; i -= 40)
+                    for (double i = fullWidth - plateThickness / 2; i > 40 + plateThickness / 2; i -= 40)
                     {
                         vdPolyface poly1 = new vdPolyface();
                         poly1.SetUnRegisterDocument(ad);
                         poly1.setDocumentDefaults();
-                        vdPolyline fff = new vdPolyline();
+                        vdPolyline slotPath = new vdPolyline();
                         // Each slot spans between the inner faces of the plates, centred at the
-                        // height -yOff/2, with a section opencong wide and yOff high.
-                        fff.AppendVertex(new Vertex(new gPoint(ybhalf / 2 - opencong, i, -yOff / 2), 0));
-                        fff.AppendVertex(new Vertex(new gPoint(-ybhalf / 2 + opencong, i, -yOff / 2), 0));
+                        // height -yOff/2, with a section plateThickness wide and yOff high.
+                        slotPath.AppendVertex(new Vertex(new gPoint(ybhalf / 2 - plateThickness, i, -yOff / 2), 0));
+                        slotPath.AppendVertex(new Vertex(new gPoint(-ybhalf / 2 + plateThickness, i, -yOff / 2), 0));
 
-                        vdRect ff = new vdRect(); ff.SetUnRegisterDocument(ad); ff.setDocumentDefaults();
-                        ff.Width = opencong; ff.Height = yOff; ff.InsertionPoint = new gPoint(-opencong / 2, -yOff / 2, 0);
-                        ff.HatchProperties = new vdHatchProperties();
-                        ff.HatchProperties.FillMode = VectorDraw.Professional.Constants.VdConstFill.VdFillModeSolid;
+                        vdRect slotSection = new vdRect(); slotSection.SetUnRegisterDocument(ad); slotSection.setDocumentDefaults();
+                        slotSection.Width = plateThickness; slotSection.Height = yOff; slotSection.InsertionPoint = new gPoint(-plateThickness / 2, -yOff / 2, 0);
+                        slotSection.HatchProperties = new vdHatchProperties();
+                        slotSection.HatchProperties.FillMode = VectorDraw.Professional.Constants.VdConstFill.VdFillModeSolid;
 
-                        poly1.Generate3dPathSection(fff, ff, new VectorDraw.Geometry.gPoint(0, 0), 0, 1);
+                        poly1.Generate3dPathSection(slotPath, slotSection, new VectorDraw.Geometry.gPoint(0, 0), 0, 1);
                         poly1.Layer = ad.Layers.FindName("steps_3D");
                         partBlock.Entities.AddItem(poly1);
                     }
@@ -844,18 +843,18 @@ namespace lorlarel
                         vdPolyface poly2 = new vdPolyface();
                         poly2.SetUnRegisterDocument(ad);
                         poly2.setDocumentDefaults();
-                        vdPolyline fffx = new vdPolyline();
+                        vdPolyline barPath = new vdPolyline();
                         // The bars run from the far edge less one plate thickness to y=30, 10 high
                         // around z=-5.
-                        fffx.AppendVertex(new Vertex(new gPoint(-ybhalf / 2 + opencong + (distx * i), fullWidth - opencong, -5), 0));
-                        fffx.AppendVertex(new Vertex(new gPoint(-ybhalf / 2 + opencong + (distx * i), +30, -5), 0));
+                        barPath.AppendVertex(new Vertex(new gPoint(-ybhalf / 2 + plateThickness + (distx * i), fullWidth - plateThickness, -5), 0));
+                        barPath.AppendVertex(new Vertex(new gPoint(-ybhalf / 2 + plateThickness + (distx * i), +30, -5), 0));
 
-                        vdRect ffx = new vdRect(); ffx.SetUnRegisterDocument(ad); ffx.setDocumentDefaults();
-                        ffx.Width = opencong; ffx.Height = 10; ffx.InsertionPoint = new gPoint(-opencong / 2, -5, 0);
-                        ffx.HatchProperties = new vdHatchProperties();
-                        ffx.HatchProperties.FillMode = VectorDraw.Professional.Constants.VdConstFill.VdFillModeSolid;
+                        vdRect barSection = new vdRect(); barSection.SetUnRegisterDocument(ad); barSection.setDocumentDefaults();
+                        barSection.Width = plateThickness; barSection.Height = 10; barSection.InsertionPoint = new gPoint(-plateThickness / 2, -5, 0);
+                        barSection.HatchProperties = new vdHatchProperties();
+                        barSection.HatchProperties.FillMode = VectorDraw.Professional.Constants.VdConstFill.VdFillModeSolid;
 
-                        poly2.Generate3dPathSection(fffx, ffx, new VectorDraw.Geometry.gPoint(0, 0), 0, 1);
+                        poly2.Generate3dPathSection(barPath, barSection, new VectorDraw.Geometry.gPoint(0, 0), 0, 1);
                         poly2.Layer = ad.Layers.FindName("steps_3D");
                         partBlock.Entities.AddItem(poly2);
                     }
@@ -863,19 +862,19 @@ namespace lorlarel
                     vdPolyface poly3 = new vdPolyface();
                     poly3.SetUnRegisterDocument(ad);
                     poly3.setDocumentDefaults();
-                    vdPolyline fffy = new vdPolyline();
-                    fffy.AppendVertex(new Vertex(new gPoint(ybhalf / 2 - opencong, 0, 0), 0));
-                    fffy.AppendVertex(new Vertex(new gPoint(-ybhalf / 2 + opencong, 0, 0), 0));
-                    vdPolyline ffx1 = new vdPolyline();
+                    vdPolyline nosePath = new vdPolyline();
+                    nosePath.AppendVertex(new Vertex(new gPoint(ybhalf / 2 - plateThickness, 0, 0), 0));
+                    nosePath.AppendVertex(new Vertex(new gPoint(-ybhalf / 2 + plateThickness, 0, 0), 0));
+                    vdPolyline noseSection = new vdPolyline();
                     // An open nose profile, 30 deep and 50 high with a 10 chamfer, swept across
                     // between the plates at y=0.
-                    ffx1.AppendVertex(new Vertex(new gPoint(30, 0), 0));
-                    ffx1.AppendVertex(new Vertex(new gPoint(0, 0), 0));
-                    ffx1.AppendVertex(new Vertex(new gPoint(0, -40), 0));
-                    ffx1.AppendVertex(new Vertex(new gPoint(10, -50), 0));
-                    ffx1.HatchProperties = new vdHatchProperties();
-                    ffx1.HatchProperties.FillMode = VectorDraw.Professional.Constants.VdConstFill.VdFillModeSolid;
-                    poly3.Generate3dPathSection(fffy, ffx1, new VectorDraw.Geometry.gPoint(0, 0), 0, 1);
+                    noseSection.AppendVertex(new Vertex(new gPoint(30, 0), 0));
+                    noseSection.AppendVertex(new Vertex(new gPoint(0, 0), 0));
+                    noseSection.AppendVertex(new Vertex(new gPoint(0, -40), 0));
+                    noseSection.AppendVertex(new Vertex(new gPoint(10, -50), 0));
+                    noseSection.HatchProperties = new vdHatchProperties();
+                    noseSection.HatchProperties.FillMode = VectorDraw.Professional.Constants.VdConstFill.VdFillModeSolid;
+                    poly3.Generate3dPathSection(nosePath, noseSection, new VectorDraw.Geometry.gPoint(0, 0), 0, 1);
                     poly3.Layer = ad.Layers.FindName("steps_3D");
                     partBlock.Entities.AddItem(poly3);
                 }
@@ -884,18 +883,18 @@ namespace lorlarel
                     vdPolyface poly3 = new vdPolyface();
                     poly3.SetUnRegisterDocument(ad);
                     poly3.setDocumentDefaults();
-                    vdPolyline fffy = new vdPolyline();
+                    vdPolyline path = new vdPolyline();
                     // The simplified step is one solid block across the full depth, yOff high,
                     // instead of slots, bars and nose.
-                    fffy.AppendVertex(new Vertex(new gPoint(ybhalf / 2 - opencong, fullWidth/2, -yOff / 2), 0));
-                    fffy.AppendVertex(new Vertex(new gPoint(-ybhalf / 2 + opencong, fullWidth / 2, -yOff / 2), 0));
+                    path.AppendVertex(new Vertex(new gPoint(ybhalf / 2 - plateThickness, fullWidth/2, -yOff / 2), 0));
+                    path.AppendVertex(new Vertex(new gPoint(-ybhalf / 2 + plateThickness, fullWidth / 2, -yOff / 2), 0));
 
-                    vdRect ffx = new vdRect(); ffx.SetUnRegisterDocument(ad); ffx.setDocumentDefaults();
-                    ffx.Width = fullWidth; ffx.Height = yOff; ffx.InsertionPoint = new gPoint(-fullWidth / 2, -yOff / 2, 0);
-                    ffx.HatchProperties = new vdHatchProperties();
-                    ffx.HatchProperties.FillMode = VectorDraw.Professional.Constants.VdConstFill.VdFillModeSolid;
+                    vdRect section = new vdRect(); section.SetUnRegisterDocument(ad); section.setDocumentDefaults();
+                    section.Width = fullWidth; section.Height = yOff; section.InsertionPoint = new gPoint(-fullWidth / 2, -yOff / 2, 0);
+                    section.HatchProperties = new vdHatchProperties();
+                    section.HatchProperties.FillMode = VectorDraw.Professional.Constants.VdConstFill.VdFillModeSolid;
 
-                    poly3.Generate3dPathSection(fffy, ffx, new VectorDraw.Geometry.gPoint(0, 0), 0, 1);
+                    poly3.Generate3dPathSection(path, section, new VectorDraw.Geometry.gPoint(0, 0), 0, 1);
                     poly3.Layer = ad.Layers.FindName("steps_3D");
                     partBlock.Entities.AddItem(poly3);
                 }
