@@ -445,10 +445,9 @@ namespace lorlarel
                 }
                 else
                 {
-                    tcPolyline pl_original = cs.pl;
                     vdPolyline pl = new vdPolyline(); pl.SetUnRegisterDocument(ad); pl.setDocumentDefaults();
 
-                    foreach (tcVertex v in pl_original.vertexlist)
+                    foreach (tcVertex v in cs.pl.vertexlist)
                     {
                         // The profile goes in at z=0 with its bulges, so arcs in the outline are
                         // kept.

@@ -69,8 +69,7 @@ namespace lorlarel
             combobox3DTextureStepMounts.Items.Add(comboBoxItem0stepMounts);
             combobox3DTextureBackground.Items.Add(comboBoxItem0background);
 
-            int i;
-            for (i = 0; i < _mw.materials.Count; i++)
+            for (int i = 0; i < _mw.materials.Count; i++)
             {
                 ImageBrush brush = new ImageBrush(_mw.materials[i].image);
                 brush.Stretch = Stretch.None;
@@ -94,8 +93,8 @@ namespace lorlarel
             // Each tick turns the view by 2 degrees. At 100 ms that is 20 degrees per second, or
             // 18 seconds per full turn. Timers.Timer raises Elapsed on a thread-pool thread, so
             // the handlers turn the view on the UI thread through the Dispatcher.
-            aTimerL.Elapsed += new ElapsedEventHandler(OnTimedEventLeft);
-            aTimerR.Elapsed += new ElapsedEventHandler(OnTimedEventRight);
+            aTimerL.Elapsed += OnTimedEventLeft;
+            aTimerR.Elapsed += OnTimedEventRight;
             aTimerL.Interval = 100;
             aTimerR.Interval = 100;
             UpdateViewLayout();
@@ -105,10 +104,8 @@ namespace lorlarel
         {
             // Left, Top, Width and Height are doubles and the casts truncate them, so a Left of
             // 100.7 is stored as 100.
-            System.Drawing.Point p = new System.Drawing.Point((int)Left, (int)Top);
-            Properties.Settings.Default.ThreeDWindowLocation = p;
-            System.Drawing.Size s = new System.Drawing.Size((int)Width, (int)Height);
-            Properties.Settings.Default.ThreeDWindowSize = s;
+            Properties.Settings.Default.ThreeDWindowLocation = new System.Drawing.Point((int)Left, (int)Top);
+            Properties.Settings.Default.ThreeDWindowSize = new System.Drawing.Size((int)Width, (int)Height);
             // Saved together with the position and size so that all three are written in the
             // single Save call that follows.
             Properties.Settings.Default.ThreeDWindowState = WindowState;
