@@ -267,12 +267,12 @@ namespace lorlarel
                 checkbox3DStepMounts.IsChecked = false;
                 _mw.vd3D.ActiveDocument.Layers.FindName("stepmounts_3D").Frozen = true;
             }
-            // The save button icon is red while slot 15 of printViewSettingsModified is set and
+            // The save button icon is red while printViewSettingsModified[subView3D] is set and
             // green once it is cleared. This is why the save handler clears the flag before
             // calling this method again.
             System.Windows.Media.ImageBrush buttonBrush = new ImageBrush();
             buttonBrush.Stretch = Stretch.None;
-            if (_mw.printViewSettingsModified[15])
+            if (_mw.printViewSettingsModified[(int)MainWindow.subViews.subView3D])
                 buttonBrush.ImageSource = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/stair;component/../Res/PNGs/Menu/savesettings_red.png", UriKind.RelativeOrAbsolute));
             else
                 buttonBrush.ImageSource = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/stair;component/../Res/PNGs/Menu/savesettings_green.png", UriKind.RelativeOrAbsolute));
@@ -374,7 +374,7 @@ namespace lorlarel
         private void button3DViewSaveSettings_Click(object sender, RoutedEventArgs e)
         {
 	        _mw.button3DSaveSettings_Click(null, null);
-            _mw.printViewSettingsModified[15] = false;
+            _mw.printViewSettingsModified[(int)MainWindow.subViews.subView3D] = false;
             UpdateViewLayout();
         }
 
@@ -446,7 +446,7 @@ namespace lorlarel
             // pattern: store the value, mark the settings as modified, then re-apply everything
             // through UpdateViewLayout.
             _mw.gs.ThreeD.renderMode = 0;
-            _mw.printViewSettingsModified[15] = true;
+            _mw.printViewSettingsModified[(int)MainWindow.subViews.subView3D] = true;
             UpdateViewLayout();
         }
 
@@ -455,7 +455,7 @@ namespace lorlarel
             if (onInit)
                 return;
             _mw.gs.ThreeD.renderMode = 1;
-            _mw.printViewSettingsModified[15] = true;
+            _mw.printViewSettingsModified[(int)MainWindow.subViews.subView3D] = true;
             UpdateViewLayout();
         }
 
@@ -464,7 +464,7 @@ namespace lorlarel
             if (onInit)
                 return;
             _mw.gs.ThreeD.renderMode = 2;
-            _mw.printViewSettingsModified[15] = true;
+            _mw.printViewSettingsModified[(int)MainWindow.subViews.subView3D] = true;
             UpdateViewLayout();
         }
 
@@ -473,7 +473,7 @@ namespace lorlarel
             if (onInit)
                 return;
             _mw.gs.ThreeD.renderMode = 3;
-            _mw.printViewSettingsModified[15] = true;
+            _mw.printViewSettingsModified[(int)MainWindow.subViews.subView3D] = true;
             UpdateViewLayout();
         }
 
@@ -482,7 +482,7 @@ namespace lorlarel
             if (onInit)
                 return;
             _mw.gs.ThreeD.colorMode = 0;
-            _mw.printViewSettingsModified[15] = true;
+            _mw.printViewSettingsModified[(int)MainWindow.subViews.subView3D] = true;
             UpdateViewLayout();
         }
 
@@ -492,7 +492,7 @@ namespace lorlarel
             if (onInit)
                 return;
             _mw.gs.ThreeD.colorMode = 1;
-            _mw.printViewSettingsModified[15] = true;
+            _mw.printViewSettingsModified[(int)MainWindow.subViews.subView3D] = true;
             UpdateViewLayout();
         }
 
@@ -505,7 +505,7 @@ namespace lorlarel
                 _mw.gs.ThreeD.showSteps = true;
             else
                 _mw.gs.ThreeD.showSteps = false;
-            _mw.printViewSettingsModified[15] = true;
+            _mw.printViewSettingsModified[(int)MainWindow.subViews.subView3D] = true;
             UpdateViewLayout();
         }
 
@@ -517,7 +517,7 @@ namespace lorlarel
                 _mw.gs.ThreeD.showBeams = true;
             else
                 _mw.gs.ThreeD.showBeams = false;
-            _mw.printViewSettingsModified[15] = true;
+            _mw.printViewSettingsModified[(int)MainWindow.subViews.subView3D] = true;
             UpdateViewLayout();
         }
 
@@ -529,7 +529,7 @@ namespace lorlarel
                 _mw.gs.ThreeD.showStepMounts = true;
             else
                 _mw.gs.ThreeD.showStepMounts = false;
-            _mw.printViewSettingsModified[15] = true;
+            _mw.printViewSettingsModified[(int)MainWindow.subViews.subView3D] = true;
             UpdateViewLayout();
         }
 
@@ -541,7 +541,7 @@ namespace lorlarel
                 _mw.gs.ThreeD.showSimplified = true;
             else
                 _mw.gs.ThreeD.showSimplified = false;
-            _mw.printViewSettingsModified[15] = true;
+            _mw.printViewSettingsModified[(int)MainWindow.subViews.subView3D] = true;
             UpdateViewLayout();
         }
 
@@ -620,7 +620,7 @@ namespace lorlarel
                 _mw.gs.ThreeD.colorSteps = ConvertToDrawingColor(col[0].SelectedColor);
                 _mw.gs.ThreeD.materialSteps = -1;
             }
-            _mw.printViewSettingsModified[15] = true;
+            _mw.printViewSettingsModified[(int)MainWindow.subViews.subView3D] = true;
             UpdateViewLayout();
         }
 
@@ -633,7 +633,7 @@ namespace lorlarel
                 _mw.gs.ThreeD.colorBeams = ConvertToDrawingColor(col[1].SelectedColor);
                 _mw.gs.ThreeD.materialBeams = -1;
             }
-            _mw.printViewSettingsModified[15] = true;
+            _mw.printViewSettingsModified[(int)MainWindow.subViews.subView3D] = true;
             UpdateViewLayout();
         }
 
@@ -646,7 +646,7 @@ namespace lorlarel
                 _mw.gs.ThreeD.colorStepMounts = ConvertToDrawingColor(col[2].SelectedColor);
                 _mw.gs.ThreeD.materialStepMounts = -1;
             }
-            _mw.printViewSettingsModified[15] = true;
+            _mw.printViewSettingsModified[(int)MainWindow.subViews.subView3D] = true;
             UpdateViewLayout();
         }
 
@@ -665,7 +665,7 @@ namespace lorlarel
             {
                 _mw.vd3D.ActiveDocument.ActiveLayOut.BkColorEx = System.Drawing.Color.White;
             }
-            _mw.printViewSettingsModified[15] = true;
+            _mw.printViewSettingsModified[(int)MainWindow.subViews.subView3D] = true;
 
             UpdateViewLayout();
         }
