@@ -940,20 +940,20 @@ namespace lorlarel
 				s = 0.0;
 			}
 
-			// Mirroring flips x, so a 90° turn then appears as 270° and the reverse. rot
+			// Mirroring flips x, so a 90° turn then appears as 270° and the reverse. mirrorSign
 			// multiplies x only in the shapes that enable mirroring (C, C50R and GIROSTUD).
-			int rot = 1;
-			int rot2 = rotation;
+			int mirrorSign = 1;
+			int insertRotation = rotation;
 			if (mirrored)
 			{
-				rot = -1;
-				if (rot2 == 90)
+				mirrorSign = -1;
+				if (insertRotation == 90)
 				{
-					rot2 = 270;
+					insertRotation = 270;
 				}
-				else if (rot2 == 270)
+				else if (insertRotation == 270)
 				{
-					rot2 = 90;
+					insertRotation = 90;
 				}
 			}
 
@@ -976,7 +976,7 @@ namespace lorlarel
             }
 
 			tcPolyline pline = new tcPolyline();
-			tcPolyline pline2 = new tcPolyline();
+			tcPolyline innerPline = new tcPolyline();
 			tcDimension dim;
 
 			tcDimension.dimappearances dimapp = tcDimension.dimappearances.notappearance;
@@ -1045,16 +1045,16 @@ namespace lorlarel
 				// The inner contour is offset inward by the wall s. Its corner radius shrinks from
 				// 2s to s, so the fillets stay concentric with the outer ones.
 				t = t - s;
-				pline2.AddVertex(new tcVertex(new tcPoint(-xw + s, -yh + s + t, 0), 0));
-				pline2.AddVertex(new tcVertex(new tcPoint(-xw + s, +yh - s - t, 0), -Math.Tan(Lib.DegToRad(22.5))));
-				pline2.AddVertex(new tcVertex(new tcPoint(-xw + s + t, +yh - s, 0), 0));
-				pline2.AddVertex(new tcVertex(new tcPoint(xw - s - t, +yh - s, 0), -Math.Tan(Lib.DegToRad(22.5))));
-				pline2.AddVertex(new tcVertex(new tcPoint(xw - s, +yh - s - t, 0), 0));
-				pline2.AddVertex(new tcVertex(new tcPoint(xw - s, -yh + s + t, 0), -Math.Tan(Lib.DegToRad(22.5))));
-				pline2.AddVertex(new tcVertex(new tcPoint(xw - s - t, -yh + s, 0), 0));
-				pline2.AddVertex(new tcVertex(new tcPoint(-xw + s + t, -yh + s, 0), -Math.Tan(Lib.DegToRad(22.5))));
-				pline2.AddVertex(new tcVertex(new tcPoint(-xw + s, -yh + s + t, 0), 0));
-				block.entities.AddPolyline(pline2.vertexlist, 1, 1, "", null, System.Drawing.Color.White, null);
+				innerPline.AddVertex(new tcVertex(new tcPoint(-xw + s, -yh + s + t, 0), 0));
+				innerPline.AddVertex(new tcVertex(new tcPoint(-xw + s, +yh - s - t, 0), -Math.Tan(Lib.DegToRad(22.5))));
+				innerPline.AddVertex(new tcVertex(new tcPoint(-xw + s + t, +yh - s, 0), 0));
+				innerPline.AddVertex(new tcVertex(new tcPoint(xw - s - t, +yh - s, 0), -Math.Tan(Lib.DegToRad(22.5))));
+				innerPline.AddVertex(new tcVertex(new tcPoint(xw - s, +yh - s - t, 0), 0));
+				innerPline.AddVertex(new tcVertex(new tcPoint(xw - s, -yh + s + t, 0), -Math.Tan(Lib.DegToRad(22.5))));
+				innerPline.AddVertex(new tcVertex(new tcPoint(xw - s - t, -yh + s, 0), 0));
+				innerPline.AddVertex(new tcVertex(new tcPoint(-xw + s + t, -yh + s, 0), -Math.Tan(Lib.DegToRad(22.5))));
+				innerPline.AddVertex(new tcVertex(new tcPoint(-xw + s, -yh + s + t, 0), 0));
+				block.entities.AddPolyline(innerPline.vertexlist, 1, 1, "", null, System.Drawing.Color.White, null);
                 //dimensione web size
                 dim = new tcDimension(pt[3], pt[3].Polar(0, s), 7, factor, 0, 0, "", "d2",System.Drawing.Color.Blue);
                 dim.appearance = dimapp;
@@ -1109,16 +1109,16 @@ namespace lorlarel
 			}
 			else if ((type == (int)profileTypes.C) || (type == (int)profileTypes.C50R))
 			{
-				pline.AddVertex(new tcVertex(new tcPoint(rot * -xw, yh, 0), 0));
-				pline.AddVertex(new tcVertex(new tcPoint(rot * -xw, -yh, 0), 0));
-				pline.AddVertex(new tcVertex(new tcPoint(rot * xw, -yh, 0), 0));
-				pline.AddVertex(new tcVertex(new tcPoint(rot * xw, -yh + s - t, 0), rot * Math.Tan(Lib.DegToRad(22.5))));
-				pline.AddVertex(new tcVertex(new tcPoint(rot * (xw - t), -yh + s, 0), 0));
-				pline.AddVertex(new tcVertex(new tcPoint(rot * (-xw + s + t), -yh + s, 0), rot * -Math.Tan(Lib.DegToRad(22.5))));
-				pline.AddVertex(new tcVertex(new tcPoint(rot * (-xw + s), -yh + s + t, 0), 0));
-				pline.AddVertex(new tcVertex(new tcPoint(rot * (-xw + s), +yh - t, 0), rot * Math.Tan(Lib.DegToRad(22.5))));
-				pline.AddVertex(new tcVertex(new tcPoint(rot * (-xw + s - t), +yh, 0), 0));
-				pline.AddVertex(new tcVertex(new tcPoint(rot * -xw, +yh, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * -xw, yh, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * -xw, -yh, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * xw, -yh, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * xw, -yh + s - t, 0), mirrorSign * Math.Tan(Lib.DegToRad(22.5))));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * (xw - t), -yh + s, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * (-xw + s + t), -yh + s, 0), mirrorSign * -Math.Tan(Lib.DegToRad(22.5))));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * (-xw + s), -yh + s + t, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * (-xw + s), +yh - t, 0), mirrorSign * Math.Tan(Lib.DegToRad(22.5))));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * (-xw + s - t), +yh, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * -xw, +yh, 0), 0));
 				block.entities.AddPolyline(pline.vertexlist, 1, 1, "", null, System.Drawing.Color.LightSteelBlue, null);
                 //dimensione web size
                 dim = new tcDimension(pt[3], pt[3].Polar(0, s), 7, factor, 0, 0, "", "d2",System.Drawing.Color.Blue);
@@ -1192,27 +1192,27 @@ namespace lorlarel
 			}
 			else if (type == (int)profileTypes.GIROSTUD)
 			{
-				pline.AddVertex(new tcVertex(new tcPoint(rot * -xw, -yh, 0), 0));
-				pline.AddVertex(new tcVertex(new tcPoint(rot * -xw, +yh, 0), 0));
-				pline.AddVertex(new tcVertex(new tcPoint(rot * xw, +yh, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * -xw, -yh, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * -xw, +yh, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * xw, +yh, 0), 0));
 
-				pline.AddVertex(new tcVertex(new tcPoint(rot * xw, +yh - alpha3, 0), 0));
-				pline.AddVertex(new tcVertex(new tcPoint(rot * (xw - s), +yh - alpha3, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * xw, +yh - alpha3, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * (xw - s), +yh - alpha3, 0), 0));
 
-				pline.AddVertex(new tcVertex(new tcPoint(rot * (xw - s), +yh - s, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * (xw - s), +yh - s, 0), 0));
 
-				pline.AddVertex(new tcVertex(new tcPoint(rot * (-xw + s), +yh - s, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * (-xw + s), +yh - s, 0), 0));
 
-				pline.AddVertex(new tcVertex(new tcPoint(rot * (-xw + s), -yh + s, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * (-xw + s), -yh + s, 0), 0));
 
-				pline.AddVertex(new tcVertex(new tcPoint(rot * (xw - s), -yh + s, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * (xw - s), -yh + s, 0), 0));
 
-				pline.AddVertex(new tcVertex(new tcPoint(rot * (xw - s), -yh + alpha3, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * (xw - s), -yh + alpha3, 0), 0));
 
-				pline.AddVertex(new tcVertex(new tcPoint(rot * xw, -yh + alpha3, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * xw, -yh + alpha3, 0), 0));
 
-				pline.AddVertex(new tcVertex(new tcPoint(rot * xw, -yh, 0), 0));
-				pline.AddVertex(new tcVertex(new tcPoint(rot * -xw, -yh, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * xw, -yh, 0), 0));
+				pline.AddVertex(new tcVertex(new tcPoint(mirrorSign * -xw, -yh, 0), 0));
 
 				block.entities.AddPolyline(pline.vertexlist, 1, 1, "", null, System.Drawing.Color.LightSteelBlue, null);
                 //dimensione
@@ -1288,7 +1288,7 @@ namespace lorlarel
             // the insert, not to the geometry.
             d.AddBlock(block);
 
-			d.AddInsert(new tcPoint(0, 0, 0), Lib.DegToRad(rot2), block);
+			d.AddInsert(new tcPoint(0, 0, 0), Lib.DegToRad(insertRotation), block);
 		}
 
 		private void datagridAttribute_CellEditEnding(object sender, DataGridCellEditEndingEventArgs e)
@@ -1447,10 +1447,10 @@ namespace lorlarel
 			double webSize;
 			double webThk;
 			double swt;
-			double share;
+			double cornerRadius;
 			double fss;
-			double c_Th;
-            double thkShare;
+			double flangeThk;
+            double area;
 
             double hg;
             double nd;
@@ -1463,37 +1463,37 @@ namespace lorlarel
 				webSize = entity.doubles[0];
 				webThk = entity.doubles[1];
 				swt = entity.doubles[2];
-				share = swt * 2;
-				// share is the corner radius (2 × wall). The π term counts the ring between the
-				// radii share and share - swt.
-				thkShare = ((webSize - 2 * share) * swt * 2 + (webThk - 2 * share) * swt * 2 + Math.PI * (share * share - (share - swt) * (share - swt))) / 100;
-                thkShare = Math.Round(thkShare, 2);
+				cornerRadius = swt * 2;
+				// cornerRadius is 2 × wall. The π term counts the ring between the
+				// radii cornerRadius and cornerRadius - swt.
+				area = ((webSize - 2 * cornerRadius) * swt * 2 + (webThk - 2 * cornerRadius) * swt * 2 + Math.PI * (cornerRadius * cornerRadius - (cornerRadius - swt) * (cornerRadius - swt))) / 100;
+                area = Math.Round(area, 2);
                 name = webSize.ToString(CultureInfo.InvariantCulture) + "x" + webThk.ToString(CultureInfo.InvariantCulture) + "x" + swt.ToString(CultureInfo.InvariantCulture);
                 nameDSTV = "RRO" + webSize.ToString(CultureInfo.InvariantCulture) + "X" + webThk.ToString(CultureInfo.InvariantCulture) + "X" + swt.ToString(CultureInfo.InvariantCulture);
-                entity.doubles[3] = thkShare;
+                entity.doubles[3] = area;
 			}
 			else if (type == (int)profileTypes.LL_IPE)
 			{
                 webSize = entity.doubles[0];
 				webThk = webSize;
 				swt = entity.doubles[1];
-				share = swt * 2;
-                thkShare = ((webSize - 2 * share) * swt * 2 + (webThk - 2 * share) * swt * 2 + Math.PI * (share * share - (share - swt) * (share - swt))) / 100;
+				cornerRadius = swt * 2;
+                area = ((webSize - 2 * cornerRadius) * swt * 2 + (webThk - 2 * cornerRadius) * swt * 2 + Math.PI * (cornerRadius * cornerRadius - (cornerRadius - swt) * (cornerRadius - swt))) / 100;
 				name = webSize.ToString(CultureInfo.InvariantCulture) + "x" + swt.ToString(CultureInfo.InvariantCulture);
                 nameDSTV = "QRO" + webSize.ToString(CultureInfo.InvariantCulture) + "X" + swt.ToString(CultureInfo.InvariantCulture);
-                entity.doubles[2] = thkShare;
+                entity.doubles[2] = area;
 			}
 			else if (type == (int)profileTypes.LP_IPE)
 			{
                 webSize = entity.doubles[0];
 				webThk = entity.doubles[1];
 				swt = 0;
-				share = swt * 2;
+				cornerRadius = swt * 2;
                 // This type has no wall and is a solid rectangle, for example 100 × 10 → 10.
-                thkShare = webSize * webThk / 100;
+                area = webSize * webThk / 100;
                 name = webSize.ToString(CultureInfo.InvariantCulture) + "x" + webThk.ToString(CultureInfo.InvariantCulture);
                 nameDSTV = "FL" + webSize.ToString(CultureInfo.InvariantCulture) + "X" + webThk.ToString(CultureInfo.InvariantCulture);
-                entity.doubles[2] = thkShare;
+                entity.doubles[2] = area;
 			}
 			else if (type == (int)profileTypes.LL_IPB)
 			{
@@ -1502,12 +1502,12 @@ namespace lorlarel
 				fss = entity.doubles[2];
 				// Same 1.4 ratio that DrawProfile uses for e1 on this type, so the drawn shape and
 				// the area agree.
-				c_Th = fss * 1.4;
-				share = c_Th;
-                thkShare = ((webSize - 2 * c_Th) * fss + 2 * (webThk - fss) * c_Th) / 100;
+				flangeThk = fss * 1.4;
+				cornerRadius = flangeThk;
+                area = ((webSize - 2 * flangeThk) * fss + 2 * (webThk - fss) * flangeThk) / 100;
                 name = "U " + webSize.ToString(CultureInfo.InvariantCulture);
                 nameDSTV = "U" + webSize.ToString(CultureInfo.InvariantCulture);
-                entity.doubles[3] = thkShare;
+                entity.doubles[3] = area;
 			}
 			else if (type == (int)profileTypes.FLAT)
 			{
@@ -1515,26 +1515,26 @@ namespace lorlarel
 				swt = entity.doubles[1];
                 // Area of a ring with outer radius webSize/2 and wall swt. For example, 60 and 5
                 // give (900 - 625) * π / 100 ≈ 8.64.
-                thkShare = ((webSize / 2.0) * (webSize / 2.0) - ((webSize / 2.0) - swt) * ((webSize / 2.0) - swt)) * Math.PI / 100;
+                area = ((webSize / 2.0) * (webSize / 2.0) - ((webSize / 2.0) - swt) * ((webSize / 2.0) - swt)) * Math.PI / 100;
                 name = webSize.ToString(CultureInfo.InvariantCulture) + "x" + swt.ToString(CultureInfo.InvariantCulture);
                 nameDSTV = "RO" + webSize.ToString(CultureInfo.InvariantCulture) + "X" + swt.ToString(CultureInfo.InvariantCulture);
-                entity.doubles[2] = thkShare;
+                entity.doubles[2] = area;
 			}
 			else if (type == (int)profileTypes.BOX)
 			{
                 swt = entity.doubles[0];
-                thkShare = swt * swt / 100;
+                area = swt * swt / 100;
                 name = swt.ToString();
                 nameDSTV = "4KT" + swt.ToString(CultureInfo.InvariantCulture);
-                entity.doubles[1] = thkShare;
+                entity.doubles[1] = area;
 			}
 			else if (type == (int)profileTypes.CIRCLE)
 			{
                 webSize = entity.doubles[0];
-				thkShare = webSize * webSize * Math.PI / 400;
+				area = webSize * webSize * Math.PI / 400;
                 name = webSize.ToString();
                 nameDSTV = "RD" + webSize.ToString(CultureInfo.InvariantCulture);
-                entity.doubles[1] = thkShare;
+                entity.doubles[1] = area;
 			}
 			else if (type == (int)profileTypes.C)
 			{
@@ -1543,37 +1543,37 @@ namespace lorlarel
 				swt = entity.doubles[2];
 				// Two legs of thickness swt, with the shared corner counted once: (webSize -
 				// swt)·swt + webThk·swt.
-				thkShare = ((webSize - swt) * swt + webThk * swt) / 100;
+				area = ((webSize - swt) * swt + webThk * swt) / 100;
                 name = "L " + webSize.ToString(CultureInfo.InvariantCulture) + "x" + webThk.ToString() + "x" + swt.ToString(CultureInfo.InvariantCulture);
                 nameDSTV = "L" + webSize.ToString(CultureInfo.InvariantCulture) + "X" + webThk.ToString() + "X" + swt.ToString(CultureInfo.InvariantCulture);
-                entity.doubles[3] = thkShare;
+                entity.doubles[3] = area;
 			}
 			else if (type == (int)profileTypes.C50R)
 			{
                 webSize = entity.doubles[0];
 				swt = entity.doubles[1];
-                thkShare = ((webSize - swt) * swt + webSize * swt) / 100;
+                area = ((webSize - swt) * swt + webSize * swt) / 100;
                 name = "L " + webSize.ToString() + "x" + swt.ToString(CultureInfo.InvariantCulture);
                 nameDSTV = "L" + webSize.ToString() + "X" + swt.ToString(CultureInfo.InvariantCulture);
-                entity.doubles[2] = thkShare;
+                entity.doubles[2] = area;
 			}
 			else if (type == (int)profileTypes.L60NEG)
 			{
                 swt = entity.doubles[0];
                 // The width is fixed at 1000, so the area is 10 × the thickness.
-                thkShare = 1000 * swt / 100;
+                area = 1000 * swt / 100;
                 name = swt.ToString();
                 nameDSTV = "BL" + swt.ToString();
-                entity.doubles[1] = thkShare;
+                entity.doubles[1] = area;
 			}
 			else if (type == (int)profileTypes.C100U180)
 			{
                 webSize = entity.doubles[0];
 				swt = entity.doubles[1];
-				thkShare = ((webSize - swt) * swt + webSize * swt) / 100;
+				area = ((webSize - swt) * swt + webSize * swt) / 100;
                 name = "T " + webSize.ToString() + "x" + swt.ToString(CultureInfo.InvariantCulture);
                 nameDSTV = "T" + webSize.ToString() + "X" + swt.ToString(CultureInfo.InvariantCulture);
-                entity.doubles[2] = thkShare;
+                entity.doubles[2] = area;
 			}
 			else if (type == (int)profileTypes.LL_UPN)
 			{
@@ -1581,22 +1581,22 @@ namespace lorlarel
                 webThk = entity.doubles[1];
 				fss = entity.doubles[2];
 				// Same 1.5 ratio that DrawProfile uses for e1 on this type.
-				c_Th = fss * 1.5;
-                thkShare = ((webSize - 2 * c_Th) * fss + 2 * webThk * c_Th) / 100;
+				flangeThk = fss * 1.5;
+                area = ((webSize - 2 * flangeThk) * fss + 2 * webThk * flangeThk) / 100;
                 name = "IPE " + webSize.ToString(CultureInfo.InvariantCulture);
                 nameDSTV = "IPE" + webSize.ToString(CultureInfo.InvariantCulture);
-                entity.doubles[3] = thkShare;
+                entity.doubles[3] = area;
 			}
 			else if (type == (int)profileTypes.LP_IPB)
 			{
                 webSize = entity.doubles[0];
 				webThk = entity.doubles[1];
 				fss = entity.doubles[2];
-				c_Th = fss * 1.5;
-                thkShare = ((webSize - 2 * c_Th) * fss + 2 * webThk * c_Th) / 100;
+				flangeThk = fss * 1.5;
+                area = ((webSize - 2 * flangeThk) * fss + 2 * webThk * flangeThk) / 100;
                 name = "IPB " + webSize.ToString(CultureInfo.InvariantCulture);
                 nameDSTV = "IPB" + webSize.ToString(CultureInfo.InvariantCulture);
-                entity.doubles[3] = thkShare;
+                entity.doubles[3] = area;
 			}
             else if (type == (int)profileTypes.GIROSTUD)
             {
@@ -1607,10 +1607,10 @@ namespace lorlarel
                 nd = entity.doubles[4];
                 // Five segments of the developed length times the wall, minus 4·swt² for the
                 // overlapping corners.
-                thkShare = ((hg + fss + webSize + fss + nd) * swt - 4 * swt * swt) / 100;
+                area = ((hg + fss + webSize + fss + nd) * swt - 4 * swt * swt) / 100;
                 name = "C " + hg.ToString(CultureInfo.InvariantCulture) + "/" + fss.ToString(CultureInfo.InvariantCulture) + "/" + webSize.ToString(CultureInfo.InvariantCulture) + "/" + fss.ToString(CultureInfo.InvariantCulture) + "/" + nd.ToString(CultureInfo.InvariantCulture) + "x" + swt.ToString(CultureInfo.InvariantCulture);
                 nameDSTV = "C" + hg.ToString(CultureInfo.InvariantCulture) + "X" + fss.ToString(CultureInfo.InvariantCulture) + "X" + webSize.ToString(CultureInfo.InvariantCulture) + "X" + fss.ToString(CultureInfo.InvariantCulture) + "X" + nd.ToString(CultureInfo.InvariantCulture) + "X" + swt.ToString(CultureInfo.InvariantCulture);
-                entity.doubles[5] = thkShare;
+                entity.doubles[5] = area;
             }
             else if (type == (int)profileTypes.GIROSTUD_VOID)
             {
