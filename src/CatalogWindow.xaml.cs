@@ -712,8 +712,7 @@ namespace lorlarel
 			// MouseObject, and the highlight is cleared.
 			if (fig != last && last != null)
 			{
-				DrawingLib.MouseObject mob = new DrawingLib.MouseObject();
-				mob = d.mouseObjects.Find(mob2 => mob2.ID == last.Id);
+				DrawingLib.MouseObject mob = d.mouseObjects.Find(mob2 => mob2.ID == last.Id);
 				// A figure that is not registered in mouseObjects keeps last set, so the restore
 				// is tried again on the next move.
 				if (mob == null)
@@ -734,8 +733,7 @@ namespace lorlarel
 			{
 				return;
 			}
-			DrawingLib.MouseObject m = new DrawingLib.MouseObject();
-			m = d.mouseObjects.Find(mob => mob.ID == fig.Id);
+			DrawingLib.MouseObject m = d.mouseObjects.Find(mob => mob.ID == fig.Id);
 			//le linee non interattive non sono nella lista e non falliscono
 			if (m != null && m.active)
 			{
@@ -759,8 +757,7 @@ namespace lorlarel
 			{
 				return;
 			}
-			DrawingLib.MouseObject mo = new DrawingLib.MouseObject();
-			mo = d.mouseObjects.Find(m => m.ID == fig.Id);
+			DrawingLib.MouseObject mo = d.mouseObjects.Find(m => m.ID == fig.Id);
 			if (mo == null || mo.active == false)
 			{
 				return;
