@@ -162,8 +162,7 @@ namespace lorlarel
 			vd.vdMouseMove += new VectorDraw.Professional.Control.MouseMoveEventHandler(vd_vdMouseMove);
 			vd.vdMouseDown += new VectorDraw.Professional.Control.MouseDownEventHandler(vd_vdMouseDown);
 			vd.vdMouseWheel += new VectorDraw.Professional.Control.MouseWheelEventHandler(vd_vdMouseWheel);
-			// The dimension style is set up here, but it is not assigned to the document in the
-			// code shown.
+			// The dimension style is set up here, but it is not assigned to the document.
 			vdDimstyle dimstyle = new vdDimstyle();
 			dimstyle.SetUnRegisterDocument(vd.ActiveDocument);
 			dimstyle.ArrowSize = 3.5;
