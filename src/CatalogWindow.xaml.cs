@@ -476,7 +476,7 @@ namespace lorlarel
 			for (i = 0; i < count; i++)
 			{
 				LocalEntity localEntity = new LocalEntity();
-				localEntity.entityName = catalog.categories[actualCategory].shapes[actualShape].lists[actualList].entities[i].strings[0];
+				localEntity.entityName = catalog.categories[actualCategory].shapes[actualShape].lists[actualList].entities[i].strings[(int)SuppliesDatabase.Shape.StringIndex.Name];
 				entityList.Add(localEntity);
 			}
 			// Same clamping as for lists. An empty list gives -1, and that disables the attribute
@@ -1624,10 +1624,10 @@ namespace lorlarel
                 name = swt.ToString(CultureInfo.InvariantCulture) + "-" + hg.ToString(CultureInfo.InvariantCulture) + "x" + fss.ToString(CultureInfo.InvariantCulture);
                 nameDSTV = "STU" + swt.ToString(CultureInfo.InvariantCulture) + "-" + hg.ToString(CultureInfo.InvariantCulture) + "X" + fss.ToString(CultureInfo.InvariantCulture);
             }
-			// strings[0] is the text shown in the entity grid, so the new name appears there after
+			// The Name string is the text shown in the entity grid, so the new name appears there after
 			// the refresh below.
-			entity.strings[0] = name;
-			entity.strings[1] = nameDSTV;
+			entity.strings[(int)SuppliesDatabase.Shape.StringIndex.Name] = name;
+			entity.strings[(int)SuppliesDatabase.Shape.StringIndex.DSTV] = nameDSTV;
 			entity.name = name;
 			entity.nameDSTV = nameDSTV;
             // Reuses the list handler to refill the entity and attribute grids and redraw.
