@@ -477,9 +477,9 @@ namespace lorlarel
         {
             if(on_init)     return;
 
-            var datGrid = (ComboBox)sender;
-            if(datGrid.SelectedItem != null)    return;
-            setIF.papers[setIF.printSets[setIF.actualPrintSet_ix].actualPaper_ix].paperName = datGrid.Text;
+            var comboBox = (ComboBox)sender;
+            if(comboBox.SelectedItem != null)    return;
+            setIF.papers[setIF.printSets[setIF.actualPrintSet_ix].actualPaper_ix].paperName = comboBox.Text;
             UpdateMyControls();
         }
 
