@@ -448,8 +448,7 @@ namespace lorlarel
             this.actualPrintSet_ix = 0;
             // A fresh settings object always has one print set, and actualPrintSet_ix 0 points to
             // it.
-            PrintSet tmp_printSet = new PrintSet();
-            this.printSets.Add(tmp_printSet);
+            this.printSets.Add(new PrintSet());
  
             //init printing structs
             this.projectdata.projectData = true;

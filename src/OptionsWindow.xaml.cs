@@ -359,14 +359,12 @@ namespace lorlarel
 
         private System.Windows.Media.Color ConvertToMediaColor(System.Drawing.Color color)
         {
-            System.Windows.Media.Color c = System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B);
-            return c;
+            return System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B);
         }
 
         private System.Drawing.Color ConvertToDrawingColor(System.Windows.Media.Color color)
         {
-            System.Drawing.Color c = System.Drawing.Color.FromArgb((int)color.A, (int)color.R, (int)color.G, (int)color.B);
-            return c;
+            return System.Drawing.Color.FromArgb(color.A, color.R, color.G, color.B);
         }
 
         private void sliderStride_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
