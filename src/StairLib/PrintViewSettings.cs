@@ -149,7 +149,7 @@ namespace StairLib
             beams.positionNumbers = true;
             // Beams start at scale 19, while floor plan, steps and 3D start at 20.
             beams.scale = 19;
-            beams.single = false; ;
+            beams.single = false;
             beams.standardDimension = true;
             beams.userDimension = true;
 
