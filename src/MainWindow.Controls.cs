@@ -24,7 +24,7 @@ namespace lorlarel
         internal RibbonButton Save = new RibbonButton();
         internal RibbonButton Undo = new RibbonButton();
         internal RibbonButton Redo = new RibbonButton();
-        internal Grid grid1 = new Grid();
+        internal Grid gridMain = new Grid();
         internal RowDefinition rowdefinition0 = new RowDefinition();
         internal RowDefinition rowdefinition1 = new RowDefinition();
         internal RowDefinition rowdefinition2 = new RowDefinition();
@@ -44,7 +44,7 @@ namespace lorlarel
         /// stay hidden behind it.
         /// </summary>
         internal WindowsFormsHost host = new WindowsFormsHost();
-        internal WindowsFormsHost host3 = new WindowsFormsHost();
+        internal WindowsFormsHost hostRight = new WindowsFormsHost();
         internal Grid gridConstructionViewLeft = new Grid();
         internal Label labelCoordinatesX = new Label();
         internal Label labelCoordinatesY = new Label();
@@ -103,12 +103,12 @@ namespace lorlarel
         internal Button buttonExportViewRotate = new Button();
         internal Label labelExportCoordinatesX = new Label();
         internal Label labelExportCoordinatesY = new Label();
-        internal DockPanel dockpanelExportViewZoom_Copy = new DockPanel();
+        internal DockPanel dockpanelExportViewZoom = new DockPanel();
         /// <summary>
-        /// buttonPan2 is the export view's pan button. It shares buttonPan_Click with the pan
-        /// buttons of the other views.
+        /// The export view's pan button. It shares buttonPan_Click with the pan buttons of the
+        /// other views.
         /// </summary>
-        internal Button buttonPan2 = new Button();
+        internal Button buttonExportViewPan = new Button();
         internal Button buttonExportViewZoomPlus = new Button();
         internal Button buttonExportViewZoomMinus = new Button();
         internal Button buttonExportViewZoomWindow = new Button();
@@ -123,7 +123,7 @@ namespace lorlarel
         internal Button button3DViewZoomMinus = new Button();
         internal Button button3DViewZoomWindow = new Button();
         internal ToggleButton togglebutton3DViewZoomAll = new ToggleButton();
-        internal DockPanel dockpanelConstructionViewDimension_Copy = new DockPanel();
+        internal DockPanel dockpanel3DViewWindow = new DockPanel();
         /// <summary>
         /// This button has its own handler, button3DViewDecreaseWindow_Click. button3DIncrease in
         /// the small 3D pane uses button3DIncrease_Click, so the two size changes are handled in
@@ -132,16 +132,15 @@ namespace lorlarel
         internal Button button3DViewDecreaseWindow = new Button();
 
         internal TabItem tabitemCAD = new TabItem();
-        internal WindowsFormsHost host2 = new WindowsFormsHost();
+        internal WindowsFormsHost hostCAD = new WindowsFormsHost();
         /// <summary>
-        /// buttonTake2D and buttonTake3D go to their own handlers. buttonTake2D_Copy is wired to
-        /// buttonTake2DPrint_Click and buttonTake2D_Copy1 to buttonTake2DExport_Click, so these
-        /// fields differ in behaviour despite their names.
+        /// Each take button has its own handler: buttonTake2D_Click, buttonTake3D_Click,
+        /// buttonTake2DPrint_Click and buttonTake2DExport_Click.
         /// </summary>
         internal Button buttonTake2D = new Button();
         internal Button buttonTake3D = new Button();
-        internal Button buttonTake2D_Copy = new Button();
-        internal Button buttonTake2D_Copy1 = new Button();
+        internal Button buttonTake2DPrint = new Button();
+        internal Button buttonTake2DExport = new Button();
 
         internal TabItem tabitemDebug = new TabItem();
         internal Button buttonDebug = new Button();
@@ -291,7 +290,7 @@ namespace lorlarel
         internal Label labelStepLayoutTopTread = new Label();
         internal DataGrid datagridFlights = new DataGrid();
         internal DataGridTextColumn datagridtextcolumnFlight = new DataGridTextColumn();
-        internal DataGridTemplateColumn datagridtextcolumnSteps = new DataGridTemplateColumn();
+        internal DataGridTemplateColumn datagridtemplatecolumnSteps = new DataGridTemplateColumn();
         internal DataGridTemplateColumn datagridtemplatecolumnAuto = new DataGridTemplateColumn();
         internal Label labelStepLayoutStepsInFlight = new Label();
         /// <summary>
@@ -385,9 +384,9 @@ namespace lorlarel
         internal Rectangle rectColumns = new Rectangle();
         internal Grid gridDebugConstruction = new Grid();
         internal ToggleButton toggleButtonEditStringersL = new ToggleButton();
-        internal Grid gridTop2 = new Grid();
+        internal Grid gridEditStringersL = new Grid();
         internal ToggleButton toggleButtonEditStringersR = new ToggleButton();
-        internal Grid gridTop3 = new Grid();
+        internal Grid gridEditStringersR = new Grid();
         internal Label labelConstructionEditing = new Label();
 
         internal TabItem TabItem5 = new TabItem();
@@ -423,7 +422,7 @@ namespace lorlarel
         internal Label labelStepmounts = new Label();
 
         internal TabItem TabItem7 = new TabItem();
-        internal Grid gridPrintViewFloorplan_Copy = new Grid();
+        internal Grid gridPrintViewProjectdata = new Grid();
         internal CheckBox checkboxPrintviewProjectdataShowProjectdata = new CheckBox();
         internal CheckBox checkboxPrintviewProjectdataShowStairdata = new CheckBox();
         internal CheckBox checkboxPrintviewProjectdataShowNormcheck = new CheckBox();
@@ -562,7 +561,7 @@ namespace lorlarel
         internal ComboBox comboboxPrintview3DTextureBackground = new ComboBox();
 
         internal TabItem TabItem13 = new TabItem();
-        internal Grid gridPrintViewBeams_Copy1 = new Grid();
+        internal Grid gridPrintViewPartslist = new Grid();
         internal Label labelPrintviewPartslistSort = new Label();
         internal Label labelPrintviewPartslistPrecision = new Label();
         internal RadioButton radiobuttonPrintviewSort0 = new RadioButton();
@@ -580,7 +579,7 @@ namespace lorlarel
         internal Grid gridPrintPartslistSaveSettings = new Grid();
 
         internal TabItem TabItem14 = new TabItem();
-        internal Grid gridPrintViewBeams_Copy = new Grid();
+        internal Grid gridExportviewOptions = new Grid();
         internal CheckBox checkboxExportviewCAD2DSinglefiles = new CheckBox();
         internal CheckBox checkboxExportviewCAD2DNoblocks = new CheckBox();
         internal Grid DXF_2D = new Grid();
@@ -702,7 +701,7 @@ namespace lorlarel
         /// Hosts the small 3D preview next to the project tree. gridsplitterTree3D resizes the area
         /// between the tree and this preview.
         /// </summary>
-        internal WindowsFormsHost host1 = new WindowsFormsHost();
+        internal WindowsFormsHost hostSmall3D = new WindowsFormsHost();
         internal ToggleButton togglebuttonZoomAll3D = new ToggleButton();
         internal Button button3DIncrease = new Button();
         internal ComboBox combobox3DView = new ComboBox();
@@ -792,7 +791,7 @@ namespace lorlarel
             togglebuttonExportViewSnapIntersection.Click += togglebuttonSnapIntersection_Click;
             buttonExportViewAddDimension.Click += buttonAddDimension_Click;
             buttonExportViewRemoveDimension.Click += buttonDimErase_Click;
-            buttonPan2.Click += buttonPan_Click;
+            buttonExportViewPan.Click += buttonPan_Click;
             buttonExportViewZoomPlus.Click += buttonZoomPlus_Click;
             buttonExportViewZoomMinus.Click += buttonZoomMinus_Click;
             buttonExportViewZoomWindow.Click += buttonZoomWindow_Click;
@@ -807,8 +806,8 @@ namespace lorlarel
 
             buttonTake2D.Click += buttonTake2D_Click;
             buttonTake3D.Click += buttonTake3D_Click;
-            buttonTake2D_Copy.Click += buttonTake2DPrint_Click;
-            buttonTake2D_Copy1.Click += buttonTake2DExport_Click;
+            buttonTake2DPrint.Click += buttonTake2DPrint_Click;
+            buttonTake2DExport.Click += buttonTake2DExport_Click;
             buttonDebug.Click += buttonDebug_Click;
             treeviewProject.SelectedItemChanged += treeviewProject_SelectedItemChanged;
             tabcontrolWorkflow.SelectionChanged += tabcontrolWorkflow_SelectionChanged;

@@ -288,7 +288,7 @@ namespace lorlarel
             datagridtextcolumnFlight.Header = Properties.Resources.loc01117;
 
             //Stufen
-            datagridtextcolumnSteps.Header = Properties.Resources.loc01118;
+            datagridtemplatecolumnSteps.Header = Properties.Resources.loc01118;
 
             //A
             datagridtemplatecolumnAuto.Header = Properties.Resources.loc01119;

@@ -8,7 +8,7 @@ using Xceed.Wpf.Toolkit;
 namespace lorlarel
 {
     /// <summary>
-    /// Interaction logic for MainWindow.xaml: the layout. grid1 holds the menu and ribbon (row 0),
+    /// Interaction logic for MainWindow.xaml: the layout. gridMain holds the menu and ribbon (row 0),
     /// the work area (row 1: the workflow tabs, the project tree and the messages beside the
     /// drawing tabs) and the small 3D pane (row 2). Each group of radio buttons has a panel of its
     /// own, so the buttons of a group exclude each other.
@@ -20,10 +20,10 @@ namespace lorlarel
         /// </summary>
         void LayoutComponent()
         {
-            Content = grid1;
+            Content = gridMain;
             rowdefinition0.Height = GridLength.Auto;
             rowdefinition2.Height = new GridLength(500);
-            foreach (RowDefinition row in new[] { rowdefinition0, rowdefinition1, rowdefinition2 }) grid1.RowDefinitions.Add(row);
+            foreach (RowDefinition row in new[] { rowdefinition0, rowdefinition1, rowdefinition2 }) gridMain.RowDefinitions.Add(row);
 
             cRibbon.QuickAccessToolBar = new RibbonQuickAccessToolBar();
             Items(cRibbon.QuickAccessToolBar, New, Open, Save, Undo, Redo);
@@ -40,7 +40,7 @@ namespace lorlarel
                 Items(menuitemSettings, menuitemOptions, menuitem3D),
                 Items(menuitemHelp1, menuitemHelp, menuitemTeamViewer, menuitemSendFileToSupport, menuitemUpdateCheck,
                     menuitemLicenceTool, menuitemInstallationManual, menuitemAbout));
-            Put(grid1, Stack(cRibbon, Wrap(menuMain, buttonUndo, buttonRedo,
+            Put(gridMain, Stack(cRibbon, Wrap(menuMain, buttonUndo, buttonRedo,
                 Wrap(radiobuttonConstruction, radiobuttonPrint, radiobuttonExport, radiobutton3D, radiobuttonCAD, radiobuttonDebug))));
 
             // The drawing tabs, in the order of mainViews.
@@ -49,7 +49,7 @@ namespace lorlarel
                         togglebuttonConstructionViewSnapIntersection, buttonConstructionViewAddDimension, buttonConstructionViewRemoveDimension),
                     ZoomBar(dockpanelConstructionViewZoom, buttonConstructionViewPan, buttonConstructionViewZoomPlus,
                         buttonConstructionViewZoomMinus, buttonConstructionViewZoomWindow, togglebuttonConstructionViewZoomAll))),
-                Put(new UniformGrid { Columns = 2 }, host, host3));
+                Put(new UniformGrid { Columns = 2 }, host, hostRight));
             tabitemPrint.Content = View(gridPrintView, Wrap(Put(SnapBar(dockpanelPrintViewDimension, togglebuttonPrintViewOrtho,
                     togglebuttonPrintViewSnapEnds, togglebuttonPrintViewSnapIntersection, buttonPrintViewAddDimension, buttonPrintViewRemoveDimension),
                     Text(buttonPrintViewMove, "Move"), Text(buttonPrintViewRotate, "Rotate")),
@@ -60,15 +60,15 @@ namespace lorlarel
             tabitemExport.Content = View(gridExportView, Wrap(Put(SnapBar(dockpanelExportViewDimension, togglebuttonExportViewOrtho,
                     togglebuttonExportViewSnapEnds, togglebuttonExportViewSnapIntersection, buttonExportViewAddDimension, buttonExportViewRemoveDimension),
                     Text(buttonExportViewMove, "Move"), Text(buttonExportViewRotate, "Rotate")), labelExportCoordinatesX, labelExportCoordinatesY,
-                ZoomBar(dockpanelExportViewZoom_Copy, buttonPan2, buttonExportViewZoomPlus, buttonExportViewZoomMinus,
+                ZoomBar(dockpanelExportViewZoom, buttonExportViewPan, buttonExportViewZoomPlus, buttonExportViewZoomMinus,
                     buttonExportViewZoomWindow, togglebuttonExportViewZoomAll),
                 Put(gridExport, Wrap(Text(buttonExport, "Export"), Text(buttonExportMail, "Mail"), Text(buttonExportTenado, "Tenado"),
                     Text(buttonExportMegacad, "MegaCAD")))), hostExport);
             tabitem3D.Content = View(grid3D, Wrap(ZoomBar(dockpanel3DViewZoom, button3DViewPan, button3DViewZoomPlus, button3DViewZoomMinus,
                     button3DViewZoomWindow, togglebutton3DViewZoomAll),
-                Put(dockpanelConstructionViewDimension_Copy, Text(button3DViewDecreaseWindow, "Decrease"))), host3D);
-            tabitemCAD.Content = Above(Wrap(Text(buttonTake2D, "2D"), Text(buttonTake3D, "3D"), Text(buttonTake2D_Copy, "2D print"),
-                Text(buttonTake2D_Copy1, "2D export")), host2);
+                Put(dockpanel3DViewWindow, Text(button3DViewDecreaseWindow, "Decrease"))), host3D);
+            tabitemCAD.Content = Above(Wrap(Text(buttonTake2D, "2D"), Text(buttonTake3D, "3D"), Text(buttonTake2DPrint, "2D print"),
+                Text(buttonTake2DExport, "2D export")), hostCAD);
             tabitemDebug.Content = Above(Text(buttonDebug, "Debug"), flowreaderOptions);
             Items(tabcontrolDrawings, tabitemConstruction, tabitemPrint, tabitemExport, tabitem3D, tabitemCAD, tabitemDebug);
 
@@ -122,8 +122,8 @@ namespace lorlarel
                     deleteConnectionSupport, editConnectionSupport), rectConnectionBeams)),
                 Put(gridColumns, Stack(labelColumns, Wrap(activateColumns, modifyColumns, switchColumnPosition),
                     labelColumnFoundation, columnFoundation, rectColumns)),
-                Put(gridDebugConstruction, Stack(labelConstructionEditing, Wrap(Pic(toggleButtonEditStringersL, gridTop2),
-                    Pic(toggleButtonEditStringersR, gridTop3)))))));
+                Put(gridDebugConstruction, Stack(labelConstructionEditing, Wrap(Pic(toggleButtonEditStringersL, gridEditStringersL),
+                    Pic(toggleButtonEditStringersR, gridEditStringersR)))))));
             Page(TabItem6, Put(gridStepMounts, Stack(labelSteptype, Wrap(togglebuttonStep0, labelProfileStep,
                     Pic(togglebuttonStep3, buttonProfileStep_grid), labelAutoStep),
                 labelStepThickness, textboxStepThickness, checkBoxLastThickness, labelLastStepThickness, textBoxLastStepThickness,
@@ -132,7 +132,7 @@ namespace lorlarel
                 checkBoxStepMountsFittedToBeam)));
 
             // The print views, the export and the 3D settings.
-            Page(TabItem7, Put(gridPrintViewFloorplan_Copy, Stack(labelPrintviewProjectdataLayout,
+            Page(TabItem7, Put(gridPrintViewProjectdata, Stack(labelPrintviewProjectdataLayout,
                 checkboxPrintviewProjectdataShowProjectdata, checkboxPrintviewProjectdataShowStairdata, checkboxPrintviewProjectdataShowNormcheck,
                 labelPrintviewProjectdataNormcheck, Stack(labelPrintviewProjectdataNormDetail18065, radiobuttonPrintviewProjectdataNorm1,
                     radiobuttonPrintviewProjectdataNorm2, radiobuttonPrintviewProjectdataNorm3, radiobuttonPrintviewProjectdataNorm4,
@@ -171,7 +171,7 @@ namespace lorlarel
                 Wrap(checkboxPrintview3DStepMounts, Texture(comboboxPrintview3DTextureStepMounts), Swatch(rectanglePrintview3DTextureStepMounts)),
                 labelPrintview3DBackground, Wrap(Texture(comboboxPrintview3DTextureBackground), Swatch(rectanglePrintview3DTextureBackground)),
                 Pic(buttonPrintview3DSaveSettings, gridPrintview3DSaveSettings)));
-            Page(TabItem13, Put(gridPrintViewBeams_Copy1, Stack(labelPrintviewPartslistSort,
+            Page(TabItem13, Put(gridPrintViewPartslist, Stack(labelPrintviewPartslistSort,
                 Wrap(radiobuttonPrintviewSort0, radiobuttonPrintviewSort1, radiobuttonPrintviewSort2),
                 labelPrintviewPartslistPrecision, Wrap(radiobuttonPrintviewPrecision0, radiobuttonPrintviewPrecision1),
                 labelPrintviewPartslistLengths, Wrap(radiobuttonPrintviewLength0, radiobuttonPrintviewLength1),
@@ -181,7 +181,7 @@ namespace lorlarel
             foreach (RadioButton format in new[] { radiobuttonExportviewFormat_0, radiobuttonExportviewFormat_3, radiobuttonExportviewFormat_6,
                 radiobuttonExportviewFormat_7, radiobuttonExportviewFormat_9, radiobuttonExportviewFormat_10, radiobuttonExportviewFormat_11 })
                 format.GroupName = "exportFormat";
-            Page(TabItem14, Put(gridPrintViewBeams_Copy, Stack(checkboxExportviewCAD2DSinglefiles, checkboxExportviewCAD2DNoblocks,
+            Page(TabItem14, Put(gridExportviewOptions, Stack(checkboxExportviewCAD2DSinglefiles, checkboxExportviewCAD2DNoblocks,
                 Put(DXF_2D, Stack(labelExport2D, radiobuttonExportviewFormat_0, checkboxExportviewCAD2DFloorplan, checkboxExportviewCAD2DSteps,
                     checkboxExportviewCAD2DBeams, checkboxExportviewCAD2DStepmounts, checkBoxUnfoldedStringersExport,
                     checkBoxSingleStringersExport, checkboxExportviewCAD2DDimension)),
@@ -219,13 +219,13 @@ namespace lorlarel
                 Properties.Resources.loc01276, Properties.Resources.loc01277);
             Items(combobox3DView, "Vrot", "VISW", "VINW", "VINE", "VISE", "VFront", "VLeft", "VBack", "VRight", "VTop", "VBottom");
             View(gridSmall3D, Wrap(togglebuttonZoomAll3D, button3DIncrease, combobox3DView, combobox3DRenderMode, combobox3DPartsToShow,
-                checkbox3DSteps2, checkbox3DBeams2, checkbox3DAllOrNothing), host1);
+                checkbox3DSteps2, checkbox3DBeams2, checkbox3DAllOrNothing), hostSmall3D);
             gridSmall3D.Margin = new Thickness(0, 5, 0, 0);
             gridsplitterTree3D.Height = 5;
             gridsplitterTree3D.HorizontalAlignment = HorizontalAlignment.Stretch;
             gridsplitterTree3D.VerticalAlignment = VerticalAlignment.Top;
             host_temp.Visibility = Visibility.Collapsed;
-            Put(grid1, work, gridSmall3D, gridsplitterTree3D, host_temp);
+            Put(gridMain, work, gridSmall3D, gridsplitterTree3D, host_temp);
             Grid.SetRow(work, 1);
             Grid.SetRow(gridSmall3D, 2);
             Grid.SetRow(gridsplitterTree3D, 2);
@@ -373,8 +373,8 @@ namespace lorlarel
                 button.AddHandler(ButtonBase.ClickEvent, click);
                 cell.AppendChild(button);
             }
-            datagridtextcolumnSteps.CellTemplate = new DataTemplate { VisualTree = cell };
-            return datagridtextcolumnSteps;
+            datagridtemplatecolumnSteps.CellTemplate = new DataTemplate { VisualTree = cell };
+            return datagridtemplatecolumnSteps;
         }
 
         /// <summary>

@@ -206,7 +206,7 @@ namespace lorlarel
             {
                 // The 3D control is detached from its host here so it can be attached to the new
                 // window's host; a WinForms control can have only one parent host.
-                host1.Child = null;// not remove from vd1, but do not show it anymore
+                hostSmall3D.Child = null;// not remove from vd1, but do not show it anymore
       
                 Properties.Settings.Default.ThreeDShowSeparate = true;
                 menuitem3D.IsChecked = true;

@@ -18,9 +18,9 @@ namespace lorlarel
     {
         private void button3DIncrease_Click(object sender, RoutedEventArgs e)
         {
-            // The 3D control is taken out of host1 before it is put into host3D, because one
+            // The 3D control is taken out of hostSmall3D before it is put into host3D, because one
             // control can only have one parent host.
-            host1.Child = null;
+            hostSmall3D.Child = null;
             host3D.Child = vd3D;
             radiobutton3D.Visibility = Visibility.Visible;
             radiobutton3D.IsChecked = true;
@@ -165,7 +165,7 @@ namespace lorlarel
 
         public void dreiDDecrease()
         {
-            host1.Child = vd3D;
+            hostSmall3D.Child = vd3D;
         }
 
         private System.Windows.Media.Color ConvertToMediaColor(System.Drawing.Color color)

@@ -454,7 +454,7 @@ namespace lorlarel {
 
             #region 3D View
             vd3D = new VectorDrawBaseControl();
-            host1.Child = vd3D;
+            hostSmall3D.Child = vd3D;
             vd3D.ActiveDocument.New();
             vd3D.ActiveDocument.ActiveLayOut.BkColorEx = System.Drawing.Color.Silver;
             vd3D.ActiveDocument.EnableAutoGripOn = false;
@@ -515,7 +515,7 @@ namespace lorlarel {
             vdRight.SetCustomMousePointer(System.Windows.Forms.Cursors.Arrow);
             vdRight.vdMouseMove += vdRight_vdMouseMove;
             vdRight.vdMouseDown += vdRight_vdMouseDown;
-            host3.Child = vdRight;
+            hostRight.Child = vdRight;
             #endregion
 
             #region Print
@@ -581,7 +581,7 @@ namespace lorlarel {
 
             #region CAD View
             vdCAD = new vdFramedControl();
-            host2.Child = vdCAD;
+            hostCAD.Child = vdCAD;
             vdCAD.BaseControl.EnsureDocument();
             vdCAD.BaseControl.ActiveDocument.New();
             #endregion
@@ -641,7 +641,7 @@ namespace lorlarel {
             #endregion
             #region 3D-Window
             if (Settings.Default.ThreeDShowSeparate) {
-                // In separate mode, vd3D moves from host1 into the 3D window's host, since a
+                // In separate mode, vd3D moves from hostSmall3D into the 3D window's host, since a
                 // control can have only one parent.
                 dreiDWindow win = new dreiDWindow(this);
 

@@ -451,7 +451,7 @@ namespace lorlarel
 		{
 			// The 3D control is put back into its normal host before the tab is switched, so it is
 			// not left without a parent.
-			host1.Child = vd3D;
+			hostSmall3D.Child = vd3D;
 			tabcontrolDrawings.SelectedIndex = 0;
 			this.radiobutton3D.Visibility = Visibility.Collapsed; this.radiobuttonConstruction.IsChecked = true; this.rowdefinition2.Height = new GridLength(500);
 		}
