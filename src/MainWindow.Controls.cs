@@ -851,12 +851,12 @@ namespace lorlarel
             togglebuttonCornerTriangle.Click += togglebuttonCornerTriangle_Click;
             togglebuttonCornerArc.Click += togglebuttonCornerArc_Click;
             togglebuttonCornerRectangle.Click += togglebuttonCornerRectangle_Click;
-            textboxStartDirection.PreviewTextInput += new TextCompositionEventHandler(textboxNumber_PreviewTextInput);
+            textboxStartDirection.PreviewTextInput += textboxNumber_PreviewTextInput;
             textboxStartDirection.PreviewKeyDown += textboxStartDirection_PreviewKeyDown;
             textboxStartDirection.LostFocus += textboxStartDirection_LostFocus;
             sliderStartDirection.ValueChanged += sliderStartDirection_ValueChanged;
 
-            textboxOverlap.PreviewTextInput += new TextCompositionEventHandler(textboxNumber_PreviewTextInput);
+            textboxOverlap.PreviewTextInput += textboxNumber_PreviewTextInput;
             textboxOverlap.LostFocus += textboxOverlap_LostFocus;
             textboxOverlap.PreviewKeyDown += textboxOverlap_PreviewKeyDown;
             buttonspinnerRises.Spin += buttonspinnerRises_Spin;
@@ -905,7 +905,7 @@ namespace lorlarel
             activateColumns.Click += activateColumns_Click;
             modifyColumns.Click += modifyColumns_Click;
             switchColumnPosition.Click += switchColumnPosition_Click;
-            columnFoundation.PreviewTextInput += new TextCompositionEventHandler(textboxNumber_PreviewTextInput);
+            columnFoundation.PreviewTextInput += textboxNumber_PreviewTextInput;
             columnFoundation.PreviewKeyDown += columnFoundation_PreviewKeyDown;
             columnFoundation.LostFocus += columnFoundation_LostFocus;
             toggleButtonEditStringersL.Click += toggleButtonEditStringersL_Click;
@@ -915,11 +915,11 @@ namespace lorlarel
             togglebuttonStep3.Click += togglebuttonStep3_Click;
             textboxStepThickness.PreviewKeyDown += textboxStepThickness_PreviewKeyDown;
             textboxStepThickness.LostFocus += textboxStepThickness_LostFocus;
-            textboxStepThickness.PreviewTextInput += new TextCompositionEventHandler(textboxNumber_PreviewTextInput);
+            textboxStepThickness.PreviewTextInput += textboxNumber_PreviewTextInput;
             checkBoxLastThickness.Click += checkBoxLastThickness_Click;
             textBoxLastStepThickness.LostFocus += textBoxLastStepThickness_LostFocus;
             textBoxLastStepThickness.PreviewKeyDown += textBoxLastStepThickness_PreviewKeyDown;
-            textBoxLastStepThickness.PreviewTextInput += new TextCompositionEventHandler(textboxNumber_PreviewTextInput);
+            textBoxLastStepThickness.PreviewTextInput += textboxNumber_PreviewTextInput;
             checkBoxStepMountsUse.Checked += checkBoxStepMountsUse_Checked;
             checkBoxStepMountsUse.Unchecked += checkBoxStepMountsUse_Unchecked;
             checkBoxStepMountsEdgesParallel.Unchecked += checkBoxStepMountsEdgesParallel_Unchecked;
