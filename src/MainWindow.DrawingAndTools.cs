@@ -112,9 +112,9 @@ namespace lorlarel
 
             if (tcs.project.stair.printSettings3D.newView)
             {
-                layout.SpaceMode = VdConstSpaceMode.vdMSpace;
+                layout.SpaceMode = VdConstSpaceMode.MODEL;
                 vdPrint.ActiveDocument.CommandAction.View3D("VISW");
-                layout.SpaceMode = VdConstSpaceMode.vdPSpace;
+                layout.SpaceMode = VdConstSpaceMode.PAPER;
             }
             else
             {

@@ -431,14 +431,14 @@ namespace lorlarel
 
         /// <summary>
         /// Moves the print layout's camera to a named preset view. View3D acts on the model-space
-        /// viewport, so the layout is switched to MSPACE only for the call and then put back to
-        /// PSPACE. Without the switch back, later clicks would edit the model instead of the sheet.
+        /// viewport, so the layout is switched to MODEL only for the call and then put back to
+        /// PAPER. Without the switch back, later clicks would edit the model instead of the sheet.
         /// </summary>
         private void SetPrintView3D(string view)
         {
-            vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VdConstSpaceMode.MSPACE;
+            vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VdConstSpaceMode.MODEL;
             vdPrint.ActiveDocument.CommandAction.View3D(view);
-            vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VdConstSpaceMode.PSPACE;
+            vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VdConstSpaceMode.PAPER;
             // A fixed preset view ends any orbit in progress, so the orbit toggle is cleared to
             // match.
             toggleButtonPrintview3DOrbit.IsChecked = false;
@@ -504,11 +504,11 @@ namespace lorlarel
             if (toggleButtonPrintview3DOrbit.IsChecked == false)
             {
                 vdPrint.ActiveDocument.CommandAction.Cancel();
-                vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VdConstSpaceMode.PSPACE;
+                vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VdConstSpaceMode.PAPER;
                 return;
             }
-            // While orbiting, the layout stays in MSPACE until the toggle is cleared again.
-            vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VdConstSpaceMode.MSPACE;
+            // While orbiting, the layout stays in MODEL until the toggle is cleared again.
+            vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VdConstSpaceMode.MODEL;
             vdPrint.ActiveDocument.CommandAction.View3D("Vrot");
         }
 
@@ -605,12 +605,12 @@ namespace lorlarel
 
         private void sliderPrintview3DHorizontal_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VdConstSpaceMode.MSPACE;
+            vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VdConstSpaceMode.MODEL;
             // The slider gives degrees and SetToViewAngles takes radians. For example, 90 becomes
             // 90 * 2π / 360 = π/2. Only the first angle is driven; the other two are reset to 0
             // each time.
             vdPrint.ActiveDocument.ActiveLayOut.World2ViewMatrix.SetToViewAngles(e.NewValue * 2.0 * Math.PI / 360.0, 0.0, 0.0);
-            vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VdConstSpaceMode.PSPACE;
+            vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VdConstSpaceMode.PAPER;
             // The view matrix was changed directly, so a redraw is needed for the change to show.
             vdPrint.ActiveDocument.Redraw(false);
         }

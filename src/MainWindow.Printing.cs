@@ -497,11 +497,11 @@ namespace lorlarel
 
                                         if (tcs.project.stair.printSettings3D.newView)
                                         {
-                                            vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VdConstSpaceMode.vdMSpace;
+                                            vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VdConstSpaceMode.MODEL;
 
                                             vdPrint.ActiveDocument.CommandAction.View3D("VISW");
 
-                                            vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VdConstSpaceMode.vdPSpace;
+                                            vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VdConstSpaceMode.PAPER;
                                         }
                                         else
                                         {
@@ -587,7 +587,7 @@ namespace lorlarel
                                     {
                                         // The PDF is saved from paper space so the layout,
                                         // including any viewport, is what gets written.
-                                        vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VdConstSpaceMode.vdPSpace;
+                                        vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VdConstSpaceMode.PAPER;
 
                                         // There is one file per drawing, named
                                         // <base>_<view>_<page>.pdf. A second export with the same

@@ -355,11 +355,11 @@ namespace lorlarel
 
         private void vdPrint_vdMouseLeave(EventArgs e, ref bool cancel)
         {
-            // When the cursor leaves the print view while it is in 2D mode, the view is put back
-            // into 3D, orbiting is turned off and the 3D settings are stored.
-            if (vdPrint.ActiveDocument.ActiveLayOut.SpaceMode == VectorDraw.Professional.Constants.VdConstSpaceMode.VectorDraw2D)
+            // When the cursor leaves the print view while its layout is in model space, the layout
+            // is put back into paper space, orbiting is turned off and the 3D settings are stored.
+            if (vdPrint.ActiveDocument.ActiveLayOut.SpaceMode == VectorDraw.Professional.Constants.VdConstSpaceMode.MODEL)
             {
-                vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VectorDraw.Professional.Constants.VdConstSpaceMode.VectorDraw3D;
+                vdPrint.ActiveDocument.ActiveLayOut.SpaceMode = VectorDraw.Professional.Constants.VdConstSpaceMode.PAPER;
                 if (toggleButtonPrintview3DOrbit.IsChecked == true) { toggleButtonPrintview3DOrbit.IsChecked = false; }
                 StorePrint3DSettings();
             }
@@ -832,11 +832,11 @@ namespace lorlarel
 
         private void vdPrint_vdMouseDown(System.Windows.Forms.MouseEventArgs e, ref bool cancel)
         {
-            // A right click in the print view while it is in 2D mode turns orbiting off and stores
-            // the 3D settings. The view's mode itself is left as it is.
+            // A right click in the print view while its layout is in model space turns orbiting off
+            // and stores the 3D settings. The view's mode itself is left as it is.
             if (e.Button == System.Windows.Forms.MouseButtons.Right)
             {
-                if (vdPrint.ActiveDocument.ActiveLayOut.SpaceMode == VectorDraw.Professional.Constants.VdConstSpaceMode.VectorDraw2D)
+                if (vdPrint.ActiveDocument.ActiveLayOut.SpaceMode == VectorDraw.Professional.Constants.VdConstSpaceMode.MODEL)
                 {
                     if (toggleButtonPrintview3DOrbit.IsChecked == true) { toggleButtonPrintview3DOrbit.IsChecked = false; }
                     StorePrint3DSettings();

@@ -8,10 +8,9 @@ namespace VectorDraw.Professional.Constants
     public enum VdConstFill { VdFillModeNone, VdFillModeSolid }
 
     /// <summary>
-    /// Model space (where the print view's 3D view is turned) and paper space (the page). The
-    /// files name each of the two in several ways.
+    /// Model space (where the print view's 3D view is turned) and paper space (the page).
     /// </summary>
-    public enum VdConstSpaceMode { MODEL = 0, MSPACE = 0, vdMSpace = 0, VectorDraw2D = 0, PAPER = 1, PSPACE = 1, vdPSpace = 1, VectorDraw3D = 1 }
+    public enum VdConstSpaceMode { MODEL = 0, PAPER = 1 }
 
     public enum VdConstDimType { dim_Aligned, dim_Rotated }
 
