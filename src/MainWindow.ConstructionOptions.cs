@@ -196,7 +196,7 @@ namespace lorlarel
             catalogWindow.ShowDialog();
             // Read before SetProfileBeams so that this holds the previous profile's width, which
             // the shift below needs.
-            double width = tcs.GetProfileBeams().width;
+            double oldWidth = tcs.GetProfileBeams().width;
             if (catalogWindow.DialogResult == true)
             {
                 if (-1 != catalogWindow.actualEntity)
@@ -235,7 +235,7 @@ namespace lorlarel
                     // Shifts the beam by half the width change so it stays centred on its old
                     // axis. An old width of 100 and a new width of 120 give a shift of 10. The
                     // shift is negative when the new profile is narrower.
-                    tcs.SetProfileBeamsShift((pr.width - width) / 2.0);
+                    tcs.SetProfileBeamsShift((pr.width - oldWidth) / 2.0);
 
                     UpdateViewLayout();
                 }
@@ -385,13 +385,13 @@ namespace lorlarel
         {
             if (onInit) { return; }
             double value = 0;
-            int valid = tcs.Validate(textboxStepThickness.Text, "st", ref value);
-            if (valid != 0)
+            int validationResult = tcs.Validate(textboxStepThickness.Text, "st", ref value);
+            if (validationResult != 0)
             {
                 textblockInfo.Inlines.Add(new LineBreak());
-                if (valid == 1) { textblockInfo.Inlines.Add(lorlarel.Properties.Resources.loc00182); }
-                else if (valid == 2) { textblockInfo.Inlines.Add(lorlarel.Properties.Resources.loc00186 + " " + (String.Format("{0:F1}", value)) + "."); }
-                else if (valid == 3) { textblockInfo.Inlines.Add(lorlarel.Properties.Resources.loc00187 + " " + (String.Format("{0:F1}", value)) + "."); }
+                if (validationResult == 1) { textblockInfo.Inlines.Add(lorlarel.Properties.Resources.loc00182); }
+                else if (validationResult == 2) { textblockInfo.Inlines.Add(lorlarel.Properties.Resources.loc00186 + " " + (String.Format("{0:F1}", value)) + "."); }
+                else if (validationResult == 3) { textblockInfo.Inlines.Add(lorlarel.Properties.Resources.loc00187 + " " + (String.Format("{0:F1}", value)) + "."); }
                 // Last() is the message just added after the line break, so only that text turns
                 // red.
                 textblockInfo.Inlines.Last().Foreground = Brushes.Red;

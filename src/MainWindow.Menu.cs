@@ -38,11 +38,11 @@ namespace lorlarel
 
             OpenFileDialog opfd = new OpenFileDialog();
             opfd.DefaultExt = AppInfos.DefaultExtension;
-            List<string> teststring = new List<string>();
+            List<string> previousVersionPatterns = new List<string>();
             // The result of this loop is never used; the filter below is built from
             // AppPrevVersions instead.
             for (int ii = Convert.ToInt32(AppInfos.AppVersionName) - 1; ii > 2015; ii--)
-                teststring.Add(string.Format("*.tc{0};", ii));
+                previousVersionPatterns.Add(string.Format("*.tc{0};", ii));
 
             opfd.Filter = Properties.Resources.loc00125 + string.Format(" ({0})|*{1}", AppInfos.DefaultExtension, AppInfos.DefaultExtension);
             // Adds a second filter entry so files from earlier versions, with extensions like *.tc
@@ -229,13 +229,13 @@ namespace lorlarel
                 Left = workingLeft;
                 Top = workingTop;
 
-                var vdv = new dreiDWindow(this);
-                vdv.Width = workingWidth / 3;
-                vdv.Height = workingHeight;
-                vdv.Left = Left + Width;
-                vdv.Top = workingTop;
-                vdv.host3.Child = vd3D;
-                vdv.Show();
+                var threeDWindow = new dreiDWindow(this);
+                threeDWindow.Width = workingWidth / 3;
+                threeDWindow.Height = workingHeight;
+                threeDWindow.Left = Left + Width;
+                threeDWindow.Top = workingTop;
+                threeDWindow.host3.Child = vd3D;
+                threeDWindow.Show();
             }
 		}
 
@@ -246,10 +246,10 @@ namespace lorlarel
             var filename = Path.Combine(AppInfos.PathToProgramData, "temp" + AppInfos.DefaultExtension);
             tcs.FileSave(filename);
                 
-            var test = new MAPI();
-            test.AddAttachment(filename);
-            test.AddRecipientTo("service@vendor.example");
-            test.SendMailPopup("", "");
+            var mapi = new MAPI();
+            mapi.AddAttachment(filename);
+            mapi.AddRecipientTo("service@vendor.example");
+            mapi.SendMailPopup("", "");
         }
         
         private void menuitemUpdateCheck_Click(object sender, RoutedEventArgs e)
@@ -634,13 +634,13 @@ namespace lorlarel
             {
                 try
                 {
-                    var a = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"software\technobox\tenadozeichner\" + i.ToString() + "path");
-                    if (a != null)
+                    var key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"software\technobox\tenadozeichner\" + i.ToString() + "path");
+                    if (key != null)
                     {
-                        var b = a.GetValue("installpath");
-                        if (b != null)
+                        var installPath = key.GetValue("installpath");
+                        if (installPath != null)
                         {
-                            path = b.ToString() + "tenadozeichner.exe";
+                            path = installPath.ToString() + "tenadozeichner.exe";
                             break;
                         }
                     }
@@ -653,13 +653,13 @@ namespace lorlarel
             {
                 try
                 {
-                    var a = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"software\technobox\tenadometall\" + i.ToString() + @"\products\tenadometall");
-                    if (a != null)
+                    var key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"software\technobox\tenadometall\" + i.ToString() + @"\products\tenadometall");
+                    if (key != null)
                     {
-                        var b = a.GetValue("installpath");
-                        if (b != null)
+                        var installPath = key.GetValue("installpath");
+                        if (installPath != null)
                         {
-                            path = b.ToString() + "tenadometall.exe";
+                            path = installPath.ToString() + "tenadometall.exe";
                             break;
                         }
                     }
@@ -673,13 +673,13 @@ namespace lorlarel
             {
                 try
                 {
-                    var a = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"software\tenado\tenadometall" + i.ToString() + @"\products\tenadometall" + i.ToString());
-                    if (a != null)
+                    var key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"software\tenado\tenadometall" + i.ToString() + @"\products\tenadometall" + i.ToString());
+                    if (key != null)
                     {
-                        var b = a.GetValue("installpath");
-                        if (b != null)
+                        var installPath = key.GetValue("installpath");
+                        if (installPath != null)
                         {
-                            path = b.ToString() + "tenadometall" + i.ToString() + ".exe";
+                            path = installPath.ToString() + "tenadometall" + i.ToString() + ".exe";
                             break;
                         }
                     }

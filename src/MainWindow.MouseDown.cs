@@ -145,17 +145,17 @@ namespace lorlarel
                         // The catalogue width of the plate is compared with the flight's current
                         // width dimension. If they differ, the user is asked whether to resize the
                         // width to match the plate.
-                        double dim2 = new_profile.doubles[(int)Profile.Spath.Width];
-                        double dim = tcs.GetDimensionValue(mobject.fli, mobject.seg, Main.labelWidth);
+                        double plateWidth = new_profile.doubles[(int)Profile.Spath.Width];
+                        double flightWidth = tcs.GetDimensionValue(mobject.fli, mobject.seg, Main.labelWidth);
 
-                        if (dim2 != dim)
+                        if (plateWidth != flightWidth)
                         {
                             // Example: a 1000 mm plate on an 1100 mm flight shows both values.
                             // Only OK changes the width to 1000. The profile is still applied on
                             // Cancel, leaving the plate and the width different.
-                            if (System.Windows.MessageBox.Show(lorlarel.Properties.Resources.loc00163 + " " + dim2.ToString() + " mm\n" + lorlarel.Properties.Resources.loc00164 + " " + dim.ToString() + " mm\n\n" + lorlarel.Properties.Resources.loc00165, lorlarel.Properties.Resources.loc00166, System.Windows.MessageBoxButton.OKCancel) == MessageBoxResult.OK)
+                            if (System.Windows.MessageBox.Show(lorlarel.Properties.Resources.loc00163 + " " + plateWidth.ToString() + " mm\n" + lorlarel.Properties.Resources.loc00164 + " " + flightWidth.ToString() + " mm\n\n" + lorlarel.Properties.Resources.loc00165, lorlarel.Properties.Resources.loc00166, System.Windows.MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                             {
-                                tcs.SetDimensionValue(mobject.seg, Main.labelWidth, dim2);
+                                tcs.SetDimensionValue(mobject.seg, Main.labelWidth, plateWidth);
                             }
                         }
                         // The step profile is applied whatever the width answer was. If the

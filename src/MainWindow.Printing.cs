@@ -234,13 +234,13 @@ namespace lorlarel
 
                 int actualConstructionType = tcs.GetStairConstructionType(-1);
 
-                VolumeLib.VolumeData actualProjectDetailingData = tcs.GetVolumeData(-1);
+                VolumeLib.VolumeData actualVolumeData = tcs.GetVolumeData(-1);
 
                 // This value holds for the project data and parts list views. Every other view
                 // sets its own scale before printing.
                 var scale = 20d; // default scale for all but 3d
 
-                string t;
+                string viewFileName;
 
                 // Only PDF (1) and JPG (2) ask for a file name; printing (0) leaves fileName
                 // empty.
@@ -294,7 +294,7 @@ namespace lorlarel
                     }
                 }
 
-                t = "";
+                viewFileName = "";
 
                 // Walks every enum value, so output follows the enum's declaration order and not
                 // the order the user picked. vtpNone and vtpAll are skipped because they are not
@@ -316,57 +316,57 @@ namespace lorlarel
                             {
                                 if (view == viewsToPrint.vtpProjectdata)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualProjectDetailingData, 7, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, 7, actualStair, protectionLicenceType, false);
 
                                     scale = 20d;
 
-                                    t = fileName + "_ project data";
+                                    viewFileName = fileName + "_ project data";
                                 }
                                 else if (view == viewsToPrint.vtpFloorplan)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualProjectDetailingData, 8, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, 8, actualStair, protectionLicenceType, false);
 
                                     scale = det.ds.floorplan.scale;
 
-                                    t = fileName + "_ " + Properties.Resources.loc00013;
+                                    viewFileName = fileName + "_ " + Properties.Resources.loc00013;
                                 }
                                 else if (view == viewsToPrint.vtpSteps)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualProjectDetailingData, 9, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, 9, actualStair, protectionLicenceType, false);
 
                                     scale = det.ds.steps.scale;
 
-                                    t = fileName + "_ " + Properties.Resources.loc00014;
+                                    viewFileName = fileName + "_ " + Properties.Resources.loc00014;
                                 }
                                 else if (view == viewsToPrint.vtpBeams)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualProjectDetailingData, 10, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, 10, actualStair, protectionLicenceType, false);
 
                                     scale = det.ds.beams.scale;
 
-                                    t = fileName + "_ " + Properties.Resources.loc00015;
+                                    viewFileName = fileName + "_ " + Properties.Resources.loc00015;
                                 }
                                 else if (view == viewsToPrint.vtpStepmounts)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualProjectDetailingData, 11, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, 11, actualStair, protectionLicenceType, false);
 
                                     scale = det.ds.stepmounts.scale;
 
-                                    t = fileName + "_ " + Properties.Resources.loc00016;
+                                    viewFileName = fileName + "_ " + Properties.Resources.loc00016;
                                 }
                                 else if (view == viewsToPrint.vtpPartslist)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualProjectDetailingData, 13, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, 13, actualStair, protectionLicenceType, false);
 
                                     scale = 20d;
 
-                                    t = fileName + "_ " + Properties.Resources.loc00017;
+                                    viewFileName = fileName + "_ " + Properties.Resources.loc00017;
                                 }
                                 else if (view == viewsToPrint.vtp3D)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualProjectDetailingData, 12, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, 12, actualStair, protectionLicenceType, false);
 
-                                    t = fileName + "_ " + Properties.Resources.loc00018;
+                                    viewFileName = fileName + "_ " + Properties.Resources.loc00018;
                                 }
 
                                 // Drawings are numbered from 1 up to GetNumberOfDrawings(). The
@@ -592,17 +592,17 @@ namespace lorlarel
                                         // There is one file per drawing, named
                                         // <base>_<view>_<page>.pdf. A second export with the same
                                         // name writes to the same path.
-                                        vdPrint.ActiveDocument.SaveAs(t + "_" + i.ToString() + ".pdf");
+                                        vdPrint.ActiveDocument.SaveAs(viewFileName + "_" + i.ToString() + ".pdf");
 
                                         // The saved file is opened with the program Windows
                                         // associates with its extension.
-                                        Process.Start(t + "_" + i.ToString() + ".pdf");
+                                        Process.Start(viewFileName + "_" + i.ToString() + ".pdf");
                                     }
                                     else if (type == 2)
                                     {
-                                        vdPrint.ActiveDocument.SaveAs(t + "_" + i.ToString() + ".jpg");
+                                        vdPrint.ActiveDocument.SaveAs(viewFileName + "_" + i.ToString() + ".jpg");
 
-                                        Process.Start(t + "_" + i.ToString() + ".jpg");
+                                        Process.Start(viewFileName + "_" + i.ToString() + ".jpg");
                                     }
                                 }
                             }
@@ -619,12 +619,12 @@ namespace lorlarel
         /// </summary>
         private void StorePrint3DSettings()
         {
-            vdLayout ll = vdPrint.ActiveDocument.LayOuts.FindName("layout1");
+            vdLayout layout = vdPrint.ActiveDocument.LayOuts.FindName("layout1");
 
-            if (ll != null)
+            if (layout != null)
             {
                 // The label is matched without regard to case.
-                vdViewport vp = ll.Entities.OfType<vdViewport>().FirstOrDefault(v => v.Label.Equals("viewport1", StringComparison.InvariantCultureIgnoreCase));
+                vdViewport vp = layout.Entities.OfType<vdViewport>().FirstOrDefault(v => v.Label.Equals("viewport1", StringComparison.InvariantCultureIgnoreCase));
 
                 if (vp != null)
                 {
@@ -985,23 +985,23 @@ namespace lorlarel
         {
             if (onInit) return;
 
-            string letter;
+            string value;
 
             // workaround for "1:50" input
 
-            string[] array = textboxFloorplanScale.Text.Split(':');
+            string[] parts = textboxFloorplanScale.Text.Split(':');
 
-            if (array.Count() == 2)
+            if (parts.Count() == 2)
             {
-                letter = array[1];
+                value = parts[1];
             }
             else
             {
-                letter = array[0];
+                value = parts[0];
             }
 
             int scale;
-            if (!Int32.TryParse(letter, out scale)) return;
+            if (!Int32.TryParse(value, out scale)) return;
             gs.floorplan.scale = scale;
 
             printViewSettingsModified[8] = true;
@@ -1150,23 +1150,23 @@ namespace lorlarel
         {
             if (onInit) return;
 
-            string letter;
+            string value;
 
             // workaround for "1:50" input
 
-            string[] array = textboxStepsScale.Text.Split(':');
+            string[] parts = textboxStepsScale.Text.Split(':');
 
-            if (array.Count() == 2)
+            if (parts.Count() == 2)
             {
-                letter = array[1];
+                value = parts[1];
             }
             else
             {
-                letter = array[0];
+                value = parts[0];
             }
 
             int scale;
-            if (!Int32.TryParse(letter, out scale)) return;
+            if (!Int32.TryParse(value, out scale)) return;
             gs.steps.scale = scale;
 
             printViewSettingsModified[9] = true;

@@ -275,7 +275,7 @@ namespace lorlarel
             int count = tcs.GetStairsCount();
             if (count > 0)
             {
-                ObservableCollection<LocalStair> localStair = new();
+                ObservableCollection<LocalStair> localStairs = new();
 
                 for (int i = 0; i < count; i++)
                 {
@@ -288,10 +288,10 @@ namespace lorlarel
                     // height. Example: start z 150 and gh 2750 show an end of 2900.
                     localCurrentStair.end = System.Convert.ToString(tcs.GetStairData(i).startPoint.z + tcs.GetStairDimensions(i).gh);
                     localCurrentStair.gh = System.Convert.ToString(tcs.GetStairDimensions(i).gh);
-                    localStair.Add(localCurrentStair);
+                    localStairs.Add(localCurrentStair);
                 }
 
-                datagridProject.ItemsSource = localStair;
+                datagridProject.ItemsSource = localStairs;
                 // Selecting the active row raises SelectionChanged, which writes the same index
                 // back. The list is rebuilt on every call, and with no stairs the grid is left
                 // unchanged.
@@ -388,9 +388,9 @@ namespace lorlarel
                 // changing the start keeps the top fixed and the floor height absorbs the
                 // difference. Example: start 0, gh 2800, new start 200 gives gh 2600 and end still
                 // 2800.
-                double gh = tcs.GetStairData(stairIndex).startPoint.z + tcs.GetStairDimensions(stairIndex).gh;
+                double endHeight = tcs.GetStairData(stairIndex).startPoint.z + tcs.GetStairDimensions(stairIndex).gh;
                 tcs.SetStairData_startPoint(stairIndex, tcs.GetStairData(stairIndex).startPoint.x, tcs.GetStairData(stairIndex).startPoint.y, Convert.ToDouble(stringNewValue));
-                tcs.SetStairDimensions_gh(stairIndex, gh - tcs.GetStairData(stairIndex).startPoint.z);
+                tcs.SetStairDimensions_gh(stairIndex, endHeight - tcs.GetStairData(stairIndex).startPoint.z);
             }
             else if (e.Column.DisplayIndex == 2)//2=Ende.
             {
