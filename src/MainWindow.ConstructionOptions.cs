@@ -541,7 +541,6 @@ namespace lorlarel
             catalogWindow.rotation = tcs.GetProfileStepmounts().rotation;
             catalogWindow.mirrored = tcs.GetProfileStepmounts().mirrored;
             catalogWindow.ShowDialog();
-            double width = tcs.GetProfileStepmounts().width;
             if (catalogWindow.DialogResult == true)
             {
                 if (-1 != catalogWindow.actualEntity)

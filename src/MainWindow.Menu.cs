@@ -49,8 +49,7 @@ namespace lorlarel
             // plus a version number, can be picked and opened.
             opfd.Filter += "|Previous versions|" + string.Join(";", AppInfos.AppPrevVersions.Select(v => "*.tc" + v));
             opfd.Title = Properties.Resources.loc00126;
-            var res2 = opfd.ShowDialog();
-            if (res2 == true)
+            if (opfd.ShowDialog() == true)
 		    {
             	// Running operations are cancelled only after the user confirms a file, so backing
             	// out of the dialog leaves the current work untouched.
@@ -110,8 +109,7 @@ namespace lorlarel
             }
             else
                     sfd.FileName = tcs.GetProjectData().projectname;
-            var res = sfd.ShowDialog();
-            if (res == true)
+            if (sfd.ShowDialog() == true)
             {
                 var filename = sfd.FileName;
                 tcs.FileSave(filename);
@@ -298,9 +296,8 @@ namespace lorlarel
 
         private void menuitemInstallationManual_Click(object sender, RoutedEventArgs e)
         {
-            var TC_InstallManual_path = string.Format("{0} Installation_de.pdf", AppInfos.ApplicationName, AppInfos.AppVersionName);
             System.Diagnostics.ProcessStartInfo viewer = new System.Diagnostics.ProcessStartInfo();
-            viewer.FileName = TC_InstallManual_path;
+            viewer.FileName = string.Format("{0} Installation_de.pdf", AppInfos.ApplicationName, AppInfos.AppVersionName);
             try
             {
                 System.Diagnostics.Process.Start(viewer);

@@ -337,8 +337,7 @@ namespace lorlarel
                     // from mobject.fli. For example, "be_r2" gives flight 2. Only a single digit
                     // is read, and a non-digit character makes Convert.ToInt32 throw
                     // FormatException.
-                    String s1 = mobject.label.Last().ToString();
-                    iw.fli = Convert.ToInt32(s1);
+                    iw.fli = Convert.ToInt32(mobject.label.Last().ToString());
                     iw.label = mobject.label;
                 }
                 else
@@ -488,7 +487,7 @@ namespace lorlarel
                     new_profile.type = (profileTypes)catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Structural].shapes[c.actualShape].lists[c.actualList].entities[c.actualEntity].type;
                     // The weight is area times density divided by 100 and multiplied by 10. For
                     // example, area 12 and rho 7850 give 12 × 7850 / 100 × 10 = 9420.
-                    new_profile.weight = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Structural].shapes[c.actualShape].lists[c.actualList].entities[c.actualEntity].area * ((double)catalog.materials[c.actualMaterial].rho) / 100.0 * 10.0;
+                    new_profile.weight = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Structural].shapes[c.actualShape].lists[c.actualList].entities[c.actualEntity].area * catalog.materials[c.actualMaterial].rho / 100.0 * 10.0;
                     new_profile.picture = catalog.categories[(int)Catalog.Categories.Structural].shapes[c.actualShape].picture;
                     new_profile.rotation = c.rotation;
                     new_profile.material = catalog.materials[c.actualMaterial].name;
@@ -529,7 +528,7 @@ namespace lorlarel
                     new_profile.strings = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Structural].shapes[c.actualShape].lists[c.actualList].entities[c.actualEntity].strings;
                     new_profile.name = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Structural].shapes[c.actualShape].lists[c.actualList].entities[c.actualEntity].name;
                     new_profile.type = (profileTypes)catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Structural].shapes[c.actualShape].lists[c.actualList].entities[c.actualEntity].type;
-                    new_profile.weight = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Structural].shapes[c.actualShape].lists[c.actualList].entities[c.actualEntity].area * ((double)catalog.materials[c.actualMaterial].rho) / 100.0 * 10.0;
+                    new_profile.weight = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Structural].shapes[c.actualShape].lists[c.actualList].entities[c.actualEntity].area * catalog.materials[c.actualMaterial].rho / 100.0 * 10.0;
                     new_profile.picture = catalog.categories[(int)Catalog.Categories.Structural].shapes[c.actualShape].picture;
                     new_profile.rotation = c.rotation;
                     new_profile.material = catalog.materials[c.actualMaterial].name;
@@ -629,7 +628,7 @@ namespace lorlarel
                     new_profile.strings = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Structural].shapes[c.actualShape].lists[c.actualList].entities[c.actualEntity].strings;
                     new_profile.name = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Structural].shapes[c.actualShape].lists[c.actualList].entities[c.actualEntity].name;
                     new_profile.type = (profileTypes)catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Structural].shapes[c.actualShape].lists[c.actualList].entities[c.actualEntity].type;
-                    new_profile.weight = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Structural].shapes[c.actualShape].lists[c.actualList].entities[c.actualEntity].area * ((double)catalog.materials[c.actualMaterial].rho) / 100.0 * 10.0;
+                    new_profile.weight = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Structural].shapes[c.actualShape].lists[c.actualList].entities[c.actualEntity].area * catalog.materials[c.actualMaterial].rho / 100.0 * 10.0;
                     new_profile.picture = catalog.categories[(int)Catalog.Categories.Structural].shapes[c.actualShape].picture;
                     new_profile.rotation = c.rotation;
                     new_profile.material = catalog.materials[c.actualMaterial].name;
@@ -765,7 +764,7 @@ namespace lorlarel
                     new_profile.strings = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Structural].shapes[c.actualShape].lists[c.actualList].entities[c.actualEntity].strings;
                     new_profile.name = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Structural].shapes[c.actualShape].lists[c.actualList].entities[c.actualEntity].name;
                     new_profile.type = (profileTypes)catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Structural].shapes[c.actualShape].lists[c.actualList].entities[c.actualEntity].type;
-                    new_profile.weight = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Structural].shapes[c.actualShape].lists[c.actualList].entities[c.actualEntity].area * ((double)catalog.materials[c.actualMaterial].rho) / 100.0 * 10.0;
+                    new_profile.weight = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Structural].shapes[c.actualShape].lists[c.actualList].entities[c.actualEntity].area * catalog.materials[c.actualMaterial].rho / 100.0 * 10.0;
                     new_profile.picture = catalog.categories[(int)Catalog.Categories.Structural].shapes[c.actualShape].picture;
                     new_profile.rotation = c.rotation;
                     new_profile.material = catalog.materials[c.actualMaterial].name;
