@@ -187,7 +187,7 @@ namespace lorlarel
         /// </summary>
         private void buttonProfileBeam_Click(object sender, RoutedEventArgs e)
         {
-            CatalogWindow catalogWindow = new CatalogWindow(0);
+            CatalogWindow catalogWindow = new CatalogWindow((int)Catalog.Categories.Profiles);
             catalogWindow.catalog = catalog;
             catalogWindow.entityKey = tcs.GetProfileBeams().nameDSTV;
             catalogWindow.materialKey = tcs.GetProfileBeams().material;
@@ -202,17 +202,17 @@ namespace lorlarel
                 if (-1 != catalogWindow.actualEntity)
                 {
                     StairLib.Main.profile pr = new StairLib.Main.profile();
-                    pr.name = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings[0];
-                    pr.nameDSTV = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings[1];
-                    pr.doubles = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].doubles;
-                    pr.integers = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].integers;
-                    pr.strings = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings;
-                    pr.name = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].name;
-                    pr.type = (VolumeLib.profileTypes)catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].type;
+                    pr.name = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings[(int)SuppliesDatabase.Shape.StringIndex.Name];
+                    pr.nameDSTV = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings[(int)SuppliesDatabase.Shape.StringIndex.DSTV];
+                    pr.doubles = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].doubles;
+                    pr.integers = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].integers;
+                    pr.strings = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings;
+                    pr.name = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].name;
+                    pr.type = (VolumeLib.profileTypes)catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].type;
                     // Weight is area times the material's rho, divided by 100 and multiplied by
                     // 10. For example, area 10 and rho 7.85 give 10 * 7.85 / 100 * 10 = 7.85.
-                    pr.weight = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].area * catalog.materials[catalogWindow.actualMaterial].rho / 100.0 * 10.0;
-                    pr.picture = catalog.categories[0].shapes[catalogWindow.actualShape].picture;
+                    pr.weight = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].area * catalog.materials[catalogWindow.actualMaterial].rho / 100.0 * 10.0;
+                    pr.picture = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].picture;
                     pr.rotation = catalogWindow.rotation;
                     pr.material = catalog.materials[catalogWindow.actualMaterial].name;
 
@@ -221,13 +221,13 @@ namespace lorlarel
                     // becomes 200 wide and 100 high.
                     if (pr.rotation == 0 || pr.rotation == 180)
                     {
-                        pr.width = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].width;
-                        pr.height = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].height;
+                        pr.width = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].width;
+                        pr.height = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].height;
                     }
                     else
                     {
-                        pr.width = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].height;
-                        pr.height = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].width;
+                        pr.width = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].height;
+                        pr.height = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].width;
                     }
                     pr.mirrored = catalogWindow.mirrored;
 
@@ -534,7 +534,7 @@ namespace lorlarel
         /// </summary>
         private void buttonProfileStepmount_Click(object sender, RoutedEventArgs e)
         {
-            CatalogWindow catalogWindow = new CatalogWindow(0);
+            CatalogWindow catalogWindow = new CatalogWindow((int)Catalog.Categories.Profiles);
             catalogWindow.catalog = catalog;
             catalogWindow.entityKey = tcs.GetProfileStepmounts().nameDSTV;
             catalogWindow.materialKey = tcs.GetProfileStepmounts().material;
@@ -546,28 +546,28 @@ namespace lorlarel
                 if (-1 != catalogWindow.actualEntity)
                 {
                     StairLib.Main.profile pr = new StairLib.Main.profile();
-                    pr.name = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings[0];
-                    pr.nameDSTV = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings[1];
-                    pr.doubles = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].doubles;
-                    pr.integers = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].integers;
-                    pr.strings = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings;
-                    pr.name = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].name;
-                    pr.type = (VolumeLib.profileTypes)catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].type;
+                    pr.name = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings[(int)SuppliesDatabase.Shape.StringIndex.Name];
+                    pr.nameDSTV = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings[(int)SuppliesDatabase.Shape.StringIndex.DSTV];
+                    pr.doubles = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].doubles;
+                    pr.integers = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].integers;
+                    pr.strings = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings;
+                    pr.name = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].name;
+                    pr.type = (VolumeLib.profileTypes)catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].type;
                     // Same weight formula as for beams: area times rho / 100 * 10.
-                    pr.weight = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].area * catalog.materials[catalogWindow.actualMaterial].rho / 100.0 * 10.0;
-                    pr.picture = catalog.categories[0].shapes[catalogWindow.actualShape].picture;
+                    pr.weight = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].area * catalog.materials[catalogWindow.actualMaterial].rho / 100.0 * 10.0;
+                    pr.picture = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].picture;
                     pr.rotation = catalogWindow.rotation;
                     pr.material = catalog.materials[catalogWindow.actualMaterial].name;
 
                     if (pr.rotation == 0 || pr.rotation == 180)
                     {
-                        pr.width = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].width;
-                        pr.height = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].height;
+                        pr.width = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].width;
+                        pr.height = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].height;
                     }
                     else
                     {
-                        pr.width = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].height;
-                        pr.height = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].width;
+                        pr.width = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].height;
+                        pr.height = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].width;
                     }
                     pr.mirrored = catalogWindow.mirrored;
 

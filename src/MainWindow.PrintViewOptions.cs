@@ -17,9 +17,9 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.stepmounts.standardDimension = ((CheckBox)sender).IsChecked == true;
-            // Index 11 tracks unsaved step-mount print settings, and the matching save handler
+            // This flag tracks unsaved step-mount print settings, and the matching save handler
             // clears it.
-            printViewSettingsModified[11] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintStepmounts] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -28,7 +28,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.stepmounts.positionNumbers = ((CheckBox)sender).IsChecked == true;
-            printViewSettingsModified[11] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintStepmounts] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -37,7 +37,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.stepmounts.userDimension = ((CheckBox)sender).IsChecked == true;
-            printViewSettingsModified[11] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintStepmounts] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -49,7 +49,7 @@ namespace lorlarel
             // Each scale item's Tag must hold a number that fits in Int16, or the conversion
             // throws.
             gs.stepmounts.scale = Convert.ToInt16(item.Tag);
-            printViewSettingsModified[11] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintStepmounts] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -69,7 +69,7 @@ namespace lorlarel
             int scale;
             if (!Int32.TryParse(value, out scale)) return;
             gs.stepmounts.scale = scale;
-            printViewSettingsModified[11] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintStepmounts] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -106,7 +106,7 @@ namespace lorlarel
                 SaveGeneralSettings(settings);
                 // The modified flag is cleared only when the save did not throw. A failed save
                 // leaves it set and the view unchanged.
-                printViewSettingsModified[11] = false;
+                printViewSettingsModified[(int)subViews.subViewPrintStepmounts] = false;
                 UpdateViewLayout(false, false);
             }
             catch
@@ -119,8 +119,8 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.beams.userDimension = ((CheckBox)sender).IsChecked == true;
-            // Index 10 tracks unsaved beam print settings.
-            printViewSettingsModified[10] = true;
+            // This flag tracks unsaved beam print settings.
+            printViewSettingsModified[(int)subViews.subViewPrintBeams] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -129,7 +129,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.beams.positionNumbers = ((CheckBox)sender).IsChecked == true;
-            printViewSettingsModified[10] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintBeams] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -138,7 +138,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.beams.standardDimension = ((CheckBox)sender).IsChecked == true;
-            printViewSettingsModified[10] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintBeams] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -147,7 +147,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.beams.stepDimension = ((CheckBox)sender).IsChecked == true;
-            printViewSettingsModified[10] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintBeams] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -156,7 +156,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.beams.single = ((CheckBox)sender).IsChecked == true;
-            printViewSettingsModified[10] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintBeams] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -164,14 +164,14 @@ namespace lorlarel
         {
             // The first radio button maps to orientation 1 and the second to 0.
             gs.beams.orientation = 1;
-            printViewSettingsModified[10] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintBeams] = true;
             UpdateViewLayout(true, true);
         }
 
         private void radiobuttonPrintviewBeamsOrientation_2_Click(object sender, RoutedEventArgs e)
         {
             gs.beams.orientation = 0;
-            printViewSettingsModified[10] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintBeams] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -181,7 +181,7 @@ namespace lorlarel
                 return;
             ComboBoxItem item = (ComboBoxItem)comboboxPrintViewBeamsScale.SelectedItem;
             gs.beams.scale = Convert.ToInt16(item.Tag);
-            printViewSettingsModified[10] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintBeams] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -199,7 +199,7 @@ namespace lorlarel
             if (!Int32.TryParse(value, out scale)) return;
             gs.beams.scale = scale;
             UpdateViewLayout(true, true);
-            printViewSettingsModified[10] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintBeams] = true;
         }
 
         private void textboxBeamsScale_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -230,7 +230,7 @@ namespace lorlarel
             try
             {
                 SaveGeneralSettings(settings);
-                printViewSettingsModified[10] = false;
+                printViewSettingsModified[(int)subViews.subViewPrintBeams] = false;
                 UpdateViewLayout(false, false);
             }
             catch
@@ -243,9 +243,9 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.partslist.sort = 0;
-            // Index 13 tracks unsaved parts-list settings. Sort is 0, 1 or 2, and precision,
+            // This flag tracks unsaved parts-list settings. Sort is 0, 1 or 2, and precision,
             // length and cut are each 0 or 1.
-            printViewSettingsModified[13] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintPartList] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -254,7 +254,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.partslist.sort = 1;
-            printViewSettingsModified[13] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintPartList] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -263,7 +263,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.partslist.sort = 2;
-            printViewSettingsModified[13] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintPartList] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -272,7 +272,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.partslist.precision = 0;
-            printViewSettingsModified[13] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintPartList] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -281,7 +281,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.partslist.precision = 1;
-            printViewSettingsModified[13] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintPartList] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -290,7 +290,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.partslist.length = 0;
-            printViewSettingsModified[13] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintPartList] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -299,7 +299,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.partslist.length = 1;
-            printViewSettingsModified[13] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintPartList] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -308,7 +308,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.partslist.cut = 0;
-            printViewSettingsModified[13] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintPartList] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -317,7 +317,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.partslist.cut = 1;
-            printViewSettingsModified[13] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintPartList] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -340,7 +340,7 @@ namespace lorlarel
             try
             {
                 SaveGeneralSettings(settings);
-                printViewSettingsModified[13] = false;
+                printViewSettingsModified[(int)subViews.subViewPrintPartList] = false;
                 UpdateViewLayout(false, false);
             }
             catch
@@ -364,8 +364,8 @@ namespace lorlarel
                 gs.threeD.colorSteps = ConvertToDrawingColor(colPrint[0].SelectedColor);
                 gs.threeD.materialSteps = -1;
             }
-            // Index 12 tracks unsaved 3D settings.
-            printViewSettingsModified[12] = true;
+            // This flag tracks unsaved 3D settings.
+            printViewSettingsModified[(int)subViews.subViewPrint3D] = true;
             UpdateViewLayout(false, false);
         }
 
@@ -382,7 +382,7 @@ namespace lorlarel
                 gs.threeD.colorBeams = ConvertToDrawingColor(colPrint[1].SelectedColor);
                 gs.threeD.materialBeams = -1;
             }
-            printViewSettingsModified[12] = true;
+            printViewSettingsModified[(int)subViews.subViewPrint3D] = true;
             UpdateViewLayout(false, false);
         }
 
@@ -398,7 +398,7 @@ namespace lorlarel
                 gs.threeD.colorStepMounts = ConvertToDrawingColor(colPrint[2].SelectedColor);
                 gs.threeD.materialStepMounts = -1;
             }
-            printViewSettingsModified[12] = true;
+            printViewSettingsModified[(int)subViews.subViewPrint3D] = true;
             UpdateViewLayout(false, false);
         }
 
@@ -414,7 +414,7 @@ namespace lorlarel
                 gs.threeD.colorBackground = ConvertToDrawingColor(colPrint[3].SelectedColor);
                 gs.threeD.materialBackground = -1;
             }
-            printViewSettingsModified[12] = true;
+            printViewSettingsModified[(int)subViews.subViewPrint3D] = true;
             UpdateViewLayout(false, false);
         }
 
@@ -425,7 +425,7 @@ namespace lorlarel
             // showSimplified is also set from checkbox3DSimplified in another handler. Both
             // handlers write the same field.
             gs.threeD.showSimplified = checkboxPrintview3DSimplified.IsChecked == true;
-            printViewSettingsModified[12] = true;
+            printViewSettingsModified[(int)subViews.subViewPrint3D] = true;
             UpdateViewLayout(true, false);
         }
 
@@ -520,7 +520,7 @@ namespace lorlarel
             // Render mode 2 is the only one that sets colorMode to 1. Every other mode resets it
             // to 0.
             gs.threeD.colorMode = 0;
-            printViewSettingsModified[12] = true;
+            printViewSettingsModified[(int)subViews.subViewPrint3D] = true;
             UpdateViewLayout(false, false);
         }
 
@@ -530,7 +530,7 @@ namespace lorlarel
                 return;
             gs.threeD.renderMode = 1;
             gs.threeD.colorMode = 0;
-            printViewSettingsModified[12] = true;
+            printViewSettingsModified[(int)subViews.subViewPrint3D] = true;
             UpdateViewLayout(false, false);
         }
 
@@ -540,7 +540,7 @@ namespace lorlarel
                 return;
             gs.threeD.renderMode = 2;
             gs.threeD.colorMode = 1;
-            printViewSettingsModified[12] = true;
+            printViewSettingsModified[(int)subViews.subViewPrint3D] = true;
             UpdateViewLayout(false, false);
         }
 
@@ -550,7 +550,7 @@ namespace lorlarel
                 return;
             gs.threeD.renderMode = 3;
             gs.threeD.colorMode = 0;
-            printViewSettingsModified[12] = true;
+            printViewSettingsModified[(int)subViews.subViewPrint3D] = true;
             UpdateViewLayout(false, false);
         }
 
@@ -559,7 +559,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.threeD.showSteps = (sender as CheckBox).IsChecked == true;
-            printViewSettingsModified[12] = true;
+            printViewSettingsModified[(int)subViews.subViewPrint3D] = true;
             UpdateViewLayout(false, false);
         }
 
@@ -568,7 +568,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.threeD.showBeams = (sender as CheckBox).IsChecked == true;
-            printViewSettingsModified[12] = true;
+            printViewSettingsModified[(int)subViews.subViewPrint3D] = true;
             UpdateViewLayout(false, false);
         }
 
@@ -577,7 +577,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.threeD.showStepMounts = (sender as CheckBox).IsChecked == true;
-            printViewSettingsModified[12] = true;
+            printViewSettingsModified[(int)subViews.subViewPrint3D] = true;
             UpdateViewLayout(false, false);
         }
 
@@ -590,7 +590,7 @@ namespace lorlarel
             gs.threeD.showSteps = show;
             gs.threeD.showBeams = show;
             gs.threeD.showStepMounts = show;
-            printViewSettingsModified[12] = true;
+            printViewSettingsModified[(int)subViews.subViewPrint3D] = true;
             UpdateViewLayout(false, false);
         }
 
@@ -599,7 +599,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.threeD.showSimplified = checkbox3DSimplified.IsChecked == true;
-            printViewSettingsModified[12] = true;
+            printViewSettingsModified[(int)subViews.subViewPrint3D] = true;
             UpdateViewLayout(true, false);
         }
 
@@ -646,7 +646,7 @@ namespace lorlarel
             try
             {
                 SaveGeneralSettings(settings);
-                printViewSettingsModified[12] = false;
+                printViewSettingsModified[(int)subViews.subViewPrint3D] = false;
                 UpdateViewLayout(false, false);
             }
             catch
@@ -685,8 +685,8 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.CAD2D.singleFiles = ((CheckBox)sender).IsChecked == true;
-            // Index 14 tracks unsaved CAD export settings.
-            printViewSettingsModified[14] = true;
+            // This flag tracks unsaved CAD export settings.
+            printViewSettingsModified[(int)subViews.subViewExport] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -695,7 +695,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.CAD2D.noBlocks = ((CheckBox)sender).IsChecked == true;
-            printViewSettingsModified[14] = true;
+            printViewSettingsModified[(int)subViews.subViewExport] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -704,7 +704,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.CAD2D.dimension = ((CheckBox)sender).IsChecked == true;
-            printViewSettingsModified[14] = true;
+            printViewSettingsModified[(int)subViews.subViewExport] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -712,9 +712,9 @@ namespace lorlarel
         {
             if (onInit)
                 return;
-            // This is the 3D export option, but it shares flag 14 with the 2D options.
+            // This is the 3D export option, but it shares the subViewExport flag with the 2D options.
             gs.CAD3D.simplified = ((CheckBox)sender).IsChecked == true;
-            printViewSettingsModified[14] = true;
+            printViewSettingsModified[(int)subViews.subViewExport] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -723,7 +723,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.CAD2D.floorplan = ((CheckBox)sender).IsChecked == true;
-            printViewSettingsModified[14] = true;
+            printViewSettingsModified[(int)subViews.subViewExport] = true;
             UpdateViewLayout(true, true);
         }
 
@@ -732,7 +732,7 @@ namespace lorlarel
             if (onInit)
                 return;
             gs.CAD2D.steps = ((CheckBox)sender).IsChecked == true;
-            printViewSettingsModified[14] = true;
+            printViewSettingsModified[(int)subViews.subViewExport] = true;
             UpdateViewLayout(true, true);
         }
     }

@@ -316,7 +316,7 @@ namespace lorlarel
                             {
                                 if (view == viewsToPrint.vtpProjectdata)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, 7, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, (int)subViews.subViewPrintProjectdata, actualStair, protectionLicenceType, false);
 
                                     scale = 20d;
 
@@ -324,7 +324,7 @@ namespace lorlarel
                                 }
                                 else if (view == viewsToPrint.vtpFloorplan)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, 8, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, (int)subViews.subViewPrintFloorplan, actualStair, protectionLicenceType, false);
 
                                     scale = det.ds.floorplan.scale;
 
@@ -332,7 +332,7 @@ namespace lorlarel
                                 }
                                 else if (view == viewsToPrint.vtpSteps)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, 9, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, (int)subViews.subViewPrintSteps, actualStair, protectionLicenceType, false);
 
                                     scale = det.ds.steps.scale;
 
@@ -340,7 +340,7 @@ namespace lorlarel
                                 }
                                 else if (view == viewsToPrint.vtpBeams)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, 10, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, (int)subViews.subViewPrintBeams, actualStair, protectionLicenceType, false);
 
                                     scale = det.ds.beams.scale;
 
@@ -348,7 +348,7 @@ namespace lorlarel
                                 }
                                 else if (view == viewsToPrint.vtpStepmounts)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, 11, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, (int)subViews.subViewPrintStepmounts, actualStair, protectionLicenceType, false);
 
                                     scale = det.ds.stepmounts.scale;
 
@@ -356,7 +356,7 @@ namespace lorlarel
                                 }
                                 else if (view == viewsToPrint.vtpPartslist)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, 13, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, (int)subViews.subViewPrintPartList, actualStair, protectionLicenceType, false);
 
                                     scale = 20d;
 
@@ -364,7 +364,7 @@ namespace lorlarel
                                 }
                                 else if (view == viewsToPrint.vtp3D)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, 12, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, (int)subViews.subViewPrint3D, actualStair, protectionLicenceType, false);
 
                                     viewFileName = fileName + "_ " + Properties.Resources.loc00018;
                                 }
@@ -682,9 +682,9 @@ namespace lorlarel
                 gs.projectdata.projectData = false;
             }
 
-            // Entry 7 belongs to the project data print view, the same number passed to
-            // DrawPrintView for it. Entry 8 belongs to the floor plan and 9 to the steps.
-            printViewSettingsModified[7] = true;
+            // The flag of the project data print view, the same sub view passed to
+            // DrawPrintView for it.
+            printViewSettingsModified[(int)subViews.subViewPrintProjectdata] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -702,7 +702,7 @@ namespace lorlarel
                 gs.projectdata.stairData = false;
             }
 
-            printViewSettingsModified[7] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintProjectdata] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -720,7 +720,7 @@ namespace lorlarel
                 gs.projectdata.normCheck = false;
             }
 
-            printViewSettingsModified[7] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintProjectdata] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -732,7 +732,7 @@ namespace lorlarel
         {
             gs.projectdata.normType = 1;
 
-            printViewSettingsModified[7] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintProjectdata] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -741,7 +741,7 @@ namespace lorlarel
         {
             gs.projectdata.normType = 2;
 
-            printViewSettingsModified[7] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintProjectdata] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -750,7 +750,7 @@ namespace lorlarel
         {
             gs.projectdata.normType = 3;
 
-            printViewSettingsModified[7] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintProjectdata] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -759,7 +759,7 @@ namespace lorlarel
         {
             gs.projectdata.normType = 4;
 
-            printViewSettingsModified[7] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintProjectdata] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -768,7 +768,7 @@ namespace lorlarel
         {
             gs.projectdata.normType = 5;
 
-            printViewSettingsModified[7] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintProjectdata] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -801,7 +801,7 @@ namespace lorlarel
             {
                 SaveGeneralSettings(_gs);
 
-                printViewSettingsModified[7] = false;
+                printViewSettingsModified[(int)subViews.subViewPrintProjectdata] = false;
 
                 UpdateViewLayout(false, false);
             }
@@ -824,7 +824,7 @@ namespace lorlarel
                 gs.floorplan.standardDimension = false;
             }
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -842,7 +842,7 @@ namespace lorlarel
                 gs.floorplan.userDimension = false;
             }
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -864,7 +864,7 @@ namespace lorlarel
             // first one.
             actualView.actualDrawing_ix = 0;
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -884,7 +884,7 @@ namespace lorlarel
 
             actualView.actualDrawing_ix = 0;
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -904,7 +904,7 @@ namespace lorlarel
 
             actualView.actualDrawing_ix = 0;
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -924,7 +924,7 @@ namespace lorlarel
 
             actualView.actualDrawing_ix = 0;
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -944,7 +944,7 @@ namespace lorlarel
 
             actualView.actualDrawing_ix = 0;
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -962,7 +962,7 @@ namespace lorlarel
                 gs.floorplan.showPositionNumbers = false;
             }
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -976,7 +976,7 @@ namespace lorlarel
             // Each combo item's Tag holds the scale denominator. Example: Tag 50 → 1:50.
             gs.floorplan.scale = Convert.ToInt16(item.Tag);
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -1004,7 +1004,7 @@ namespace lorlarel
             if (!Int32.TryParse(value, out scale)) return;
             gs.floorplan.scale = scale;
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -1049,7 +1049,7 @@ namespace lorlarel
             {
                 SaveGeneralSettings(_gs);
 
-                printViewSettingsModified[8] = false;
+                printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = false;
 
                 UpdateViewLayout(false, false);
             }
@@ -1073,7 +1073,7 @@ namespace lorlarel
                 gs.steps.standardDimension = false;
             }
 
-            printViewSettingsModified[9] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintSteps] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -1091,7 +1091,7 @@ namespace lorlarel
                 gs.steps.userDimension = false;
             }
 
-            printViewSettingsModified[9] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintSteps] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -1109,7 +1109,7 @@ namespace lorlarel
                 gs.steps.positionNumbers = false;
             }
 
-            printViewSettingsModified[9] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintSteps] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -1127,7 +1127,7 @@ namespace lorlarel
                 gs.steps.single = false;
             }
 
-            printViewSettingsModified[9] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintSteps] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -1141,7 +1141,7 @@ namespace lorlarel
 
             gs.steps.scale = Convert.ToInt16(item.Tag);
 
-            printViewSettingsModified[9] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintSteps] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -1169,7 +1169,7 @@ namespace lorlarel
             if (!Int32.TryParse(value, out scale)) return;
             gs.steps.scale = scale;
 
-            printViewSettingsModified[9] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintSteps] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -1206,7 +1206,7 @@ namespace lorlarel
             {
                 SaveGeneralSettings(_gs);
 
-                printViewSettingsModified[9] = false;
+                printViewSettingsModified[(int)subViews.subViewPrintSteps] = false;
 
                 UpdateViewLayout(false, false);
             }

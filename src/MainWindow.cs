@@ -71,7 +71,7 @@ namespace lorlarel
 				SaveGeneralSettings(gs2);
 				// The modified flag is cleared only after SaveGeneralSettings returns. A failed
 				// save leaves it set.
-				printViewSettingsModified[14] = false;
+				printViewSettingsModified[(int)subViews.subViewExport] = false;
 				UpdateViewLayout(false, false);
 			}
 			catch
@@ -113,7 +113,7 @@ namespace lorlarel
 			try
 			{
 				SaveGeneralSettings(gs2);
-				printViewSettingsModified[15] = false;
+				printViewSettingsModified[(int)subViews.subView3D] = false;
 				UpdateViewLayout(false, false);
 			}
 			catch
@@ -135,7 +135,7 @@ namespace lorlarel
 			{
 				gs.CAD2D.stepmounts = false;
 			}
-			printViewSettingsModified[14] = true;
+			printViewSettingsModified[(int)subViews.subViewExport] = true;
 			UpdateViewLayout(true, true);
         }
 		private void checkboxExportviewCAD2DBeams_Click(object sender, RoutedEventArgs e)
@@ -149,7 +149,7 @@ namespace lorlarel
 			{
                 gs.CAD2D.beams = false;
             }
-            printViewSettingsModified[14] = true;
+            printViewSettingsModified[(int)subViews.subViewExport] = true;
 			UpdateViewLayout(true, true);
 		}
 		private void radiobuttonExportview3D_0_Click(object sender, RoutedEventArgs e)
@@ -399,9 +399,9 @@ namespace lorlarel
 				gs.ThreeD.colorSteps = ConvertToDrawingColor(col[0].SelectedColor);
 				gs.ThreeD.materialSteps = -1;
 			}
-			// Slot 15 tracks unsaved 3D settings and slot 14 tracks unsaved export settings. The
-			// save buttons clear these flags again.
-			printViewSettingsModified[15] = true;
+			// The subView3D flag tracks unsaved 3D settings and the subViewExport flag tracks
+			// unsaved export settings. The save buttons clear these flags again.
+			printViewSettingsModified[(int)subViews.subView3D] = true;
 			UpdateViewLayout(false, false);
 		}
 		private void combobox3DTextureBeams_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -415,7 +415,7 @@ namespace lorlarel
 				gs.ThreeD.colorBeams = ConvertToDrawingColor(col[1].SelectedColor);
 				gs.ThreeD.materialBeams = -1;
 			}
-			printViewSettingsModified[15] = true;
+			printViewSettingsModified[(int)subViews.subView3D] = true;
 			UpdateViewLayout(false, false);
 		}
 		private void combobox3DTextureStepMounts_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -429,7 +429,7 @@ namespace lorlarel
 				gs.ThreeD.colorStepMounts = ConvertToDrawingColor(col[2].SelectedColor);
 				gs.ThreeD.materialStepMounts = -1;
 			}
-			printViewSettingsModified[15] = true;
+			printViewSettingsModified[(int)subViews.subView3D] = true;
 			UpdateViewLayout(false, false);
 		}
 		private void combobox3DTextureBackground_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -443,7 +443,7 @@ namespace lorlarel
 				gs.ThreeD.colorBackground = ConvertToDrawingColor(col[3].SelectedColor);
 				gs.ThreeD.materialBackground = -1;
 			}
-			printViewSettingsModified[15] = true;
+			printViewSettingsModified[(int)subViews.subView3D] = true;
 			UpdateViewLayout(false, false);
 		}
 
@@ -509,7 +509,7 @@ namespace lorlarel
 			// Only render mode 2 uses colour mode 1. Every other render mode resets the colour
 			// mode to 0.
 			this.gs.ThreeD.colorMode = 0;
-			printViewSettingsModified[15] = true;
+			printViewSettingsModified[(int)subViews.subView3D] = true;
 			Update3DViewLayout();
 		}
 		private void radiobutton3DRenderMode1_Checked(object sender, RoutedEventArgs e)
@@ -517,7 +517,7 @@ namespace lorlarel
 			if (onInit) return;
 			this.gs.ThreeD.renderMode = 1;
 			this.gs.ThreeD.colorMode = 0;
-			printViewSettingsModified[15] = true;
+			printViewSettingsModified[(int)subViews.subView3D] = true;
 			Update3DViewLayout();
 		}
 		private void radiobutton3DRenderMode2_Checked(object sender, RoutedEventArgs e)
@@ -525,7 +525,7 @@ namespace lorlarel
 			if (onInit) return;
 			this.gs.ThreeD.renderMode = 2;
 			this.gs.ThreeD.colorMode = 1;
-			printViewSettingsModified[15] = true;
+			printViewSettingsModified[(int)subViews.subView3D] = true;
 			Update3DViewLayout();
 		}
 		private void radiobutton3DRenderMode3_Checked(object sender, RoutedEventArgs e)
@@ -533,28 +533,28 @@ namespace lorlarel
 			if (onInit) return;
 			this.gs.ThreeD.renderMode = 3;
 			this.gs.ThreeD.colorMode = 0; 
-			printViewSettingsModified[15] = true;
+			printViewSettingsModified[(int)subViews.subView3D] = true;
 			Update3DViewLayout();
 		}
 		private void checkbox3DSteps_Click(object sender, RoutedEventArgs e)
 		{
 			if (onInit) return;
 			if ((sender as CheckBox).IsChecked == true) this.gs.ThreeD.showSteps = true; else this.gs.ThreeD.showSteps = false; 
-			printViewSettingsModified[15] = true;
+			printViewSettingsModified[(int)subViews.subView3D] = true;
 			Update3DViewLayout();
 		}
 		private void checkbox3DBeams_Click(object sender, RoutedEventArgs e)
 		{
 			if (onInit) return;
 			if ((sender as CheckBox).IsChecked == true) this.gs.ThreeD.showBeams = true; else this.gs.ThreeD.showBeams = false; 
-			printViewSettingsModified[15] = true;
+			printViewSettingsModified[(int)subViews.subView3D] = true;
 			Update3DViewLayout();
 		}
 		private void checkbox3DStepMounts_Click(object sender, RoutedEventArgs e)
 		{
 			if (onInit) return;
 			if ((sender as CheckBox).IsChecked == true) this.gs.ThreeD.showStepMounts = true; else this.gs.ThreeD.showStepMounts = false; 
-			printViewSettingsModified[15] = true;
+			printViewSettingsModified[(int)subViews.subView3D] = true;
 			Update3DViewLayout();
 		}
 		/// <summary>
@@ -576,14 +576,14 @@ namespace lorlarel
 				this.gs.ThreeD.showBeams = false;
 				this.gs.ThreeD.showStepMounts = false;
 			}
-			printViewSettingsModified[15] = true;
+			printViewSettingsModified[(int)subViews.subView3D] = true;
 			Update3DViewLayout();
 		}
 		private void checkbox3DSimplified_Click(object sender, RoutedEventArgs e)
 		{
 			if (onInit) return;
 			if (checkbox3DSimplified.IsChecked == true) this.gs.ThreeD.showSimplified = true; else this.gs.ThreeD.showSimplified = false; 
-			printViewSettingsModified[15] = true;
+			printViewSettingsModified[(int)subViews.subView3D] = true;
 			Update3DViewLayout();
 		}
 		private void sliderHorizontal_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
