@@ -26,34 +26,10 @@ using VectorDraw.Professional.MxDrawObjects;
 using VectorDraw.Generics;
 using VectorDraw.Professional.vdPalettes;
 using VectorDraw.Professional.Actions;
-using VectorDraw.Professional.vdPrimaries;
-using VectorDraw.Professional.Constants;
-using System.ComponentModel;
-using System.Windows.Controls.Ribbon;
-using VectorDraw.Professional.vdObjects;
-using VectorDraw.Professional.vdFigures;
-using DrawingLib;
-using Construction;
-using System.Windows.Input;
 using System.Linq;
-using VectorDraw.Professional.vdCollections;
-using System.Windows.Media;
-using System.Windows.Controls;
-using VectorDraw.Professional.dSectionPalette;
-using System.Windows;
-using System.Drawing;
-using System.Diagnostics;
-using System;
-using Microsoft.Win32;
-using VectorDraw.Generics;
 using VectorDraw.Geometry;
-using VectorDraw.Professional.Control;
-using VectorDraw.Professional.Actions;
-using VectorDraw.Professional.ArgumentClasses;
-using VectorDraw.Professional.vdPalettes;
 using VectorDraw.Professional.ToolBarsMenuStrip;
 using VectorDraw.Professional.Printing.PrintView;
-using VectorDraw.Professional.MxDrawObjects;
 
 namespace lorlarel
 {
@@ -382,7 +358,7 @@ namespace lorlarel
                                         dif.DrawAll(ref actualDrawing, vdPrint.ActiveDocument, vdPrint.ActiveDocument.ActiveLayOut.Entities, true, protectionDemo);
                                     }
 
-                                    /// 3D
+                                    // 3D
 
                                     else
                                     {
@@ -493,7 +469,7 @@ namespace lorlarel
                                         // the paper layout that holds the viewport.
                                         vdPrint.ActiveDocument.ActiveLayOut = vdPrint.ActiveDocument.LayOuts.FindName("layout1");
 
-                                        /// view update
+                                        // view update
 
                                         if (tcs.project.stair.printSettings3D.newView)
                                         {
