@@ -187,7 +187,7 @@ namespace lorlarel
         /// </summary>
         private void buttonProfileBeam_Click(object sender, RoutedEventArgs e)
         {
-            CatalogWindow catalogWindow = new CatalogWindow(0);
+            CatalogWindow catalogWindow = new CatalogWindow((int)Catalog.Categories.Profiles);
             catalogWindow.catalog = catalog;
             catalogWindow.entityKey = tcs.GetProfileBeams().nameDSTV;
             catalogWindow.materialKey = tcs.GetProfileBeams().material;
@@ -196,23 +196,23 @@ namespace lorlarel
             catalogWindow.ShowDialog();
             // Read before SetProfileBeams so that this holds the previous profile's width, which
             // the shift below needs.
-            double width = tcs.GetProfileBeams().width;
+            double oldWidth = tcs.GetProfileBeams().width;
             if (catalogWindow.DialogResult == true)
             {
                 if (-1 != catalogWindow.actualEntity)
                 {
                     StairLib.Main.profile pr = new StairLib.Main.profile();
-                    pr.name = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings[0];
-                    pr.nameDSTV = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings[1];
-                    pr.doubles = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].doubles;
-                    pr.integers = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].integers;
-                    pr.strings = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings;
-                    pr.name = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].name;
-                    pr.type = (VolumeLib.profileTypes)catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].type;
+                    pr.name = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings[(int)SuppliesDatabase.Shape.StringIndex.Name];
+                    pr.nameDSTV = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings[(int)SuppliesDatabase.Shape.StringIndex.DSTV];
+                    pr.doubles = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].doubles;
+                    pr.integers = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].integers;
+                    pr.strings = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings;
+                    pr.name = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].name;
+                    pr.type = (VolumeLib.profileTypes)catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].type;
                     // Weight is area times the material's rho, divided by 100 and multiplied by
                     // 10. For example, area 10 and rho 7.85 give 10 * 7.85 / 100 * 10 = 7.85.
-                    pr.weight = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].area * catalog.materials[catalogWindow.actualMaterial].rho / 100.0 * 10.0;
-                    pr.picture = catalog.categories[0].shapes[catalogWindow.actualShape].picture;
+                    pr.weight = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].area * catalog.materials[catalogWindow.actualMaterial].rho / 100.0 * 10.0;
+                    pr.picture = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].picture;
                     pr.rotation = catalogWindow.rotation;
                     pr.material = catalog.materials[catalogWindow.actualMaterial].name;
 
@@ -221,13 +221,13 @@ namespace lorlarel
                     // becomes 200 wide and 100 high.
                     if (pr.rotation == 0 || pr.rotation == 180)
                     {
-                        pr.width = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].width;
-                        pr.height = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].height;
+                        pr.width = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].width;
+                        pr.height = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].height;
                     }
                     else
                     {
-                        pr.width = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].height;
-                        pr.height = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].width;
+                        pr.width = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].height;
+                        pr.height = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].width;
                     }
                     pr.mirrored = catalogWindow.mirrored;
 
@@ -235,7 +235,7 @@ namespace lorlarel
                     // Shifts the beam by half the width change so it stays centred on its old
                     // axis. An old width of 100 and a new width of 120 give a shift of 10. The
                     // shift is negative when the new profile is narrower.
-                    tcs.SetProfileBeamsShift((pr.width - width) / 2.0);
+                    tcs.SetProfileBeamsShift((pr.width - oldWidth) / 2.0);
 
                     UpdateViewLayout();
                 }
@@ -385,13 +385,13 @@ namespace lorlarel
         {
             if (onInit) { return; }
             double value = 0;
-            int valid = tcs.Validate(textboxStepThickness.Text, "st", ref value);
-            if (valid != 0)
+            int validationResult = tcs.Validate(textboxStepThickness.Text, "st", ref value);
+            if (validationResult != 0)
             {
                 textblockInfo.Inlines.Add(new LineBreak());
-                if (valid == 1) { textblockInfo.Inlines.Add(lorlarel.Properties.Resources.loc00182); }
-                else if (valid == 2) { textblockInfo.Inlines.Add(lorlarel.Properties.Resources.loc00186 + " " + (String.Format("{0:F1}", value)) + "."); }
-                else if (valid == 3) { textblockInfo.Inlines.Add(lorlarel.Properties.Resources.loc00187 + " " + (String.Format("{0:F1}", value)) + "."); }
+                if (validationResult == 1) { textblockInfo.Inlines.Add(lorlarel.Properties.Resources.loc00182); }
+                else if (validationResult == 2) { textblockInfo.Inlines.Add(lorlarel.Properties.Resources.loc00186 + " " + (String.Format("{0:F1}", value)) + "."); }
+                else if (validationResult == 3) { textblockInfo.Inlines.Add(lorlarel.Properties.Resources.loc00187 + " " + (String.Format("{0:F1}", value)) + "."); }
                 // Last() is the message just added after the line break, so only that text turns
                 // red.
                 textblockInfo.Inlines.Last().Foreground = Brushes.Red;
@@ -534,41 +534,40 @@ namespace lorlarel
         /// </summary>
         private void buttonProfileStepmount_Click(object sender, RoutedEventArgs e)
         {
-            CatalogWindow catalogWindow = new CatalogWindow(0);
+            CatalogWindow catalogWindow = new CatalogWindow((int)Catalog.Categories.Profiles);
             catalogWindow.catalog = catalog;
             catalogWindow.entityKey = tcs.GetProfileStepmounts().nameDSTV;
             catalogWindow.materialKey = tcs.GetProfileStepmounts().material;
             catalogWindow.rotation = tcs.GetProfileStepmounts().rotation;
             catalogWindow.mirrored = tcs.GetProfileStepmounts().mirrored;
             catalogWindow.ShowDialog();
-            double width = tcs.GetProfileStepmounts().width;
             if (catalogWindow.DialogResult == true)
             {
                 if (-1 != catalogWindow.actualEntity)
                 {
                     StairLib.Main.profile pr = new StairLib.Main.profile();
-                    pr.name = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings[0];
-                    pr.nameDSTV = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings[1];
-                    pr.doubles = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].doubles;
-                    pr.integers = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].integers;
-                    pr.strings = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings;
-                    pr.name = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].name;
-                    pr.type = (VolumeLib.profileTypes)catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].type;
+                    pr.name = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings[(int)SuppliesDatabase.Shape.StringIndex.Name];
+                    pr.nameDSTV = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings[(int)SuppliesDatabase.Shape.StringIndex.DSTV];
+                    pr.doubles = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].doubles;
+                    pr.integers = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].integers;
+                    pr.strings = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].strings;
+                    pr.name = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].name;
+                    pr.type = (VolumeLib.profileTypes)catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].type;
                     // Same weight formula as for beams: area times rho / 100 * 10.
-                    pr.weight = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].area * catalog.materials[catalogWindow.actualMaterial].rho / 100.0 * 10.0;
-                    pr.picture = catalog.categories[0].shapes[catalogWindow.actualShape].picture;
+                    pr.weight = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].area * catalog.materials[catalogWindow.actualMaterial].rho / 100.0 * 10.0;
+                    pr.picture = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].picture;
                     pr.rotation = catalogWindow.rotation;
                     pr.material = catalog.materials[catalogWindow.actualMaterial].name;
 
                     if (pr.rotation == 0 || pr.rotation == 180)
                     {
-                        pr.width = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].width;
-                        pr.height = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].height;
+                        pr.width = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].width;
+                        pr.height = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].height;
                     }
                     else
                     {
-                        pr.width = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].height;
-                        pr.height = catalog.categories[0].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].width;
+                        pr.width = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].height;
+                        pr.height = catalog.categories[(int)Catalog.Categories.Profiles].shapes[catalogWindow.actualShape].lists[catalogWindow.actualList].entities[catalogWindow.actualEntity].width;
                     }
                     pr.mirrored = catalogWindow.mirrored;
 

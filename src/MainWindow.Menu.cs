@@ -38,19 +38,18 @@ namespace lorlarel
 
             OpenFileDialog opfd = new OpenFileDialog();
             opfd.DefaultExt = AppInfos.DefaultExtension;
-            List<string> teststring = new List<string>();
+            List<string> previousVersionPatterns = new List<string>();
             // The result of this loop is never used; the filter below is built from
             // AppPrevVersions instead.
             for (int ii = Convert.ToInt32(AppInfos.AppVersionName) - 1; ii > 2015; ii--)
-                teststring.Add(string.Format("*.tc{0};", ii));
+                previousVersionPatterns.Add(string.Format("*.tc{0};", ii));
 
             opfd.Filter = Properties.Resources.loc00125 + string.Format(" ({0})|*{1}", AppInfos.DefaultExtension, AppInfos.DefaultExtension);
             // Adds a second filter entry so files from earlier versions, with extensions like *.tc
             // plus a version number, can be picked and opened.
             opfd.Filter += "|Previous versions|" + string.Join(";", AppInfos.AppPrevVersions.Select(v => "*.tc" + v));
             opfd.Title = Properties.Resources.loc00126;
-            var res2 = opfd.ShowDialog();
-            if (res2 == true)
+            if (opfd.ShowDialog() == true)
 		    {
             	// Running operations are cancelled only after the user confirms a file, so backing
             	// out of the dialog leaves the current work untouched.
@@ -110,8 +109,7 @@ namespace lorlarel
             }
             else
                     sfd.FileName = tcs.GetProjectData().projectname;
-            var res = sfd.ShowDialog();
-            if (res == true)
+            if (sfd.ShowDialog() == true)
             {
                 var filename = sfd.FileName;
                 tcs.FileSave(filename);
@@ -229,13 +227,13 @@ namespace lorlarel
                 Left = workingLeft;
                 Top = workingTop;
 
-                var vdv = new dreiDWindow(this);
-                vdv.Width = workingWidth / 3;
-                vdv.Height = workingHeight;
-                vdv.Left = Left + Width;
-                vdv.Top = workingTop;
-                vdv.host3.Child = vd3D;
-                vdv.Show();
+                var threeDWindow = new dreiDWindow(this);
+                threeDWindow.Width = workingWidth / 3;
+                threeDWindow.Height = workingHeight;
+                threeDWindow.Left = Left + Width;
+                threeDWindow.Top = workingTop;
+                threeDWindow.host3.Child = vd3D;
+                threeDWindow.Show();
             }
 		}
 
@@ -246,10 +244,10 @@ namespace lorlarel
             var filename = Path.Combine(AppInfos.PathToProgramData, "temp" + AppInfos.DefaultExtension);
             tcs.FileSave(filename);
                 
-            var test = new MAPI();
-            test.AddAttachment(filename);
-            test.AddRecipientTo("service@vendor.example");
-            test.SendMailPopup("", "");
+            var mapi = new MAPI();
+            mapi.AddAttachment(filename);
+            mapi.AddRecipientTo("service@vendor.example");
+            mapi.SendMailPopup("", "");
         }
         
         private void menuitemUpdateCheck_Click(object sender, RoutedEventArgs e)
@@ -298,9 +296,8 @@ namespace lorlarel
 
         private void menuitemInstallationManual_Click(object sender, RoutedEventArgs e)
         {
-            var TC_InstallManual_path = string.Format("{0} Installation_de.pdf", AppInfos.ApplicationName, AppInfos.AppVersionName);
             System.Diagnostics.ProcessStartInfo viewer = new System.Diagnostics.ProcessStartInfo();
-            viewer.FileName = TC_InstallManual_path;
+            viewer.FileName = string.Format("{0} Installation_de.pdf", AppInfos.ApplicationName, AppInfos.AppVersionName);
             try
             {
                 System.Diagnostics.Process.Start(viewer);
@@ -634,13 +631,13 @@ namespace lorlarel
             {
                 try
                 {
-                    var a = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"software\technobox\tenadozeichner\" + i.ToString() + "path");
-                    if (a != null)
+                    var key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"software\technobox\tenadozeichner\" + i.ToString() + "path");
+                    if (key != null)
                     {
-                        var b = a.GetValue("installpath");
-                        if (b != null)
+                        var installPath = key.GetValue("installpath");
+                        if (installPath != null)
                         {
-                            path = b.ToString() + "tenadozeichner.exe";
+                            path = installPath.ToString() + "tenadozeichner.exe";
                             break;
                         }
                     }
@@ -653,13 +650,13 @@ namespace lorlarel
             {
                 try
                 {
-                    var a = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"software\technobox\tenadometall\" + i.ToString() + @"\products\tenadometall");
-                    if (a != null)
+                    var key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"software\technobox\tenadometall\" + i.ToString() + @"\products\tenadometall");
+                    if (key != null)
                     {
-                        var b = a.GetValue("installpath");
-                        if (b != null)
+                        var installPath = key.GetValue("installpath");
+                        if (installPath != null)
                         {
-                            path = b.ToString() + "tenadometall.exe";
+                            path = installPath.ToString() + "tenadometall.exe";
                             break;
                         }
                     }
@@ -673,13 +670,13 @@ namespace lorlarel
             {
                 try
                 {
-                    var a = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"software\tenado\tenadometall" + i.ToString() + @"\products\tenadometall" + i.ToString());
-                    if (a != null)
+                    var key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"software\tenado\tenadometall" + i.ToString() + @"\products\tenadometall" + i.ToString());
+                    if (key != null)
                     {
-                        var b = a.GetValue("installpath");
-                        if (b != null)
+                        var installPath = key.GetValue("installpath");
+                        if (installPath != null)
                         {
-                            path = b.ToString() + "tenadometall" + i.ToString() + ".exe";
+                            path = installPath.ToString() + "tenadometall" + i.ToString() + ".exe";
                             break;
                         }
                     }

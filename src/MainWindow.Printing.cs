@@ -26,34 +26,10 @@ using VectorDraw.Professional.MxDrawObjects;
 using VectorDraw.Generics;
 using VectorDraw.Professional.vdPalettes;
 using VectorDraw.Professional.Actions;
-using VectorDraw.Professional.vdPrimaries;
-using VectorDraw.Professional.Constants;
-using System.ComponentModel;
-using System.Windows.Controls.Ribbon;
-using VectorDraw.Professional.vdObjects;
-using VectorDraw.Professional.vdFigures;
-using DrawingLib;
-using Construction;
-using System.Windows.Input;
 using System.Linq;
-using VectorDraw.Professional.vdCollections;
-using System.Windows.Media;
-using System.Windows.Controls;
-using VectorDraw.Professional.dSectionPalette;
-using System.Windows;
-using System.Drawing;
-using System.Diagnostics;
-using System;
-using Microsoft.Win32;
-using VectorDraw.Generics;
 using VectorDraw.Geometry;
-using VectorDraw.Professional.Control;
-using VectorDraw.Professional.Actions;
-using VectorDraw.Professional.ArgumentClasses;
-using VectorDraw.Professional.vdPalettes;
 using VectorDraw.Professional.ToolBarsMenuStrip;
 using VectorDraw.Professional.Printing.PrintView;
-using VectorDraw.Professional.MxDrawObjects;
 
 namespace lorlarel
 {
@@ -234,13 +210,13 @@ namespace lorlarel
 
                 int actualConstructionType = tcs.GetStairConstructionType(-1);
 
-                VolumeLib.VolumeData actualProjectDetailingData = tcs.GetVolumeData(-1);
+                VolumeLib.VolumeData actualVolumeData = tcs.GetVolumeData(-1);
 
                 // This value holds for the project data and parts list views. Every other view
                 // sets its own scale before printing.
                 var scale = 20d; // default scale for all but 3d
 
-                string t;
+                string viewFileName;
 
                 // Only PDF (1) and JPG (2) ask for a file name; printing (0) leaves fileName
                 // empty.
@@ -294,7 +270,7 @@ namespace lorlarel
                     }
                 }
 
-                t = "";
+                viewFileName = "";
 
                 // Walks every enum value, so output follows the enum's declaration order and not
                 // the order the user picked. vtpNone and vtpAll are skipped because they are not
@@ -316,57 +292,57 @@ namespace lorlarel
                             {
                                 if (view == viewsToPrint.vtpProjectdata)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualProjectDetailingData, 7, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, (int)subViews.subViewPrintProjectdata, actualStair, protectionLicenceType, false);
 
                                     scale = 20d;
 
-                                    t = fileName + "_ project data";
+                                    viewFileName = fileName + "_ project data";
                                 }
                                 else if (view == viewsToPrint.vtpFloorplan)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualProjectDetailingData, 8, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, (int)subViews.subViewPrintFloorplan, actualStair, protectionLicenceType, false);
 
                                     scale = det.ds.floorplan.scale;
 
-                                    t = fileName + "_ " + Properties.Resources.loc00013;
+                                    viewFileName = fileName + "_ " + Properties.Resources.loc00013;
                                 }
                                 else if (view == viewsToPrint.vtpSteps)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualProjectDetailingData, 9, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, (int)subViews.subViewPrintSteps, actualStair, protectionLicenceType, false);
 
                                     scale = det.ds.steps.scale;
 
-                                    t = fileName + "_ " + Properties.Resources.loc00014;
+                                    viewFileName = fileName + "_ " + Properties.Resources.loc00014;
                                 }
                                 else if (view == viewsToPrint.vtpBeams)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualProjectDetailingData, 10, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, (int)subViews.subViewPrintBeams, actualStair, protectionLicenceType, false);
 
                                     scale = det.ds.beams.scale;
 
-                                    t = fileName + "_ " + Properties.Resources.loc00015;
+                                    viewFileName = fileName + "_ " + Properties.Resources.loc00015;
                                 }
                                 else if (view == viewsToPrint.vtpStepmounts)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualProjectDetailingData, 11, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, (int)subViews.subViewPrintStepmounts, actualStair, protectionLicenceType, false);
 
                                     scale = det.ds.stepmounts.scale;
 
-                                    t = fileName + "_ " + Properties.Resources.loc00016;
+                                    viewFileName = fileName + "_ " + Properties.Resources.loc00016;
                                 }
                                 else if (view == viewsToPrint.vtpPartslist)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualProjectDetailingData, 13, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, (int)subViews.subViewPrintPartList, actualStair, protectionLicenceType, false);
 
                                     scale = 20d;
 
-                                    t = fileName + "_ " + Properties.Resources.loc00017;
+                                    viewFileName = fileName + "_ " + Properties.Resources.loc00017;
                                 }
                                 else if (view == viewsToPrint.vtp3D)
                                 {
-                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualProjectDetailingData, 12, actualStair, protectionLicenceType, false);
+                                    det.DrawPrintView(actualConstructionType, actualProjectData, actualStairName, actualVolumeData, (int)subViews.subViewPrint3D, actualStair, protectionLicenceType, false);
 
-                                    t = fileName + "_ " + Properties.Resources.loc00018;
+                                    viewFileName = fileName + "_ " + Properties.Resources.loc00018;
                                 }
 
                                 // Drawings are numbered from 1 up to GetNumberOfDrawings(). The
@@ -382,7 +358,7 @@ namespace lorlarel
                                         dif.DrawAll(ref actualDrawing, vdPrint.ActiveDocument, vdPrint.ActiveDocument.ActiveLayOut.Entities, true, protectionDemo);
                                     }
 
-                                    /// 3D
+                                    // 3D
 
                                     else
                                     {
@@ -493,7 +469,7 @@ namespace lorlarel
                                         // the paper layout that holds the viewport.
                                         vdPrint.ActiveDocument.ActiveLayOut = vdPrint.ActiveDocument.LayOuts.FindName("layout1");
 
-                                        /// view update
+                                        // view update
 
                                         if (tcs.project.stair.printSettings3D.newView)
                                         {
@@ -592,17 +568,17 @@ namespace lorlarel
                                         // There is one file per drawing, named
                                         // <base>_<view>_<page>.pdf. A second export with the same
                                         // name writes to the same path.
-                                        vdPrint.ActiveDocument.SaveAs(t + "_" + i.ToString() + ".pdf");
+                                        vdPrint.ActiveDocument.SaveAs(viewFileName + "_" + i.ToString() + ".pdf");
 
                                         // The saved file is opened with the program Windows
                                         // associates with its extension.
-                                        Process.Start(t + "_" + i.ToString() + ".pdf");
+                                        Process.Start(viewFileName + "_" + i.ToString() + ".pdf");
                                     }
                                     else if (type == 2)
                                     {
-                                        vdPrint.ActiveDocument.SaveAs(t + "_" + i.ToString() + ".jpg");
+                                        vdPrint.ActiveDocument.SaveAs(viewFileName + "_" + i.ToString() + ".jpg");
 
-                                        Process.Start(t + "_" + i.ToString() + ".jpg");
+                                        Process.Start(viewFileName + "_" + i.ToString() + ".jpg");
                                     }
                                 }
                             }
@@ -619,12 +595,12 @@ namespace lorlarel
         /// </summary>
         private void StorePrint3DSettings()
         {
-            vdLayout ll = vdPrint.ActiveDocument.LayOuts.FindName("layout1");
+            vdLayout layout = vdPrint.ActiveDocument.LayOuts.FindName("layout1");
 
-            if (ll != null)
+            if (layout != null)
             {
                 // The label is matched without regard to case.
-                vdViewport vp = ll.Entities.OfType<vdViewport>().FirstOrDefault(v => v.Label.Equals("viewport1", StringComparison.InvariantCultureIgnoreCase));
+                vdViewport vp = layout.Entities.OfType<vdViewport>().FirstOrDefault(v => v.Label.Equals("viewport1", StringComparison.InvariantCultureIgnoreCase));
 
                 if (vp != null)
                 {
@@ -682,9 +658,9 @@ namespace lorlarel
                 gs.projectdata.projectData = false;
             }
 
-            // Entry 7 belongs to the project data print view, the same number passed to
-            // DrawPrintView for it. Entry 8 belongs to the floor plan and 9 to the steps.
-            printViewSettingsModified[7] = true;
+            // The flag of the project data print view, the same sub view passed to
+            // DrawPrintView for it.
+            printViewSettingsModified[(int)subViews.subViewPrintProjectdata] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -702,7 +678,7 @@ namespace lorlarel
                 gs.projectdata.stairData = false;
             }
 
-            printViewSettingsModified[7] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintProjectdata] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -720,7 +696,7 @@ namespace lorlarel
                 gs.projectdata.normCheck = false;
             }
 
-            printViewSettingsModified[7] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintProjectdata] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -732,7 +708,7 @@ namespace lorlarel
         {
             gs.projectdata.normType = 1;
 
-            printViewSettingsModified[7] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintProjectdata] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -741,7 +717,7 @@ namespace lorlarel
         {
             gs.projectdata.normType = 2;
 
-            printViewSettingsModified[7] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintProjectdata] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -750,7 +726,7 @@ namespace lorlarel
         {
             gs.projectdata.normType = 3;
 
-            printViewSettingsModified[7] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintProjectdata] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -759,7 +735,7 @@ namespace lorlarel
         {
             gs.projectdata.normType = 4;
 
-            printViewSettingsModified[7] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintProjectdata] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -768,7 +744,7 @@ namespace lorlarel
         {
             gs.projectdata.normType = 5;
 
-            printViewSettingsModified[7] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintProjectdata] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -801,7 +777,7 @@ namespace lorlarel
             {
                 SaveGeneralSettings(_gs);
 
-                printViewSettingsModified[7] = false;
+                printViewSettingsModified[(int)subViews.subViewPrintProjectdata] = false;
 
                 UpdateViewLayout(false, false);
             }
@@ -824,7 +800,7 @@ namespace lorlarel
                 gs.floorplan.standardDimension = false;
             }
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -842,7 +818,7 @@ namespace lorlarel
                 gs.floorplan.userDimension = false;
             }
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -864,7 +840,7 @@ namespace lorlarel
             // first one.
             actualView.actualDrawing_ix = 0;
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -884,7 +860,7 @@ namespace lorlarel
 
             actualView.actualDrawing_ix = 0;
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -904,7 +880,7 @@ namespace lorlarel
 
             actualView.actualDrawing_ix = 0;
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -924,7 +900,7 @@ namespace lorlarel
 
             actualView.actualDrawing_ix = 0;
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -944,7 +920,7 @@ namespace lorlarel
 
             actualView.actualDrawing_ix = 0;
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -962,7 +938,7 @@ namespace lorlarel
                 gs.floorplan.showPositionNumbers = false;
             }
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -976,7 +952,7 @@ namespace lorlarel
             // Each combo item's Tag holds the scale denominator. Example: Tag 50 → 1:50.
             gs.floorplan.scale = Convert.ToInt16(item.Tag);
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -985,26 +961,26 @@ namespace lorlarel
         {
             if (onInit) return;
 
-            string letter;
+            string value;
 
             // workaround for "1:50" input
 
-            string[] array = textboxFloorplanScale.Text.Split(':');
+            string[] parts = textboxFloorplanScale.Text.Split(':');
 
-            if (array.Count() == 2)
+            if (parts.Count() == 2)
             {
-                letter = array[1];
+                value = parts[1];
             }
             else
             {
-                letter = array[0];
+                value = parts[0];
             }
 
             int scale;
-            if (!Int32.TryParse(letter, out scale)) return;
+            if (!Int32.TryParse(value, out scale)) return;
             gs.floorplan.scale = scale;
 
-            printViewSettingsModified[8] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -1049,7 +1025,7 @@ namespace lorlarel
             {
                 SaveGeneralSettings(_gs);
 
-                printViewSettingsModified[8] = false;
+                printViewSettingsModified[(int)subViews.subViewPrintFloorplan] = false;
 
                 UpdateViewLayout(false, false);
             }
@@ -1073,7 +1049,7 @@ namespace lorlarel
                 gs.steps.standardDimension = false;
             }
 
-            printViewSettingsModified[9] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintSteps] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -1091,7 +1067,7 @@ namespace lorlarel
                 gs.steps.userDimension = false;
             }
 
-            printViewSettingsModified[9] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintSteps] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -1109,7 +1085,7 @@ namespace lorlarel
                 gs.steps.positionNumbers = false;
             }
 
-            printViewSettingsModified[9] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintSteps] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -1127,7 +1103,7 @@ namespace lorlarel
                 gs.steps.single = false;
             }
 
-            printViewSettingsModified[9] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintSteps] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -1141,7 +1117,7 @@ namespace lorlarel
 
             gs.steps.scale = Convert.ToInt16(item.Tag);
 
-            printViewSettingsModified[9] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintSteps] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -1150,26 +1126,26 @@ namespace lorlarel
         {
             if (onInit) return;
 
-            string letter;
+            string value;
 
             // workaround for "1:50" input
 
-            string[] array = textboxStepsScale.Text.Split(':');
+            string[] parts = textboxStepsScale.Text.Split(':');
 
-            if (array.Count() == 2)
+            if (parts.Count() == 2)
             {
-                letter = array[1];
+                value = parts[1];
             }
             else
             {
-                letter = array[0];
+                value = parts[0];
             }
 
             int scale;
-            if (!Int32.TryParse(letter, out scale)) return;
+            if (!Int32.TryParse(value, out scale)) return;
             gs.steps.scale = scale;
 
-            printViewSettingsModified[9] = true;
+            printViewSettingsModified[(int)subViews.subViewPrintSteps] = true;
 
             UpdateViewLayout(true, true);
         }
@@ -1206,7 +1182,7 @@ namespace lorlarel
             {
                 SaveGeneralSettings(_gs);
 
-                printViewSettingsModified[9] = false;
+                printViewSettingsModified[(int)subViews.subViewPrintSteps] = false;
 
                 UpdateViewLayout(false, false);
             }
