@@ -349,27 +349,27 @@ namespace lorlarel
             if (tabcontrolWorkflow.SelectedItem != TabItem12) StorePrint3DSettings();
             if (tabcontrolWorkflow.SelectedItem == TabItem0)
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_gs;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewConProjectData;
                 if (tcs.GetWorkflowStep_done() < (int)actualView.subView) tcs.SetWorkflowStep_done(0);
             }
             else if (tabcontrolWorkflow.SelectedItem == TabItem1)
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_ds;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewConFloorplan;
                 if (tcs.GetWorkflowStep_done() < (int)actualView.subView) tcs.SetWorkflowStep_done(1);
             }
             else if (tabcontrolWorkflow.SelectedItem == TabItem2)
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_description;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewConStepslayout;
                 if (tcs.GetWorkflowStep_done() < (int)actualView.subView) tcs.SetWorkflowStep_done(2);
             }
             else if (tabcontrolWorkflow.SelectedItem == TabItem3)
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_levels;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewConBalancing;
                 if (tcs.GetWorkflowStep_done() < (int)actualView.subView) tcs.SetWorkflowStep_done(3);
             }
             else if (tabcontrolWorkflow.SelectedItem == TabItem4)
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_overview;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewConConstructionType;
                 if (tcs.GetWorkflowStep_done() < (int)actualView.subView) tcs.SetWorkflowStep_done(4);
             }
             else if (tabcontrolWorkflow.SelectedItem == TabItem5)
@@ -379,36 +379,36 @@ namespace lorlarel
             }
             else if (tabcontrolWorkflow.SelectedItem == TabItem6)
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_steps;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewConSteps;
                 if (tcs.GetWorkflowStep_done() < (int)actualView.subView) tcs.SetWorkflowStep_done(6);
             }
             else if (tabcontrolWorkflow.SelectedItem == TabItem7)
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_stepmounts;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewPrintProjectdata;
             }
-            else if (tabcontrolWorkflow.SelectedItem == TabItem8)   // corner design
+            else if (tabcontrolWorkflow.SelectedItem == TabItem8)   // print floor plan
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_cornerdesign;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewPrintFloorplan;
             }
-            else if (tabcontrolWorkflow.SelectedItem == TabItem9)   // construction balancing
+            else if (tabcontrolWorkflow.SelectedItem == TabItem9)   // print steps
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_constructionbalancing;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewPrintSteps;
             }
-            else if (tabcontrolWorkflow.SelectedItem == TabItem10)   // construction landings
+            else if (tabcontrolWorkflow.SelectedItem == TabItem10)   // print beams
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_constructionlandings;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewPrintBeams;
             }
-            else if (tabcontrolWorkflow.SelectedItem == TabItem11)  // construction ceilings
+            else if (tabcontrolWorkflow.SelectedItem == TabItem11)  // print step mounts
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_constructionceilings;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewPrintStepmounts;
             }
-            else if (tabcontrolWorkflow.SelectedItem == TabItem12)  // projectparts
+            else if (tabcontrolWorkflow.SelectedItem == TabItem12)  // print 3D
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_projectparts;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewPrint3D;
             }
             else if (tabcontrolWorkflow.SelectedItem == TabItem13)
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_construction3dobjects;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewPrintPartList;
             }
             views[(int)actualView.mainView].actualDrawing_ix = actualView.actualDrawing_ix = 0;
             UpdateViewLayout(true, false);

@@ -101,8 +101,8 @@ namespace lorlarel
 
         /// <summary>
         /// The members are numbered so that (int)subView is the index of its workflow tab
-        /// (TabItem0 to TabItem15) and of its slot in printViewSettingsModified. The names after
-        /// subViewDebug name the same tabs again.
+        /// (TabItem0 to TabItem15) and of its slot in printViewSettingsModified. subViewConFloor
+        /// names the first tab again.
         /// </summary>
         public enum subViews
         {
@@ -111,13 +111,7 @@ namespace lorlarel
             subViewPrintProjectdata, subViewPrintFloorplan, subViewPrintSteps, subViewPrintBeams,
             subViewPrintStepmounts, subViewPrint3D, subViewPrintPartList,
             subViewExport, subView3D, subViewCAD, subViewDebug,
-            subViewConFloor = subViewConProjectData, spiral_gs = subViewConProjectData, spiral_ds = subViewConFloorplan,
-            spiral_description = subViewConStepslayout, spiral_levels = subViewConBalancing,
-            spiral_overview = subViewConConstructionType, spiral_steps = subViewConSteps,
-            spiral_stepmounts = subViewPrintProjectdata, spiral_cornerdesign = subViewPrintFloorplan,
-            spiral_constructionbalancing = subViewPrintSteps, spiral_constructionlandings = subViewPrintBeams,
-            spiral_constructionceilings = subViewPrintStepmounts, spiral_projectparts = subViewPrint3D,
-            spiral_construction3dobjects = subViewPrintPartList
+            subViewConFloor = subViewConProjectData
         }
 
         [System.Flags]
