@@ -492,7 +492,7 @@ namespace lorlarel
 
             if (togglebuttonCornerTriangle.IsChecked == true)
             {
-                modifyMode = modifyModes.mmRotateCornerStep_Select_Point;
+                modifyMode = modifyModes.mmCornerTriangle;
             }
             else
             {
@@ -509,7 +509,7 @@ namespace lorlarel
 
             if (togglebuttonCornerRectangle.IsChecked == true)
             {
-                modifyMode = modifyModes.mmChangePointOfRectangle_Select_Point;
+                modifyMode = modifyModes.mmCornerRectangle;
             }
             else
             {
@@ -526,7 +526,7 @@ namespace lorlarel
 
             if (togglebuttonCornerArc.IsChecked == true)
             {
-                modifyMode = modifyModes.mmChangeArc_From_Select_Point;
+                modifyMode = modifyModes.mmCornerArc;
             }
             else
             {

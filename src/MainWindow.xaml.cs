@@ -126,10 +126,7 @@ namespace lorlarel
             mmSupportStep = 1 << 19, mmModifyColumn = 1 << 20, mmSwitchColumnPosition = 1 << 21,
             mmSelectStraightSegment = 1 << 22, mmSelectAnySegment = 1 << 23,
             mmRotateSingleStep_Select_Step_Multiple = 1 << 24, mmRotateCornerStep_Select_Step_Multiple = 1 << 25,
-            mmChangeStepWidth_Start_Select_Step = 1 << 26,
-            // the corner shape toggles set these; the drawing and the mouse code read the mmCorner names
-            mmRotateCornerStep_Select_Point = mmCornerTriangle, mmChangePointOfRectangle_Select_Point = mmCornerRectangle,
-            mmChangeArc_From_Select_Point = mmCornerArc
+            mmChangeStepWidth_Start_Select_Step = 1 << 26
         }
         private modifyModes modifyMode;
 
