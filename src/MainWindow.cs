@@ -296,8 +296,8 @@ namespace lorlarel
 				{
 					// Passing -1 requests the volume data that the PSS writer and the Excel parts
 					// list both use.
-					VolumeLib.VolumeData o = this.tcs.GetVolumeData(-1);
-                    det.WritePSSData(o, dlg.FileName);
+					VolumeLib.VolumeData volumeData = this.tcs.GetVolumeData(-1);
+                    det.WritePSSData(volumeData, dlg.FileName);
                 }
 			}
 
@@ -310,8 +310,8 @@ namespace lorlarel
 
 				if (dlg.ShowDialog() == true)
 				{
-					VolumeLib.VolumeData o = this.tcs.GetVolumeData(-1);
-					ExportToExcel.CreateExcelFile.CreateExcelDocument(this.det.WritePartslistExcel(o, dlg.FileName), dlg.FileName);
+					VolumeLib.VolumeData volumeData = this.tcs.GetVolumeData(-1);
+					ExportToExcel.CreateExcelFile.CreateExcelDocument(this.det.WritePartslistExcel(volumeData, dlg.FileName), dlg.FileName);
 				}
 			}
 
@@ -620,9 +620,9 @@ namespace lorlarel
 		/// </summary>
 		private void OnTimedEventLeft(Object source, ElapsedEventArgs e)
 		{
-			double a = 2;
+			double angle = 2;
 			VectorDraw.Geometry.Matrix m = new VectorDraw.Geometry.Matrix();
-			m.RotateYMatrix(Globals.DegreesToRadians(-a));
+			m.RotateYMatrix(Globals.DegreesToRadians(-angle));
 			Dispatcher.Invoke(() =>
 			{
 				vd3D.ActiveDocument.World2ViewMatrix *= m;
@@ -631,9 +631,9 @@ namespace lorlarel
 		}
 		private void OnTimedEventRight(Object source, ElapsedEventArgs e)
 		{
-			double a = 2;
+			double angle = 2;
 			VectorDraw.Geometry.Matrix m = new VectorDraw.Geometry.Matrix();
-			m.RotateYMatrix(Globals.DegreesToRadians(a));
+			m.RotateYMatrix(Globals.DegreesToRadians(angle));
 			Dispatcher.Invoke(() =>
 			{
 				vd3D.ActiveDocument.World2ViewMatrix *= m;
@@ -771,8 +771,8 @@ namespace lorlarel
         private void CreateNewProject()
 		{
 			// The running assembly version is stored in the new project.
-			string s = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString(); 
-			tcs.NewProject(s);
+			string version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString(); 
+			tcs.NewProject(version);
 
 			CancelAllOperations();
 
@@ -857,13 +857,13 @@ namespace lorlarel
 			// more than one entry. Cancel keeps the current project.
 			if (tcs.project_clone.Count > 1)
 			{
-				MessageBoxResult x = MessageBox.Show(Properties.Resources.loc00123 , Properties.Resources.loc00124 , MessageBoxButton.YesNoCancel);
+				MessageBoxResult answer = MessageBox.Show(Properties.Resources.loc00123 , Properties.Resources.loc00124 , MessageBoxButton.YesNoCancel);
 
-				if (x == MessageBoxResult.Yes)
+				if (answer == MessageBoxResult.Yes)
 				{
 					menuitemSave_Click(null, null);
 				}
-				else if (x == MessageBoxResult.Cancel)
+				else if (answer == MessageBoxResult.Cancel)
 				{
 					return;
 				}
