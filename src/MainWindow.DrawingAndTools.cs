@@ -167,7 +167,7 @@ namespace lorlarel
         private void startTimer()
         {
             resetTimer();
-            dt.Start();
+            editingTimer.Start();
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace lorlarel
             if ((string)totalEditingTimeText.Content != format(tcs.project.TotalEditingTime)) totalEditingTimeText.Content = format(tcs.project.TotalEditingTime);
         }
 
-        private void dt_Tick(object sender, EventArgs e)
+        private void editingTimer_Tick(object sender, EventArgs e)
         {
             UpgradeTimer();
         }

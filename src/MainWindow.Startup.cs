@@ -72,7 +72,7 @@ namespace lorlarel {
         Detailing.Main det = new  lorlarel.Detailing.Main();
         Construction.Main con = new Construction.Main();
 
-        DispatcherTimer dt = new DispatcherTimer();
+        DispatcherTimer editingTimer = new DispatcherTimer();
         public GeneralSettings gs = new GeneralSettings();
         public ProjectData localProjectData;
         public bool adminMode = false;
@@ -202,10 +202,10 @@ namespace lorlarel {
             views[5].actualDrawing_ix = 0;
 
 
-            dt.Tick += dt_Tick;
-            // The 1 ms interval makes dt tick about as often as the dispatcher allows, on the UI
+            editingTimer.Tick += editingTimer_Tick;
+            // The 1 ms interval makes editingTimer tick about as often as the dispatcher allows, on the UI
             // thread.
-            dt.Interval = new TimeSpan(0, 0, 0, 0, 1);
+            editingTimer.Interval = new TimeSpan(0, 0, 0, 0, 1);
         }
 
         /// <summary>
@@ -331,10 +331,10 @@ namespace lorlarel {
             ComboBoxItem t3 = new ComboBoxItem();
             ComboBoxItem t4 = new ComboBoxItem();
 
-            ComboBoxItem t1_temp = new ComboBoxItem();
-            ComboBoxItem t2_temp = new ComboBoxItem();
-            ComboBoxItem t3_temp = new ComboBoxItem();
-            ComboBoxItem t4_temp = new ComboBoxItem();
+            ComboBoxItem t1Print = new ComboBoxItem();
+            ComboBoxItem t2Print = new ComboBoxItem();
+            ComboBoxItem t3Print = new ComboBoxItem();
+            ComboBoxItem t4Print = new ComboBoxItem();
 
             // Index 0 of every texture combobox holds a colour picker, so the texture from
             // files[i] sits at combobox index i+1 and at materials index i.
@@ -343,20 +343,20 @@ namespace lorlarel {
             t3.Content = col[2];
             t4.Content = col[3];
 
-            t1_temp.Content = colPrint[0];
-            t2_temp.Content = colPrint[1];
-            t3_temp.Content = colPrint[2];
-            t4_temp.Content = colPrint[3];
+            t1Print.Content = colPrint[0];
+            t2Print.Content = colPrint[1];
+            t3Print.Content = colPrint[2];
+            t4Print.Content = colPrint[3];
 
             combobox3DTextureSteps.Items.Add(t1);
             combobox3DTextureBeams.Items.Add(t2);
             combobox3DTextureStepMounts.Items.Add(t3);
             combobox3DTextureBackground.Items.Add(t4);
 
-            comboboxPrintview3DTextureSteps.Items.Add(t1_temp);
-            comboboxPrintview3DTextureBeams.Items.Add(t2_temp);
-            comboboxPrintview3DTextureStepMounts.Items.Add(t3_temp);
-            comboboxPrintview3DTextureBackground.Items.Add(t4_temp);
+            comboboxPrintview3DTextureSteps.Items.Add(t1Print);
+            comboboxPrintview3DTextureBeams.Items.Add(t2Print);
+            comboboxPrintview3DTextureStepMounts.Items.Add(t3Print);
+            comboboxPrintview3DTextureBackground.Items.Add(t4Print);
 
             for (i = 0; i < files.Count; i++) {
                 string textureNameWithExtension = System.IO.Path.GetFileName(files[i]);
@@ -388,29 +388,29 @@ namespace lorlarel {
                 ComboBoxItem it3 = new ComboBoxItem();
                 ComboBoxItem it4 = new ComboBoxItem();
 
-                ComboBoxItem it1_temp = new ComboBoxItem();
-                ComboBoxItem it2_temp = new ComboBoxItem();
-                ComboBoxItem it3_temp = new ComboBoxItem();
-                ComboBoxItem it4_temp = new ComboBoxItem();
+                ComboBoxItem it1Print = new ComboBoxItem();
+                ComboBoxItem it2Print = new ComboBoxItem();
+                ComboBoxItem it3Print = new ComboBoxItem();
+                ComboBoxItem it4Print = new ComboBoxItem();
 
                 // One brush instance is shared by all eight items of this texture.
-                it1.Background = it1_temp.Background = it2.Background = it2_temp.Background 
-                    = it3.Background = it3_temp.Background = it4.Background = it4_temp.Background = brush;
+                it1.Background = it1Print.Background = it2.Background = it2Print.Background 
+                    = it3.Background = it3Print.Background = it4.Background = it4Print.Background = brush;
 
-                it1.Content = it1_temp.Content = it2.Content = it2_temp.Content 
-                    = it3.Content = it3_temp.Content = it4.Content = it4_temp.Content = textureNameWithExtension;
+                it1.Content = it1Print.Content = it2.Content = it2Print.Content 
+                    = it3.Content = it3Print.Content = it4.Content = it4Print.Content = textureNameWithExtension;
 
-                it1.Height = it2.Height = it3.Height = it4.Height = it1_temp.Height = it2_temp.Height = it3_temp.Height = it4_temp.Height = 30;
+                it1.Height = it2.Height = it3.Height = it4.Height = it1Print.Height = it2Print.Height = it3Print.Height = it4Print.Height = 30;
 
                 combobox3DTextureSteps.Items.Add(it1);
                 combobox3DTextureBeams.Items.Add(it2);
                 combobox3DTextureStepMounts.Items.Add(it3);
                 combobox3DTextureBackground.Items.Add(it4);
 
-                comboboxPrintview3DTextureSteps.Items.Add(it1_temp);
-                comboboxPrintview3DTextureBeams.Items.Add(it2_temp);
-                comboboxPrintview3DTextureStepMounts.Items.Add(it3_temp);
-                comboboxPrintview3DTextureBackground.Items.Add(it4_temp);
+                comboboxPrintview3DTextureSteps.Items.Add(it1Print);
+                comboboxPrintview3DTextureBeams.Items.Add(it2Print);
+                comboboxPrintview3DTextureStepMounts.Items.Add(it3Print);
+                comboboxPrintview3DTextureBackground.Items.Add(it4Print);
             }
 
             #endregion
