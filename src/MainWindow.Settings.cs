@@ -44,9 +44,9 @@ namespace lorlarel
             {
                 if (actualView.mainView == mainViews.ThreeDView) rectangle3DTextureSteps.Fill = new ImageBrush(materials[gs.ThreeD.materialSteps].image);
 
-                VectorDraw.Professional.vdPrimaries.vdImageDef Image = vd3D.ActiveDocument.Images.Add(materials[gs.ThreeD.materialSteps].path);
-                vd3D.ActiveDocument.Images.AddItem(Image);
-                vd3D.ActiveDocument.Palette[240].MaterialImage = Image;
+                VectorDraw.Professional.vdPrimaries.vdImageDef imageSteps = vd3D.ActiveDocument.Images.Add(materials[gs.ThreeD.materialSteps].path);
+                vd3D.ActiveDocument.Images.AddItem(imageSteps);
+                vd3D.ActiveDocument.Palette[240].MaterialImage = imageSteps;
                 VectorDraw.Geometry.Matrix newMatrix = new VectorDraw.Geometry.Matrix();
                 newMatrix.ScaleMatrix(0.01, 0.01, 1);
                 vd3D.ActiveDocument.Palette[240].MaterialMatrix = newMatrix;
@@ -61,9 +61,9 @@ namespace lorlarel
             else
             {
                 if (actualView.mainView == mainViews.ThreeDView) rectangle3DTextureBeams.Fill = new ImageBrush(materials[gs.ThreeD.materialBeams].image);
-                VectorDraw.Professional.vdPrimaries.vdImageDef Image = vd3D.ActiveDocument.Images.Add(materials[gs.ThreeD.materialBeams].path);
-                vd3D.ActiveDocument.Images.AddItem(Image);
-                vd3D.ActiveDocument.Palette[241].MaterialImage = Image;
+                VectorDraw.Professional.vdPrimaries.vdImageDef imageBeams = vd3D.ActiveDocument.Images.Add(materials[gs.ThreeD.materialBeams].path);
+                vd3D.ActiveDocument.Images.AddItem(imageBeams);
+                vd3D.ActiveDocument.Palette[241].MaterialImage = imageBeams;
                 VectorDraw.Geometry.Matrix newMatrix = new VectorDraw.Geometry.Matrix();
                 newMatrix.ScaleMatrix(0.01, 0.01, 1);
                 vd3D.ActiveDocument.Palette[241].MaterialMatrix = newMatrix;
@@ -77,9 +77,9 @@ namespace lorlarel
             else
             {
                 if (actualView.mainView == mainViews.ThreeDView) rectangle3DTextureStepMounts.Fill = new ImageBrush(materials[gs.ThreeD.materialStepMounts].image);
-                VectorDraw.Professional.vdPrimaries.vdImageDef Image = vd3D.ActiveDocument.Images.Add(materials[gs.ThreeD.materialStepMounts].path);
-                vd3D.ActiveDocument.Images.AddItem(Image);
-                vd3D.ActiveDocument.Palette[242].MaterialImage = Image;
+                VectorDraw.Professional.vdPrimaries.vdImageDef imageStepMounts = vd3D.ActiveDocument.Images.Add(materials[gs.ThreeD.materialStepMounts].path);
+                vd3D.ActiveDocument.Images.AddItem(imageStepMounts);
+                vd3D.ActiveDocument.Palette[242].MaterialImage = imageStepMounts;
                 VectorDraw.Geometry.Matrix newMatrix = new VectorDraw.Geometry.Matrix();
                 newMatrix.ScaleMatrix(0.01, 0.01, 1);
                 vd3D.ActiveDocument.Palette[242].MaterialMatrix = newMatrix;
@@ -93,9 +93,9 @@ namespace lorlarel
             else
             {
                 if (actualView.mainView == mainViews.ThreeDView) rectangle3DTextureBackground.Fill = new ImageBrush(materials[gs.ThreeD.materialBackground].image);
-                VectorDraw.Professional.vdPrimaries.vdImageDef Image = vd3D.ActiveDocument.Images.Add(materials[gs.ThreeD.materialBackground].path);
-                vd3D.ActiveDocument.Images.AddItem(Image);
-                vd3D.ActiveDocument.Palette[243].MaterialImage = Image;
+                VectorDraw.Professional.vdPrimaries.vdImageDef imageBackground = vd3D.ActiveDocument.Images.Add(materials[gs.ThreeD.materialBackground].path);
+                vd3D.ActiveDocument.Images.AddItem(imageBackground);
+                vd3D.ActiveDocument.Palette[243].MaterialImage = imageBackground;
                 VectorDraw.Geometry.Matrix newMatrix = new VectorDraw.Geometry.Matrix();
                 newMatrix.ScaleMatrix(0.01, 0.01, 1);
                 vd3D.ActiveDocument.Palette[243].MaterialMatrix = newMatrix;
