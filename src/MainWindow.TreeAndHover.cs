@@ -38,19 +38,19 @@ namespace lorlarel
 
             // This stays a detached item unless a stair's index equals actualStairIndex, so
             // selecting it at the end changes nothing in the tree.
-            TreeViewItem ti = new TreeViewItem();
-            TreeViewItem pti = new TreeViewItem();
+            TreeViewItem selectedStairItem = new TreeViewItem();
+            TreeViewItem projectItem = new TreeViewItem();
 
             // The tree is rebuilt from scratch on every call, so the items hold no state of their
             // own beyond what tcs supplies.
             treeviewProject.Items.Clear();
 
-            pti.Header = tcs.GetProjectData().projectname;
-            treeviewProject.Items.Add(pti);
+            projectItem.Header = tcs.GetProjectData().projectname;
+            treeviewProject.Items.Add(projectItem);
 
             for (int i = stairsCount - 1; i >= 0; i--)
             {
-                TreeViewItem tvi, tvvi;
+                TreeViewItem stairItem, startLevelItem;
                 // Every stair below the top one gets its top level only if that differs from the
                 // start level of the stair above it. This way a shared floor appears once, as the
                 // lower level of the upper stair.
@@ -65,11 +65,11 @@ namespace lorlarel
                         if (tcs.GetStairData(i).startPoint.z + tcs.GetStairDimensions(i).gh < 0)
                         { vorzeichen = "-"; }
                         else { vorzeichen = "+"; }
-                        TreeViewItem tvvii = CreateTreeViewItem(vorzeichen + string.Format("{0:F0}", tcs.GetStairData(i).startPoint.z + tcs.GetStairDimensions(i).gh), "Kote");
+                        TreeViewItem topLevelItem = CreateTreeViewItem(vorzeichen + string.Format("{0:F0}", tcs.GetStairData(i).startPoint.z + tcs.GetStairDimensions(i).gh), "Kote");
                         // Level rows cannot be clicked, so selecting them never reaches
                         // ChangeToAnotherStair.
-                        tvvii.IsHitTestVisible = false;
-                        pti.Items.Add(tvvii);
+                        topLevelItem.IsHitTestVisible = false;
+                        projectItem.Items.Add(topLevelItem);
                     }
                 }
                 else
@@ -77,65 +77,65 @@ namespace lorlarel
                     if (tcs.GetStairData(i).startPoint.z + tcs.GetStairDimensions(i).gh < 0)
                     { vorzeichen = "-"; }
                     else { vorzeichen = "+"; }
-                    TreeViewItem tvvii = CreateTreeViewItem(vorzeichen + string.Format("{0:F0}", tcs.GetStairData(i).startPoint.z + tcs.GetStairDimensions(i).gh), "Kote");
-                    tvvii.IsHitTestVisible = false;
-                    pti.Items.Add(tvvii);
+                    TreeViewItem topLevelItem = CreateTreeViewItem(vorzeichen + string.Format("{0:F0}", tcs.GetStairData(i).startPoint.z + tcs.GetStairDimensions(i).gh), "Kote");
+                    topLevelItem.IsHitTestVisible = false;
+                    projectItem.Items.Add(topLevelItem);
                 }
 
-                tvi = new TreeViewItem();
+                stairItem = new TreeViewItem();
                 // The header is a plain string, so Header.ToString() in the selection handler
                 // gives back the stair name. Level rows use a StackPanel header and would not.
-                tvi.Header = tcs.GetStairData(i).stairName;
-                pti.Items.Add(tvi);
+                stairItem.Header = tcs.GetStairData(i).stairName;
+                projectItem.Items.Add(stairItem);
                 // This remembers which tree item to select once the tree is built.
-                if (i == tcs.actualStairIndex) { ti = tvi; }
+                if (i == tcs.actualStairIndex) { selectedStairItem = stairItem; }
 
                 // Flights are numbered from 1 in the tree, while j is their 0-based index.
                 for (int j = 0; j < tcs.GetStairSectionsCount(i); j++)
                 {
-                    TreeViewItem tvii = new TreeViewItem();
-                    tvii.Header = global::lorlarel.Properties.Resources.loc00009 + " " + Convert.ToString(j + 1);
-                    tvi.Items.Add(tvii);
+                    TreeViewItem flightItem = new TreeViewItem();
+                    flightItem.Header = global::lorlarel.Properties.Resources.loc00009 + " " + Convert.ToString(j + 1);
+                    stairItem.Items.Add(flightItem);
                     // Flight rows and their measurement rows are not hit-testable, so only stair
                     // rows can be selected.
-                    tvii.IsHitTestVisible = false;
+                    flightItem.IsHitTestVisible = false;
 
-                    TreeViewItem tviii = new TreeViewItem();
-                    tviii.Header = global::lorlarel.Properties.Resources.loc00010 + ":   " + string.Format("{0:F1}", tcs.GetStairFlightDimensions(i, j).rise);
-                    tvii.Items.Add(tviii);
-                    tviii.IsHitTestVisible = false;
+                    TreeViewItem riseItem = new TreeViewItem();
+                    riseItem.Header = global::lorlarel.Properties.Resources.loc00010 + ":   " + string.Format("{0:F1}", tcs.GetStairFlightDimensions(i, j).rise);
+                    flightItem.Items.Add(riseItem);
+                    riseItem.IsHitTestVisible = false;
 
-                    TreeViewItem tviv = new TreeViewItem();
-                    tviv.Header = global::lorlarel.Properties.Resources.loc00011 + ":   " + string.Format("{0:F1}", tcs.GetStairFlightDimensions(i, j).going);
-                    tvii.Items.Add(tviv);
-                    tviv.IsHitTestVisible = false;
+                    TreeViewItem goingItem = new TreeViewItem();
+                    goingItem.Header = global::lorlarel.Properties.Resources.loc00011 + ":   " + string.Format("{0:F1}", tcs.GetStairFlightDimensions(i, j).going);
+                    flightItem.Items.Add(goingItem);
+                    goingItem.IsHitTestVisible = false;
 
-                    TreeViewItem tvv = new TreeViewItem();
+                    TreeViewItem strideItem = new TreeViewItem();
                     // The percentage shown is the flight's qote value as supplied, printed without
                     // decimals.
-                    tvv.Header = global::lorlarel.Properties.Resources.loc00012 + ": " + string.Format("{0:F1}", tcs.GetStairFlightDimensions(i, j).stride) + " (" + string.Format("{0:F0}", tcs.GetStairFlightDimensions(i, j).qote) + "% von 630)";
-                    tvii.Items.Add(tvv);
-                    tvv.IsHitTestVisible = false;
+                    strideItem.Header = global::lorlarel.Properties.Resources.loc00012 + ": " + string.Format("{0:F1}", tcs.GetStairFlightDimensions(i, j).stride) + " (" + string.Format("{0:F0}", tcs.GetStairFlightDimensions(i, j).qote) + "% von 630)";
+                    flightItem.Items.Add(strideItem);
+                    strideItem.IsHitTestVisible = false;
 
-                    TreeViewItem tvpitch = new TreeViewItem();
-                    tvpitch.Header = global::lorlarel.Properties.Resources.loc00108 + ": " + string.Format("{0:F1}", tcs.GetStairFlightDimensions(i, j).pitch) + "°";
-                    tvii.Items.Add(tvpitch);
-                    tvpitch.IsHitTestVisible = false;
+                    TreeViewItem pitchItem = new TreeViewItem();
+                    pitchItem.Header = global::lorlarel.Properties.Resources.loc00108 + ": " + string.Format("{0:F1}", tcs.GetStairFlightDimensions(i, j).pitch) + "°";
+                    flightItem.Items.Add(pitchItem);
+                    pitchItem.IsHitTestVisible = false;
 
-                    TreeViewItem tvvii = new TreeViewItem();
+                    TreeViewItem secureItem = new TreeViewItem();
                     // The figure shown is 100 minus the distance from 100 of secure scaled against
                     // 460, so it peaks at 100 when secure is 460 and falls on either side. For
                     // example, secure 414 gives 90 and secure 506 also gives 90.
-                    tvvii.Header = global::lorlarel.Properties.Resources.loc00109 + ": " + string.Format("{0:F1}", tcs.GetStairFlightDimensions(i, j).secure) + " (" + string.Format("{0:F0}", (100 - Math.Abs((100 / 460.0) * tcs.GetStairFlightDimensions(i, j).secure - 100))) + "% von 460)";
-                    tvii.Items.Add(tvvii);
-                    tvvii.IsHitTestVisible = false;
+                    secureItem.Header = global::lorlarel.Properties.Resources.loc00109 + ": " + string.Format("{0:F1}", tcs.GetStairFlightDimensions(i, j).secure) + " (" + string.Format("{0:F0}", (100 - Math.Abs((100 / 460.0) * tcs.GetStairFlightDimensions(i, j).secure - 100))) + "% von 460)";
+                    flightItem.Items.Add(secureItem);
+                    secureItem.IsHitTestVisible = false;
 
-                    TreeViewItem tviix = new TreeViewItem();
+                    TreeViewItem comfortItem = new TreeViewItem();
                     // This uses the same scale as above, against 120. For example, comfort 120
                     // gives 100, and comfort 108 or 132 gives 90.
-                    tviix.Header = global::lorlarel.Properties.Resources.loc00110 + ": " + string.Format("{0:F1}", tcs.GetStairFlightDimensions(i, j).comfort) + " (" + string.Format("{0:F0}", (100 - Math.Abs((100 / 120.0) * tcs.GetStairFlightDimensions(i, j).comfort - 100))) + "% von 120)";
-                    tvii.Items.Add(tviix);
-                    tviix.IsHitTestVisible = false;
+                    comfortItem.Header = global::lorlarel.Properties.Resources.loc00110 + ": " + string.Format("{0:F1}", tcs.GetStairFlightDimensions(i, j).comfort) + " (" + string.Format("{0:F0}", (100 - Math.Abs((100 / 120.0) * tcs.GetStairFlightDimensions(i, j).comfort - 100))) + "% von 120)";
+                    flightItem.Items.Add(comfortItem);
+                    comfortItem.IsHitTestVisible = false;
                 }
 
                 // The start level of each stair sits below its flights. A level of exactly 0 is
@@ -144,17 +144,17 @@ namespace lorlarel
                 { vorzeichen = "-"; }
                 else if (tcs.GetStairData(i).startPoint.z == 0) { vorzeichen = "±"; }
                 else { vorzeichen = "+"; }
-                tvvi = CreateTreeViewItem(vorzeichen + string.Format("{0:F0}", tcs.GetStairData(i).startPoint.z), "Kote");
-                tvvi.IsHitTestVisible = false;
-                pti.Items.Add(tvvi);
+                startLevelItem = CreateTreeViewItem(vorzeichen + string.Format("{0:F0}", tcs.GetStairData(i).startPoint.z), "Kote");
+                startLevelItem.IsHitTestVisible = false;
+                projectItem.Items.Add(startLevelItem);
             }
 
             // The whole project is expanded so every stair, flight and level is visible after a
             // rebuild.
-            pti.ExpandSubtree();
+            projectItem.ExpandSubtree();
 
             // Selecting raises SelectedItemChanged. The handler skips it while onInit is set.
-            ti.IsSelected = true;
+            selectedStairItem.IsSelected = true;
         }
 
         /// <summary>
@@ -229,7 +229,7 @@ namespace lorlarel
             // With no stairs the grid keeps its previous ItemsSource.
             if (tcs.GetStairsCount() > 0)
             {
-                ObservableCollection<LocalFlight> Items = new ObservableCollection<LocalFlight>();
+                ObservableCollection<LocalFlight> flights = new ObservableCollection<LocalFlight>();
                 for (int i = 0; i < tcs.GetStairSectionsCount(); i++)
                 {
                     LocalFlight f = new LocalFlight();
@@ -239,9 +239,9 @@ namespace lorlarel
                     f.steps = Convert.ToString(tcs.GetStairSectionstepsCount(i));
                     f.auto = tcs.GetStairSectionStepsAuto(i);
                     f.ID = i;
-                    Items.Add(f);
+                    flights.Add(f);
                 }
-                datagridFlights.ItemsSource = Items;
+                datagridFlights.ItemsSource = flights;
             }
         }
 
@@ -382,7 +382,7 @@ namespace lorlarel
             // restore the previously highlighted mouseObject
             if (fig != last && last != null)
             {
-                DrawingLib.MouseObject mouse_obj_tmp = new DrawingLib.MouseObject();
+                DrawingLib.MouseObject lastMouseObject = new DrawingLib.MouseObject();
                 // For the right view the collection depends on the current subview and, otherwise,
                 // on the construction type: below 2 uses beams, anything else uses stringers. The
                 // highlight branch below must use the same choice, or the IDs won't match.
@@ -390,24 +390,24 @@ namespace lorlarel
                 {
                     if (actualView.subView == subViews.subViewConSteps)
                     {
-                        mouse_obj_tmp = tcs.project.stair.stepmounts.d.mouseObjects.Find(mob => mob.ID == last.Id);
+                        lastMouseObject = tcs.project.stair.stepmounts.d.mouseObjects.Find(mob => mob.ID == last.Id);
                     }
                     else if (tcs.GetStairConstructionType() < 2)
                     {
-                        mouse_obj_tmp = tcs.project.stair.beams.d.mouseObjects.Find(mob => mob.ID == last.Id);
+                        lastMouseObject = tcs.project.stair.beams.d.mouseObjects.Find(mob => mob.ID == last.Id);
                     }
                     else
                     {
-                        mouse_obj_tmp = tcs.project.stair.stringers.d.mouseObjects.Find(mob => mob.ID == last.Id);
+                        lastMouseObject = tcs.project.stair.stringers.d.mouseObjects.Find(mob => mob.ID == last.Id);
                     }
                 }
                 else
                 {
-                    mouse_obj_tmp = con.d.mouseObjects.Find(mob => mob.ID == last.Id);
+                    lastMouseObject = con.d.mouseObjects.Find(mob => mob.ID == last.Id);
                 }  
                 // If the object is not found, last is left set, so the restore is tried again on
                 // the next move.
-                if (mouse_obj_tmp == null) { return; }
+                if (lastMouseObject == null) { return; }
 
                 #region type circle
 
@@ -415,25 +415,25 @@ namespace lorlarel
                 // LandingBg are tested as flags, so a combined type value matches them. Each cast
                 // assumes the figure's class fits its mouseType and throws InvalidCastException
                 // otherwise.
-                if (mouse_obj_tmp.type == DrawingLib.MouseObject.mouseType.ObjectCircle)
+                if (lastMouseObject.type == DrawingLib.MouseObject.mouseType.ObjectCircle)
                 {
-                    VectorDraw.Professional.vdFigures.vdCircle pl = (vdCircle)last;
+                    VectorDraw.Professional.vdFigures.vdCircle circle = (vdCircle)last;
                     // normalColor and Solid2dTransparency hold the colours the object had before
                     // it was highlighted.
-                    pl.HatchProperties.FillColor.SystemColor = mouse_obj_tmp.normalColor;
-                    pl.HatchProperties.FillColor.AlphaBlending = mouse_obj_tmp.Solid2dTransparency;
-                    pl.Update();
+                    circle.HatchProperties.FillColor.SystemColor = lastMouseObject.normalColor;
+                    circle.HatchProperties.FillColor.AlphaBlending = lastMouseObject.Solid2dTransparency;
+                    circle.Update();
                 }
 
                 #endregion
 
                 #region type polyline
 
-                else if (mouse_obj_tmp.type == DrawingLib.MouseObject.mouseType.ObjectPolyline)
+                else if (lastMouseObject.type == DrawingLib.MouseObject.mouseType.ObjectPolyline)
                 {
                     VectorDraw.Professional.vdFigures.vdPolyline pl = (vdPolyline)last;
-                    pl.HatchProperties.FillColor.SystemColor = mouse_obj_tmp.normalColor;
-                    pl.HatchProperties.FillColor.AlphaBlending = mouse_obj_tmp.Solid2dTransparency;
+                    pl.HatchProperties.FillColor.SystemColor = lastMouseObject.normalColor;
+                    pl.HatchProperties.FillColor.AlphaBlending = lastMouseObject.Solid2dTransparency;
                     pl.Update();
                 }
 
@@ -441,11 +441,11 @@ namespace lorlarel
 
                 #region type title
 
-                else if ((mouse_obj_tmp.type & DrawingLib.MouseObject.mouseType.ObjectTitle) == DrawingLib.MouseObject.mouseType.ObjectTitle)
+                else if ((lastMouseObject.type & DrawingLib.MouseObject.mouseType.ObjectTitle) == DrawingLib.MouseObject.mouseType.ObjectTitle)
                 {
                     VectorDraw.Professional.vdFigures.vdPolyline pl = (vdPolyline)last;
-                    pl.HatchProperties.FillColor.SystemColor = mouse_obj_tmp.normalColor;
-                    pl.HatchProperties.FillColor.AlphaBlending = mouse_obj_tmp.Solid2dTransparency;
+                    pl.HatchProperties.FillColor.SystemColor = lastMouseObject.normalColor;
+                    pl.HatchProperties.FillColor.AlphaBlending = lastMouseObject.Solid2dTransparency;
                     pl.Update();
                 }
 
@@ -453,11 +453,11 @@ namespace lorlarel
 
                 #region type landing bg
 
-                else if ((mouse_obj_tmp.type & DrawingLib.MouseObject.mouseType.LandingBg) == DrawingLib.MouseObject.mouseType.LandingBg)
+                else if ((lastMouseObject.type & DrawingLib.MouseObject.mouseType.LandingBg) == DrawingLib.MouseObject.mouseType.LandingBg)
                 {
                     VectorDraw.Professional.vdFigures.vdPolyline pl = (vdPolyline)last;
-                    pl.HatchProperties.FillColor.SystemColor = mouse_obj_tmp.normalColor;
-                    pl.HatchProperties.FillColor.AlphaBlending = mouse_obj_tmp.Solid2dTransparency;
+                    pl.HatchProperties.FillColor.SystemColor = lastMouseObject.normalColor;
+                    pl.HatchProperties.FillColor.AlphaBlending = lastMouseObject.Solid2dTransparency;
                     // When the cursor leaves a landing while in landing-modify mode, stepToRotate
                     // is reset to -1.
                     if (modifyModes.mmModifyLanding == modifyMode) { stepToRotate = -1;}
@@ -468,10 +468,10 @@ namespace lorlarel
 
                 #region type supportbg
 
-                else if (mouse_obj_tmp.type == DrawingLib.MouseObject.mouseType.SupportingBg)
+                else if (lastMouseObject.type == DrawingLib.MouseObject.mouseType.SupportingBg)
                 {
                     VectorDraw.Professional.vdFigures.vdPolyline pl = (vdPolyline)last;
-                    pl.HatchProperties.FillColor.SystemColor = mouse_obj_tmp.normalColor;
+                    pl.HatchProperties.FillColor.SystemColor = lastMouseObject.normalColor;
                     // This type restores only the fill colour, because its highlight changes only
                     // the fill colour.
                     pl.Update();
@@ -481,10 +481,10 @@ namespace lorlarel
 
                 #region type stepmount bg
 
-                else if (mouse_obj_tmp.type == DrawingLib.MouseObject.mouseType.StepMountingBg)
+                else if (lastMouseObject.type == DrawingLib.MouseObject.mouseType.StepMountingBg)
                 {
                     VectorDraw.Professional.vdFigures.vdPolyline pl = (vdPolyline)last;
-                    pl.HatchProperties.FillColor.SystemColor = mouse_obj_tmp.normalColor;
+                    pl.HatchProperties.FillColor.SystemColor = lastMouseObject.normalColor;
                     pl.Update();
                 }
 
@@ -492,35 +492,35 @@ namespace lorlarel
 
                 #region type lineardimension
 
-                else if (mouse_obj_tmp.type == DrawingLib.MouseObject.mouseType.ObjectLinearDimension)
+                else if (lastMouseObject.type == DrawingLib.MouseObject.mouseType.ObjectLinearDimension)
                 {
-                    VectorDraw.Professional.vdFigures.vdDimension pl = (vdDimension)last;
-                    pl.PenColor.SystemColor = mouse_obj_tmp.normalColor;
-                    pl.Update();
+                    VectorDraw.Professional.vdFigures.vdDimension dimension = (vdDimension)last;
+                    dimension.PenColor.SystemColor = lastMouseObject.normalColor;
+                    dimension.Update();
                 }
 
                 #endregion
 
                 #region type polylinedimension
 
-                else if (mouse_obj_tmp.type == DrawingLib.MouseObject.mouseType.ObjectLeadorDimension)
+                else if (lastMouseObject.type == DrawingLib.MouseObject.mouseType.ObjectLeadorDimension)
                 {
-                    VectorDraw.Professional.vdFigures.vdLeader pl = (vdLeader)last;
-                    pl.PenColor.SystemColor = mouse_obj_tmp.normalColor;
+                    VectorDraw.Professional.vdFigures.vdLeader leader = (vdLeader)last;
+                    leader.PenColor.SystemColor = lastMouseObject.normalColor;
                     // A leader's text has its own pen colour and needs its own Update.
-                    pl.LeaderMText.PenColor.SystemColor = mouse_obj_tmp.normalColor;
-                    pl.Update();
-                    pl.LeaderMText.Update();
+                    leader.LeaderMText.PenColor.SystemColor = lastMouseObject.normalColor;
+                    leader.Update();
+                    leader.LeaderMText.Update();
                 }
 
                 #endregion
 
                 #region type hatch
 
-                else if (mouse_obj_tmp.type == DrawingLib.MouseObject.mouseType.ObjectHatch)
+                else if (lastMouseObject.type == DrawingLib.MouseObject.mouseType.ObjectHatch)
                 {
                     VectorDraw.Professional.vdFigures.vdPolyline pl = (vdPolyline)last;
-                    pl.HatchProperties.FillColor.SystemColor = mouse_obj_tmp.normalColor;
+                    pl.HatchProperties.FillColor.SystemColor = lastMouseObject.normalColor;
                     pl.Update();
                 }
 
@@ -528,10 +528,10 @@ namespace lorlarel
 
                 #region type landing fb
 
-                else if (mouse_obj_tmp.type == DrawingLib.MouseObject.mouseType.BeamDescriptionBg)
+                else if (lastMouseObject.type == DrawingLib.MouseObject.mouseType.BeamDescriptionBg)
                 {
                     VectorDraw.Professional.vdFigures.vdPolyline pl = (vdPolyline)last;
-                    pl.HatchProperties.FillColor.SystemColor = mouse_obj_tmp.normalColor;
+                    pl.HatchProperties.FillColor.SystemColor = lastMouseObject.normalColor;
                     pl.Update();
                 }
 
@@ -539,15 +539,15 @@ namespace lorlarel
 
                 #region type connectionbeam landing
 
-                else if (mouse_obj_tmp.type == DrawingLib.MouseObject.mouseType.ConnectionBeam)
+                else if (lastMouseObject.type == DrawingLib.MouseObject.mouseType.ConnectionBeam)
                 {
                     // Connection beams are only restored in the two modes in which they are
                     // highlighted. The pen is set to a fixed blue rather than to a stored colour.
                     if (modifyModes.mmEditConnectionBeam == modifyMode || modifyModes.mmDeleteConnectionBeam == modifyMode)
                     {
                         VectorDraw.Professional.vdFigures.vdPolyline pl = (vdPolyline)last;
-                        pl.HatchProperties.FillColor.SystemColor = mouse_obj_tmp.normalColor;
-                        pl.HatchProperties.FillColor.AlphaBlending = mouse_obj_tmp.Solid2dTransparency; ;
+                        pl.HatchProperties.FillColor.SystemColor = lastMouseObject.normalColor;
+                        pl.HatchProperties.FillColor.AlphaBlending = lastMouseObject.Solid2dTransparency; ;
                         pl.PenColor.SystemColor = System.Drawing.Color.Blue;
                         pl.Update();
                     }
@@ -557,15 +557,15 @@ namespace lorlarel
 
                 #region type column
 
-                else if (mouse_obj_tmp.type == DrawingLib.MouseObject.mouseType.Column)
+                else if (lastMouseObject.type == DrawingLib.MouseObject.mouseType.Column)
                 {
                     if (tcs.project.stair.columns != null)
                     {
                         if ((modifyModes.mmSwitchColumnPosition == modifyMode || modifyModes.mmModifyColumn == modifyMode))
                         {
                             VectorDraw.Professional.vdFigures.vdPolyline pl = (vdPolyline)last;
-                            pl.HatchProperties.FillColor.SystemColor = mouse_obj_tmp.normalColor;
-                            pl.HatchProperties.FillColor.AlphaBlending = mouse_obj_tmp.Solid2dTransparency;
+                            pl.HatchProperties.FillColor.SystemColor = lastMouseObject.normalColor;
+                            pl.HatchProperties.FillColor.AlphaBlending = lastMouseObject.Solid2dTransparency;
                             // The pen is set to a fixed colour rather than to a stored one.
                             pl.PenColor.SystemColor = System.Drawing.Color.PaleVioletRed;
                             pl.Update();
@@ -577,13 +577,13 @@ namespace lorlarel
 
                 #region type connectionbeam column
 
-                else if (mouse_obj_tmp.type == DrawingLib.MouseObject.mouseType.ConnectionBeamColumn)
+                else if (lastMouseObject.type == DrawingLib.MouseObject.mouseType.ConnectionBeamColumn)
                 {
                     if (tcs.project.stair.columns != null)
                     {
                         VectorDraw.Professional.vdFigures.vdPolyline pl = (vdPolyline)last;
-                        pl.HatchProperties.FillColor.SystemColor = mouse_obj_tmp.normalColor;
-                        pl.HatchProperties.FillColor.AlphaBlending = mouse_obj_tmp.Solid2dTransparency;
+                        pl.HatchProperties.FillColor.SystemColor = lastMouseObject.normalColor;
+                        pl.HatchProperties.FillColor.AlphaBlending = lastMouseObject.Solid2dTransparency;
                         pl.PenColor.SystemColor = System.Drawing.Color.PaleVioletRed;
                         pl.Update();
                     }
@@ -592,12 +592,12 @@ namespace lorlarel
 
                 #region type steps
 
-                else if (mouse_obj_tmp.type == DrawingLib.MouseObject.mouseType.Step || mouse_obj_tmp.type == DrawingLib.MouseObject.mouseType.Step2)
+                else if (lastMouseObject.type == DrawingLib.MouseObject.mouseType.Step || lastMouseObject.type == DrawingLib.MouseObject.mouseType.Step2)
                 {
                     // Steps are drawn with the layer's pen.
                     VectorDraw.Professional.vdFigures.vdPolyline pl = (vdPolyline)last;
-                    pl.HatchProperties.FillColor.SystemColor = mouse_obj_tmp.normalColor;
-                    pl.HatchProperties.FillColor.AlphaBlending = mouse_obj_tmp.Solid2dTransparency;
+                    pl.HatchProperties.FillColor.SystemColor = lastMouseObject.normalColor;
+                    pl.HatchProperties.FillColor.AlphaBlending = lastMouseObject.Solid2dTransparency;
                     pl.PenColor.ByLayer = true;
                     pl.Update();
                 }
@@ -657,10 +657,10 @@ namespace lorlarel
 
                     else if (mou.type == DrawingLib.MouseObject.mouseType.ObjectCircle)
                     {
-                        VectorDraw.Professional.vdFigures.vdCircle pl = (vdCircle)fig;
-                        pl.HatchProperties.FillColor.AlphaBlending = 128;
-                        pl.HatchProperties.FillColor.SystemColor = System.Drawing.Color.Red;
-                        pl.Update();
+                        VectorDraw.Professional.vdFigures.vdCircle circle = (vdCircle)fig;
+                        circle.HatchProperties.FillColor.AlphaBlending = 128;
+                        circle.HatchProperties.FillColor.SystemColor = System.Drawing.Color.Red;
+                        circle.Update();
 
                     }
 
@@ -719,9 +719,9 @@ namespace lorlarel
 
                     else if (mou.type == DrawingLib.MouseObject.mouseType.ObjectLinearDimension)
                     {
-                        VectorDraw.Professional.vdFigures.vdDimension pl = (vdDimension)fig;
-                        pl.PenColor.SystemColor = System.Drawing.Color.Red;
-                        pl.Update();
+                        VectorDraw.Professional.vdFigures.vdDimension dimension = (vdDimension)fig;
+                        dimension.PenColor.SystemColor = System.Drawing.Color.Red;
+                        dimension.Update();
                     }
 
                     #endregion
@@ -730,11 +730,11 @@ namespace lorlarel
 
                     else if (mou.type == DrawingLib.MouseObject.mouseType.ObjectLeadorDimension)
                     {
-                        VectorDraw.Professional.vdFigures.vdLeader pl = (vdLeader)fig;
-                        pl.PenColor.SystemColor = System.Drawing.Color.Red;
-                        pl.LeaderMText.PenColor.SystemColor = System.Drawing.Color.Red;
-                        pl.Update();
-                        pl.LeaderMText.Update();
+                        VectorDraw.Professional.vdFigures.vdLeader leader = (vdLeader)fig;
+                        leader.PenColor.SystemColor = System.Drawing.Color.Red;
+                        leader.LeaderMText.PenColor.SystemColor = System.Drawing.Color.Red;
+                        leader.Update();
+                        leader.LeaderMText.Update();
                     }
 
                     #endregion
