@@ -245,7 +245,7 @@ namespace lorlarel
         {
             OptionsWindow ow = new OptionsWindow();
             gs.language = lorlarel.Properties.Settings.Default.Language;
-            ow.setIF = (GeneralSettings)this.gs.Clone();
+            ow.setIF = this.gs.Clone();
             ow.adminSettings.appWidth = Convert.ToInt32(this.Width);
             ow.adminSettings.appHeight = Convert.ToInt32(this.Height);
             ow.adminMode = adminMode;

@@ -321,11 +321,10 @@ namespace lorlarel {
 
             #region Background, Step, Columns, Connect
             splashScreen.AddMessage("Loading textures");
-            List<string> files = new List<string>();
             string path = AppInfos.PathToTexturesFolder;
             // Only .jpg files are loaded. Directory.GetFiles throws if the textures folder does
             // not exist.
-            files = Directory.GetFiles(path, "*.jpg").ToList();
+            List<string> files = Directory.GetFiles(path, "*.jpg").ToList();
             ComboBoxItem t1 = new ComboBoxItem();
             ComboBoxItem t2 = new ComboBoxItem();
             ComboBoxItem t3 = new ComboBoxItem();

@@ -203,8 +203,7 @@ namespace lorlarel
             // Selection changes raised while the window is initialising, including the one in
             // OrganizeTreeView, are ignored.
             if (onInit) { return; }
-            TreeViewItem tvi;
-            tvi = treeviewProject.SelectedItem as TreeViewItem;
+            TreeViewItem tvi = treeviewProject.SelectedItem as TreeViewItem;
             // When the selection is cleared, for example when Items.Clear() runs, SelectedItem is
             // null and nothing is done.
             if (tvi == null) { return; }
@@ -382,7 +381,7 @@ namespace lorlarel
             // restore the previously highlighted mouseObject
             if (fig != last && last != null)
             {
-                DrawingLib.MouseObject lastMouseObject = new DrawingLib.MouseObject();
+                DrawingLib.MouseObject lastMouseObject;
                 // For the right view the collection depends on the current subview and, otherwise,
                 // on the construction type: below 2 uses beams, anything else uses stringers. The
                 // highlight branch below must use the same choice, or the IDs won't match.
@@ -547,7 +546,7 @@ namespace lorlarel
                     {
                         VectorDraw.Professional.vdFigures.vdPolyline pl = (vdPolyline)last;
                         pl.HatchProperties.FillColor.SystemColor = lastMouseObject.normalColor;
-                        pl.HatchProperties.FillColor.AlphaBlending = lastMouseObject.Solid2dTransparency; ;
+                        pl.HatchProperties.FillColor.AlphaBlending = lastMouseObject.Solid2dTransparency;
                         pl.PenColor.SystemColor = System.Drawing.Color.Blue;
                         pl.Update();
                     }

@@ -461,7 +461,6 @@ namespace lorlarel
                                 // The profile picture is a System.Drawing image, so it is turned
                                 // into a WPF bitmap through a PNG in memory.
                                 ImageBrush brush = new ImageBrush();
-                                Image image = new Image();
                                 MemoryStream stream = new MemoryStream();
 
                                 beamProfile.picture.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
@@ -477,8 +476,7 @@ namespace lorlarel
                                 bitmap.CacheOption = BitmapCacheOption.OnLoad;
                                 bitmap.EndInit();
 
-                                image.Source = bitmap;
-                                brush.ImageSource = image.Source;
+                                brush.ImageSource = bitmap;
                                 brush.Stretch = Stretch.None;
                                 brush.TileMode = TileMode.None;
                                 brush.AlignmentX = AlignmentX.Left;
@@ -618,7 +616,6 @@ namespace lorlarel
                             if (stepmountProfile.picture != null)
                             {
                                 ImageBrush brush = new ImageBrush();
-                                Image image = new Image();
                                 MemoryStream stream = new MemoryStream();
 
                                 stepmountProfile.picture.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
@@ -630,8 +627,7 @@ namespace lorlarel
                                 bitmap.CacheOption = BitmapCacheOption.OnLoad;
                                 bitmap.EndInit();
 
-                                image.Source = bitmap;
-                                brush.ImageSource = image.Source;
+                                brush.ImageSource = bitmap;
                                 brush.Stretch = Stretch.None;
                                 brush.TileMode = TileMode.None;
                                 brush.AlignmentX = AlignmentX.Left;
