@@ -416,32 +416,32 @@ namespace lorlarel
         private void tabcontrolDrawings_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (onInit) return;
-            if (tabcontrolDrawings.SelectedIndex == 0)
+            if (tabcontrolDrawings.SelectedIndex == (int)mainViews.ConstructionView)
             {
                 actualView.mainView = mainViews.ConstructionView;
                 actualView.subView = views[(int)actualView.mainView].subView;
             }
-            else if (tabcontrolDrawings.SelectedIndex == 1)
+            else if (tabcontrolDrawings.SelectedIndex == (int)mainViews.PrintView)
             {
                 actualView.mainView = mainViews.PrintView;
                 actualView.subView = views[(int)actualView.mainView].subView;
             }
-            else if (tabcontrolDrawings.SelectedIndex == 2)
+            else if (tabcontrolDrawings.SelectedIndex == (int)mainViews.ExportView)
             {
                 actualView.mainView = mainViews.ExportView;
                 actualView.subView = views[(int)actualView.mainView].subView;
             }
-            else if (tabcontrolDrawings.SelectedIndex == 3)
+            else if (tabcontrolDrawings.SelectedIndex == (int)mainViews.ThreeDView)
             {
                 actualView.mainView = mainViews.ThreeDView;
                 actualView.subView = views[(int)actualView.mainView].subView;
             }
-            else if (tabcontrolDrawings.SelectedIndex == 4)
+            else if (tabcontrolDrawings.SelectedIndex == (int)mainViews.CADView)
             {
                 actualView.mainView = mainViews.CADView;
                 actualView.subView = views[(int)actualView.mainView].subView;
             }
-            else if (tabcontrolDrawings.SelectedIndex == 5)
+            else if (tabcontrolDrawings.SelectedIndex == (int)mainViews.DebugView)
             {
                 actualView.mainView = mainViews.DebugView;
                 actualView.subView = views[(int)actualView.mainView].subView;

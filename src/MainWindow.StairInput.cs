@@ -25,7 +25,7 @@ namespace lorlarel
             radiobutton3D.Visibility = Visibility.Visible;
             radiobutton3D.IsChecked = true;
             // Setting row 2 to zero height hides that row while the large 3D view is shown.
-            tabcontrolDrawings.SelectedIndex = 3; rowdefinition2.Height = new GridLength(0.0);
+            tabcontrolDrawings.SelectedIndex = (int)mainViews.ThreeDView; rowdefinition2.Height = new GridLength(0.0);
         }
 
         private void togglebuttonZoomAll3D_Click(object sender, RoutedEventArgs e)

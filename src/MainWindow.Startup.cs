@@ -173,33 +173,33 @@ namespace lorlarel {
 
             //Initialize array with views
             //Construction view
-            views[0].mainView = mainViews.ConstructionView;
-            views[0].subView = subViews.subViewConProjectData;
-            views[0].actualDrawing_ix = 0;
+            views[(int)mainViews.ConstructionView].mainView = mainViews.ConstructionView;
+            views[(int)mainViews.ConstructionView].subView = subViews.subViewConProjectData;
+            views[(int)mainViews.ConstructionView].actualDrawing_ix = 0;
 
             //Print view
-            views[1].mainView = mainViews.PrintView;
-            views[1].subView = subViews.subViewPrintProjectdata;
-            views[1].actualDrawing_ix = 0;
+            views[(int)mainViews.PrintView].mainView = mainViews.PrintView;
+            views[(int)mainViews.PrintView].subView = subViews.subViewPrintProjectdata;
+            views[(int)mainViews.PrintView].actualDrawing_ix = 0;
 
             //Export view
-            views[2].mainView = mainViews.ExportView;
-            views[2].subView = subViews.subViewExport;
-            views[2].actualDrawing_ix = 0;
+            views[(int)mainViews.ExportView].mainView = mainViews.ExportView;
+            views[(int)mainViews.ExportView].subView = subViews.subViewExport;
+            views[(int)mainViews.ExportView].actualDrawing_ix = 0;
 
             //3d view
-            views[3].mainView = mainViews.ThreeDView;
-            views[3].subView = subViews.subView3D;
-            views[3].actualDrawing_ix = 0;
+            views[(int)mainViews.ThreeDView].mainView = mainViews.ThreeDView;
+            views[(int)mainViews.ThreeDView].subView = subViews.subView3D;
+            views[(int)mainViews.ThreeDView].actualDrawing_ix = 0;
 
             //CAD view
-            views[4].mainView = mainViews.CADView;
-            views[4].subView = subViews.subViewCAD;
-            views[4].actualDrawing_ix = 0; 
+            views[(int)mainViews.CADView].mainView = mainViews.CADView;
+            views[(int)mainViews.CADView].subView = subViews.subViewCAD;
+            views[(int)mainViews.CADView].actualDrawing_ix = 0; 
 
-            views[5].mainView = mainViews.DebugView;
-            views[5].subView = subViews.subViewDebug;
-            views[5].actualDrawing_ix = 0;
+            views[(int)mainViews.DebugView].mainView = mainViews.DebugView;
+            views[(int)mainViews.DebugView].subView = subViews.subViewDebug;
+            views[(int)mainViews.DebugView].actualDrawing_ix = 0;
 
 
             editingTimer.Tick += editingTimer_Tick;

@@ -452,7 +452,7 @@ namespace lorlarel
 			// The 3D control is put back into its normal host before the tab is switched, so it is
 			// not left without a parent.
 			host1.Child = vd3D;
-			tabcontrolDrawings.SelectedIndex = 0;
+			tabcontrolDrawings.SelectedIndex = (int)mainViews.ConstructionView;
 			this.radiobutton3D.Visibility = Visibility.Collapsed; this.radiobuttonConstruction.IsChecked = true; this.rowdefinition2.Height = new GridLength(500);
 		}
 		private void button3DViewVISW_Click(object sender, RoutedEventArgs e)
@@ -746,27 +746,27 @@ namespace lorlarel
 		}
 		private void radiobuttonConstruction_Click(object sender, RoutedEventArgs e)
 		{
-			this.tabcontrolDrawings.SelectedIndex = 0;
+			this.tabcontrolDrawings.SelectedIndex = (int)mainViews.ConstructionView;
 		}
 		private void radiobuttonPrint_Click(object sender, RoutedEventArgs e)
 		{
-			this.tabcontrolDrawings.SelectedIndex = 1;
+			this.tabcontrolDrawings.SelectedIndex = (int)mainViews.PrintView;
 		}
 		private void radiobuttonExport_Click(object sender, RoutedEventArgs e)
 		{
-			this.tabcontrolDrawings.SelectedIndex = 2;
+			this.tabcontrolDrawings.SelectedIndex = (int)mainViews.ExportView;
 		}
 		private void radiobutton3D_Click(object sender, RoutedEventArgs e)
 		{
-			this.tabcontrolDrawings.SelectedIndex = 3;
+			this.tabcontrolDrawings.SelectedIndex = (int)mainViews.ThreeDView;
 		}
 		private void radiobuttonCAD_Click(object sender, RoutedEventArgs e)
 		{
-			this.tabcontrolDrawings.SelectedIndex = 4;
+			this.tabcontrolDrawings.SelectedIndex = (int)mainViews.CADView;
 		}
 		private void radiobuttonDebug_Click(object sender, RoutedEventArgs e)
 		{
-			this.tabcontrolDrawings.SelectedIndex = 5;
+			this.tabcontrolDrawings.SelectedIndex = (int)mainViews.DebugView;
 		}
         private void CreateNewProject()
 		{
@@ -843,10 +843,10 @@ namespace lorlarel
 			actualFileName = null;
 
 			this.radiobuttonConstruction.IsChecked = true;
-			this.tabcontrolDrawings.SelectedIndex = 0;
+			this.tabcontrolDrawings.SelectedIndex = (int)mainViews.ConstructionView;
 			// The view is reset to the construction project data page, to match the radio button
 			// and tab chosen just above.
-			actualView = views[0];
+			actualView = views[(int)mainViews.ConstructionView];
 			actualView.subView = subViews.subViewConProjectData;
 
 			UpdateViewLayout(true, false);
