@@ -410,8 +410,8 @@ namespace lorlarel
                             radiobuttonConstructionType3.IsChecked = true;
                             radiobuttonStringerCriteria0.Visibility = Visibility.Visible;
                             radiobuttonStringerCriteria1.Visibility = Visibility.Visible;
-                            gridCornerFirst.Visibility = tcs.GetProfileBeams(-1, -1).type == (VolumeLib.profileTypes)10 ? Visibility.Collapsed : Visibility.Visible;
-                            rectCornerFirst.Visibility = tcs.GetProfileBeams(-1, -1).type == (VolumeLib.profileTypes)10 ? Visibility.Collapsed : Visibility.Visible;
+                            gridCornerFirst.Visibility = tcs.GetProfileBeams(-1, -1).type == VolumeLib.profileTypes.FLAT ? Visibility.Collapsed : Visibility.Visible;
+                            rectCornerFirst.Visibility = tcs.GetProfileBeams(-1, -1).type == VolumeLib.profileTypes.FLAT ? Visibility.Collapsed : Visibility.Visible;
                             radiobuttonBottom2.Visibility = Visibility.Collapsed;
                             gridTopTread.Visibility = Visibility.Visible;
                             rectTopTread.Visibility = Visibility.Visible;
