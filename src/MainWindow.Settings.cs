@@ -211,23 +211,23 @@ namespace lorlarel
 
         public void GetDataForTitle(ref SuppliesDatabase.Entity ent)
         {
-            for (Int32 lvl1 = 0; lvl1 < catalog.categories[0].shapes.Count; lvl1++)
+            for (Int32 lvl1 = 0; lvl1 < catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes.Count; lvl1++)
             {
-                for (Int32 lvl2 = 0; lvl2 < catalog.categories[0].shapes[lvl1].lists.Count; lvl2++)
+                for (Int32 lvl2 = 0; lvl2 < catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists.Count; lvl2++)
                 {
-                    for (Int32 lvl3 = 0; lvl3 < catalog.categories[0].shapes[lvl1].lists[lvl2].entities.Count; lvl3++)
+                    for (Int32 lvl3 = 0; lvl3 < catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities.Count; lvl3++)
                     {
-                        if (catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].nameDSTV == ent.nameDSTV)
+                        if (catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].nameDSTV == ent.nameDSTV)
                         {
-                            ent.doubles = catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].doubles;
-                            ent.height = catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].height;
-                            ent.integers = catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].integers;
-                            ent.nameDSTV = catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].nameDSTV;
-                            ent.pl = catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].pl;
-                            ent.strings = catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].strings;
-                            ent.name = catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].name;
-                            ent.type = catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].type;
-                            ent.width = catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].width;
+                            ent.doubles = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].doubles;
+                            ent.height = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].height;
+                            ent.integers = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].integers;
+                            ent.nameDSTV = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].nameDSTV;
+                            ent.pl = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].pl;
+                            ent.strings = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].strings;
+                            ent.name = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].name;
+                            ent.type = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].type;
+                            ent.width = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].width;
                             break;
                         }
                     }

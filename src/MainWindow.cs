@@ -800,12 +800,12 @@ namespace lorlarel
 				if (catalog_entity_idx != -1)
 				{
 					StairLib.Main.profile p = new StairLib.Main.profile();
-					p.name = catalog.categories[catalog_category_idx].shapes[catalog_shape_idx].lists[catalog_list_idx].entities[catalog_entity_idx].strings[0];
-					p.nameDSTV = catalog.categories[catalog_category_idx].shapes[catalog_shape_idx].lists[catalog_list_idx].entities[catalog_entity_idx].strings[1];
+					p.name = catalog.categories[catalog_category_idx].shapes[catalog_shape_idx].lists[catalog_list_idx].entities[catalog_entity_idx].strings[(int)SuppliesDatabase.Shape.StringIndex.Name];
+					p.nameDSTV = catalog.categories[catalog_category_idx].shapes[catalog_shape_idx].lists[catalog_list_idx].entities[catalog_entity_idx].strings[(int)SuppliesDatabase.Shape.StringIndex.DSTV];
 					p.doubles = catalog.categories[catalog_category_idx].shapes[catalog_shape_idx].lists[catalog_list_idx].entities[catalog_entity_idx].doubles;
 					p.integers = catalog.categories[catalog_category_idx].shapes[catalog_shape_idx].lists[catalog_list_idx].entities[catalog_entity_idx].integers;
 					p.strings = catalog.categories[catalog_category_idx].shapes[catalog_shape_idx].lists[catalog_list_idx].entities[catalog_entity_idx].strings;
-					// This overwrites the name set from strings[0] a few lines above, so the
+					// This overwrites the name set from the Name string a few lines above, so the
 					// entity's own name is the value that stays.
 					p.name = catalog.categories[catalog_category_idx].shapes[catalog_shape_idx].lists[catalog_list_idx].entities[catalog_entity_idx].name;
 					p.type = (VolumeLib.profileTypes)catalog.categories[catalog_category_idx].shapes[catalog_shape_idx].lists[catalog_list_idx].entities[catalog_entity_idx].type;
