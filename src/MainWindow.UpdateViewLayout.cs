@@ -1413,7 +1413,7 @@ namespace lorlarel
             {
                 for (int i = 0; i < con.d.mouseObjects.Count; i++)
                 {
-                    if (con.d.mouseObjects[i].type == (MouseObject.mouseType)2)
+                    if (con.d.mouseObjects[i].type == MouseObject.mouseType.mmcDimension)
                     {
                         con.d.mouseObjects[i].active = tcs.GetSegmentType(con.d.mouseObjects[i].seg) == 1 && tcs.GetSegmentLandingType(con.d.mouseObjects[i].seg) < 2;
                     }
@@ -1427,7 +1427,7 @@ namespace lorlarel
             {
                 for (int i = 0; i < con.d.mouseObjects.Count; i++)
                 {
-                    if (con.d.mouseObjects[i].type == (MouseObject.mouseType)2)
+                    if (con.d.mouseObjects[i].type == MouseObject.mouseType.mmcDimension)
                     {
                         con.d.mouseObjects[i].active = tcs.GetSegmentType(con.d.mouseObjects[i].seg) == 0 && tcs.GetSegmentLandingType(con.d.mouseObjects[i].seg) == 0;
                     }
@@ -1441,7 +1441,7 @@ namespace lorlarel
             {
                 for (int i = 0; i < con.d.mouseObjects.Count; i++)
                 {
-                    if (con.d.mouseObjects[i].type == (MouseObject.mouseType)2)
+                    if (con.d.mouseObjects[i].type == MouseObject.mouseType.mmcDimension)
                     {
                         con.d.mouseObjects[i].active = tcs.GetSegmentLandingType(con.d.mouseObjects[i].seg) == 0;
                     }
@@ -1456,7 +1456,7 @@ namespace lorlarel
                 for (int i = 0; i < con.d.mouseObjects.Count; i++)
                 {
                     // In beam corner mode only objects whose type is exactly 128 are active.
-                    con.d.mouseObjects[i].active = (int)con.d.mouseObjects[i].type == 128;
+                    con.d.mouseObjects[i].active = con.d.mouseObjects[i].type == MouseObject.mouseType.mmcCornerConnection;
                 }
             }
             else if (!modifyMode.HasFlag(modifyModes.mmRotateSingleStep))
@@ -1604,7 +1604,7 @@ namespace lorlarel
                     {
                         // Landing support mode activates types 1024 and 2048. Other objects keep
                         // their current state.
-                        if ((int)con.d.mouseObjects[i].type == 1024 || (int)con.d.mouseObjects[i].type == 2048)
+                        if (con.d.mouseObjects[i].type == MouseObject.mouseType.mmcChangeStairConnectionMaterialAndProfile || con.d.mouseObjects[i].type == MouseObject.mouseType.mmcChangeLandingConnectionMaterialAndProfile)
                         {
                             con.d.mouseObjects[i].active = true;
                         }
