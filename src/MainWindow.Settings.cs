@@ -44,9 +44,9 @@ namespace lorlarel
             {
                 if (actualView.mainView == mainViews.ThreeDView) rectangle3DTextureSteps.Fill = new ImageBrush(materials[gs.ThreeD.materialSteps].image);
 
-                VectorDraw.Professional.vdPrimaries.vdImageDef Image = vd3D.ActiveDocument.Images.Add(materials[gs.ThreeD.materialSteps].path);
-                vd3D.ActiveDocument.Images.AddItem(Image);
-                vd3D.ActiveDocument.Palette[240].MaterialImage = Image;
+                VectorDraw.Professional.vdPrimaries.vdImageDef imageSteps = vd3D.ActiveDocument.Images.Add(materials[gs.ThreeD.materialSteps].path);
+                vd3D.ActiveDocument.Images.AddItem(imageSteps);
+                vd3D.ActiveDocument.Palette[240].MaterialImage = imageSteps;
                 VectorDraw.Geometry.Matrix newMatrix = new VectorDraw.Geometry.Matrix();
                 newMatrix.ScaleMatrix(0.01, 0.01, 1);
                 vd3D.ActiveDocument.Palette[240].MaterialMatrix = newMatrix;
@@ -61,9 +61,9 @@ namespace lorlarel
             else
             {
                 if (actualView.mainView == mainViews.ThreeDView) rectangle3DTextureBeams.Fill = new ImageBrush(materials[gs.ThreeD.materialBeams].image);
-                VectorDraw.Professional.vdPrimaries.vdImageDef Image = vd3D.ActiveDocument.Images.Add(materials[gs.ThreeD.materialBeams].path);
-                vd3D.ActiveDocument.Images.AddItem(Image);
-                vd3D.ActiveDocument.Palette[241].MaterialImage = Image;
+                VectorDraw.Professional.vdPrimaries.vdImageDef imageBeams = vd3D.ActiveDocument.Images.Add(materials[gs.ThreeD.materialBeams].path);
+                vd3D.ActiveDocument.Images.AddItem(imageBeams);
+                vd3D.ActiveDocument.Palette[241].MaterialImage = imageBeams;
                 VectorDraw.Geometry.Matrix newMatrix = new VectorDraw.Geometry.Matrix();
                 newMatrix.ScaleMatrix(0.01, 0.01, 1);
                 vd3D.ActiveDocument.Palette[241].MaterialMatrix = newMatrix;
@@ -77,9 +77,9 @@ namespace lorlarel
             else
             {
                 if (actualView.mainView == mainViews.ThreeDView) rectangle3DTextureStepMounts.Fill = new ImageBrush(materials[gs.ThreeD.materialStepMounts].image);
-                VectorDraw.Professional.vdPrimaries.vdImageDef Image = vd3D.ActiveDocument.Images.Add(materials[gs.ThreeD.materialStepMounts].path);
-                vd3D.ActiveDocument.Images.AddItem(Image);
-                vd3D.ActiveDocument.Palette[242].MaterialImage = Image;
+                VectorDraw.Professional.vdPrimaries.vdImageDef imageStepMounts = vd3D.ActiveDocument.Images.Add(materials[gs.ThreeD.materialStepMounts].path);
+                vd3D.ActiveDocument.Images.AddItem(imageStepMounts);
+                vd3D.ActiveDocument.Palette[242].MaterialImage = imageStepMounts;
                 VectorDraw.Geometry.Matrix newMatrix = new VectorDraw.Geometry.Matrix();
                 newMatrix.ScaleMatrix(0.01, 0.01, 1);
                 vd3D.ActiveDocument.Palette[242].MaterialMatrix = newMatrix;
@@ -93,9 +93,9 @@ namespace lorlarel
             else
             {
                 if (actualView.mainView == mainViews.ThreeDView) rectangle3DTextureBackground.Fill = new ImageBrush(materials[gs.ThreeD.materialBackground].image);
-                VectorDraw.Professional.vdPrimaries.vdImageDef Image = vd3D.ActiveDocument.Images.Add(materials[gs.ThreeD.materialBackground].path);
-                vd3D.ActiveDocument.Images.AddItem(Image);
-                vd3D.ActiveDocument.Palette[243].MaterialImage = Image;
+                VectorDraw.Professional.vdPrimaries.vdImageDef imageBackground = vd3D.ActiveDocument.Images.Add(materials[gs.ThreeD.materialBackground].path);
+                vd3D.ActiveDocument.Images.AddItem(imageBackground);
+                vd3D.ActiveDocument.Palette[243].MaterialImage = imageBackground;
                 VectorDraw.Geometry.Matrix newMatrix = new VectorDraw.Geometry.Matrix();
                 newMatrix.ScaleMatrix(0.01, 0.01, 1);
                 vd3D.ActiveDocument.Palette[243].MaterialMatrix = newMatrix;
@@ -211,23 +211,23 @@ namespace lorlarel
 
         public void GetDataForTitle(ref SuppliesDatabase.Entity ent)
         {
-            for (Int32 lvl1 = 0; lvl1 < catalog.categories[0].shapes.Count; lvl1++)
+            for (Int32 lvl1 = 0; lvl1 < catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes.Count; lvl1++)
             {
-                for (Int32 lvl2 = 0; lvl2 < catalog.categories[0].shapes[lvl1].lists.Count; lvl2++)
+                for (Int32 lvl2 = 0; lvl2 < catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists.Count; lvl2++)
                 {
-                    for (Int32 lvl3 = 0; lvl3 < catalog.categories[0].shapes[lvl1].lists[lvl2].entities.Count; lvl3++)
+                    for (Int32 lvl3 = 0; lvl3 < catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities.Count; lvl3++)
                     {
-                        if (catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].nameDSTV == ent.nameDSTV)
+                        if (catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].nameDSTV == ent.nameDSTV)
                         {
-                            ent.doubles = catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].doubles;
-                            ent.height = catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].height;
-                            ent.integers = catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].integers;
-                            ent.nameDSTV = catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].nameDSTV;
-                            ent.pl = catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].pl;
-                            ent.strings = catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].strings;
-                            ent.name = catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].name;
-                            ent.type = catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].type;
-                            ent.width = catalog.categories[0].shapes[lvl1].lists[lvl2].entities[lvl3].width;
+                            ent.doubles = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].doubles;
+                            ent.height = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].height;
+                            ent.integers = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].integers;
+                            ent.nameDSTV = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].nameDSTV;
+                            ent.pl = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].pl;
+                            ent.strings = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].strings;
+                            ent.name = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].name;
+                            ent.type = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].type;
+                            ent.width = catalog.categories[(int)SuppliesDatabase.Catalog.Categories.Profiles].shapes[lvl1].lists[lvl2].entities[lvl3].width;
                             break;
                         }
                     }
@@ -245,7 +245,7 @@ namespace lorlarel
         {
             OptionsWindow ow = new OptionsWindow();
             gs.language = lorlarel.Properties.Settings.Default.Language;
-            ow.setIF = (GeneralSettings)this.gs.Clone();
+            ow.setIF = this.gs.Clone();
             ow.adminSettings.appWidth = Convert.ToInt32(this.Width);
             ow.adminSettings.appHeight = Convert.ToInt32(this.Height);
             ow.adminMode = adminMode;
@@ -349,27 +349,27 @@ namespace lorlarel
             if (tabcontrolWorkflow.SelectedItem != TabItem12) StorePrint3DSettings();
             if (tabcontrolWorkflow.SelectedItem == TabItem0)
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_gs;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewConProjectData;
                 if (tcs.GetWorkflowStep_done() < (int)actualView.subView) tcs.SetWorkflowStep_done(0);
             }
             else if (tabcontrolWorkflow.SelectedItem == TabItem1)
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_ds;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewConFloorplan;
                 if (tcs.GetWorkflowStep_done() < (int)actualView.subView) tcs.SetWorkflowStep_done(1);
             }
             else if (tabcontrolWorkflow.SelectedItem == TabItem2)
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_description;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewConStepslayout;
                 if (tcs.GetWorkflowStep_done() < (int)actualView.subView) tcs.SetWorkflowStep_done(2);
             }
             else if (tabcontrolWorkflow.SelectedItem == TabItem3)
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_levels;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewConBalancing;
                 if (tcs.GetWorkflowStep_done() < (int)actualView.subView) tcs.SetWorkflowStep_done(3);
             }
             else if (tabcontrolWorkflow.SelectedItem == TabItem4)
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_overview;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewConConstructionType;
                 if (tcs.GetWorkflowStep_done() < (int)actualView.subView) tcs.SetWorkflowStep_done(4);
             }
             else if (tabcontrolWorkflow.SelectedItem == TabItem5)
@@ -379,36 +379,36 @@ namespace lorlarel
             }
             else if (tabcontrolWorkflow.SelectedItem == TabItem6)
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_steps;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewConSteps;
                 if (tcs.GetWorkflowStep_done() < (int)actualView.subView) tcs.SetWorkflowStep_done(6);
             }
             else if (tabcontrolWorkflow.SelectedItem == TabItem7)
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_stepmounts;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewPrintProjectdata;
             }
-            else if (tabcontrolWorkflow.SelectedItem == TabItem8)   // corner design
+            else if (tabcontrolWorkflow.SelectedItem == TabItem8)   // print floor plan
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_cornerdesign;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewPrintFloorplan;
             }
-            else if (tabcontrolWorkflow.SelectedItem == TabItem9)   // construction balancing
+            else if (tabcontrolWorkflow.SelectedItem == TabItem9)   // print steps
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_constructionbalancing;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewPrintSteps;
             }
-            else if (tabcontrolWorkflow.SelectedItem == TabItem10)   // construction landings
+            else if (tabcontrolWorkflow.SelectedItem == TabItem10)   // print beams
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_constructionlandings;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewPrintBeams;
             }
-            else if (tabcontrolWorkflow.SelectedItem == TabItem11)  // construction ceilings
+            else if (tabcontrolWorkflow.SelectedItem == TabItem11)  // print step mounts
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_constructionceilings;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewPrintStepmounts;
             }
-            else if (tabcontrolWorkflow.SelectedItem == TabItem12)  // projectparts
+            else if (tabcontrolWorkflow.SelectedItem == TabItem12)  // print 3D
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_projectparts;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewPrint3D;
             }
             else if (tabcontrolWorkflow.SelectedItem == TabItem13)
             {
-                views[(int)actualView.mainView].subView = actualView.subView = subViews.spiral_construction3dobjects;
+                views[(int)actualView.mainView].subView = actualView.subView = subViews.subViewPrintPartList;
             }
             views[(int)actualView.mainView].actualDrawing_ix = actualView.actualDrawing_ix = 0;
             UpdateViewLayout(true, false);
@@ -416,32 +416,32 @@ namespace lorlarel
         private void tabcontrolDrawings_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (onInit) return;
-            if (tabcontrolDrawings.SelectedIndex == 0)
+            if (tabcontrolDrawings.SelectedIndex == (int)mainViews.ConstructionView)
             {
                 actualView.mainView = mainViews.ConstructionView;
                 actualView.subView = views[(int)actualView.mainView].subView;
             }
-            else if (tabcontrolDrawings.SelectedIndex == 1)
+            else if (tabcontrolDrawings.SelectedIndex == (int)mainViews.PrintView)
             {
                 actualView.mainView = mainViews.PrintView;
                 actualView.subView = views[(int)actualView.mainView].subView;
             }
-            else if (tabcontrolDrawings.SelectedIndex == 2)
+            else if (tabcontrolDrawings.SelectedIndex == (int)mainViews.ExportView)
             {
                 actualView.mainView = mainViews.ExportView;
                 actualView.subView = views[(int)actualView.mainView].subView;
             }
-            else if (tabcontrolDrawings.SelectedIndex == 3)
+            else if (tabcontrolDrawings.SelectedIndex == (int)mainViews.ThreeDView)
             {
                 actualView.mainView = mainViews.ThreeDView;
                 actualView.subView = views[(int)actualView.mainView].subView;
             }
-            else if (tabcontrolDrawings.SelectedIndex == 4)
+            else if (tabcontrolDrawings.SelectedIndex == (int)mainViews.CADView)
             {
                 actualView.mainView = mainViews.CADView;
                 actualView.subView = views[(int)actualView.mainView].subView;
             }
-            else if (tabcontrolDrawings.SelectedIndex == 5)
+            else if (tabcontrolDrawings.SelectedIndex == (int)mainViews.DebugView)
             {
                 actualView.mainView = mainViews.DebugView;
                 actualView.subView = views[(int)actualView.mainView].subView;

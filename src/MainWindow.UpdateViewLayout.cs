@@ -410,8 +410,8 @@ namespace lorlarel
                             radiobuttonConstructionType3.IsChecked = true;
                             radiobuttonStringerCriteria0.Visibility = Visibility.Visible;
                             radiobuttonStringerCriteria1.Visibility = Visibility.Visible;
-                            gridCornerFirst.Visibility = tcs.GetProfileBeams(-1, -1).type == (VolumeLib.profileTypes)10 ? Visibility.Collapsed : Visibility.Visible;
-                            rectCornerFirst.Visibility = tcs.GetProfileBeams(-1, -1).type == (VolumeLib.profileTypes)10 ? Visibility.Collapsed : Visibility.Visible;
+                            gridCornerFirst.Visibility = tcs.GetProfileBeams(-1, -1).type == VolumeLib.profileTypes.FLAT ? Visibility.Collapsed : Visibility.Visible;
+                            rectCornerFirst.Visibility = tcs.GetProfileBeams(-1, -1).type == VolumeLib.profileTypes.FLAT ? Visibility.Collapsed : Visibility.Visible;
                             radiobuttonBottom2.Visibility = Visibility.Collapsed;
                             gridTopTread.Visibility = Visibility.Visible;
                             rectTopTread.Visibility = Visibility.Visible;
@@ -461,7 +461,6 @@ namespace lorlarel
                                 // The profile picture is a System.Drawing image, so it is turned
                                 // into a WPF bitmap through a PNG in memory.
                                 ImageBrush brush = new ImageBrush();
-                                Image image = new Image();
                                 MemoryStream stream = new MemoryStream();
 
                                 beamProfile.picture.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
@@ -477,8 +476,7 @@ namespace lorlarel
                                 bitmap.CacheOption = BitmapCacheOption.OnLoad;
                                 bitmap.EndInit();
 
-                                image.Source = bitmap;
-                                brush.ImageSource = image.Source;
+                                brush.ImageSource = bitmap;
                                 brush.Stretch = Stretch.None;
                                 brush.TileMode = TileMode.None;
                                 brush.AlignmentX = AlignmentX.Left;
@@ -618,7 +616,6 @@ namespace lorlarel
                             if (stepmountProfile.picture != null)
                             {
                                 ImageBrush brush = new ImageBrush();
-                                Image image = new Image();
                                 MemoryStream stream = new MemoryStream();
 
                                 stepmountProfile.picture.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
@@ -630,8 +627,7 @@ namespace lorlarel
                                 bitmap.CacheOption = BitmapCacheOption.OnLoad;
                                 bitmap.EndInit();
 
-                                image.Source = bitmap;
-                                brush.ImageSource = image.Source;
+                                brush.ImageSource = bitmap;
                                 brush.Stretch = Stretch.None;
                                 brush.TileMode = TileMode.None;
                                 brush.AlignmentX = AlignmentX.Left;
@@ -1417,7 +1413,7 @@ namespace lorlarel
             {
                 for (int i = 0; i < con.d.mouseObjects.Count; i++)
                 {
-                    if (con.d.mouseObjects[i].type == (MouseObject.mouseType)2)
+                    if (con.d.mouseObjects[i].type == MouseObject.mouseType.mmcDimension)
                     {
                         con.d.mouseObjects[i].active = tcs.GetSegmentType(con.d.mouseObjects[i].seg) == 1 && tcs.GetSegmentLandingType(con.d.mouseObjects[i].seg) < 2;
                     }
@@ -1431,7 +1427,7 @@ namespace lorlarel
             {
                 for (int i = 0; i < con.d.mouseObjects.Count; i++)
                 {
-                    if (con.d.mouseObjects[i].type == (MouseObject.mouseType)2)
+                    if (con.d.mouseObjects[i].type == MouseObject.mouseType.mmcDimension)
                     {
                         con.d.mouseObjects[i].active = tcs.GetSegmentType(con.d.mouseObjects[i].seg) == 0 && tcs.GetSegmentLandingType(con.d.mouseObjects[i].seg) == 0;
                     }
@@ -1445,7 +1441,7 @@ namespace lorlarel
             {
                 for (int i = 0; i < con.d.mouseObjects.Count; i++)
                 {
-                    if (con.d.mouseObjects[i].type == (MouseObject.mouseType)2)
+                    if (con.d.mouseObjects[i].type == MouseObject.mouseType.mmcDimension)
                     {
                         con.d.mouseObjects[i].active = tcs.GetSegmentLandingType(con.d.mouseObjects[i].seg) == 0;
                     }
@@ -1460,7 +1456,7 @@ namespace lorlarel
                 for (int i = 0; i < con.d.mouseObjects.Count; i++)
                 {
                     // In beam corner mode only objects whose type is exactly 128 are active.
-                    con.d.mouseObjects[i].active = (int)con.d.mouseObjects[i].type == 128;
+                    con.d.mouseObjects[i].active = con.d.mouseObjects[i].type == MouseObject.mouseType.mmcCornerConnection;
                 }
             }
             else if (!modifyMode.HasFlag(modifyModes.mmRotateSingleStep))
@@ -1608,7 +1604,7 @@ namespace lorlarel
                     {
                         // Landing support mode activates types 1024 and 2048. Other objects keep
                         // their current state.
-                        if ((int)con.d.mouseObjects[i].type == 1024 || (int)con.d.mouseObjects[i].type == 2048)
+                        if (con.d.mouseObjects[i].type == MouseObject.mouseType.mmcChangeStairConnectionMaterialAndProfile || con.d.mouseObjects[i].type == MouseObject.mouseType.mmcChangeLandingConnectionMaterialAndProfile)
                         {
                             con.d.mouseObjects[i].active = true;
                         }

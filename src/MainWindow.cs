@@ -296,8 +296,8 @@ namespace lorlarel
 				{
 					// Passing -1 requests the volume data that the PSS writer and the Excel parts
 					// list both use.
-					VolumeLib.VolumeData o = this.tcs.GetVolumeData(-1);
-                    det.WritePSSData(o, dlg.FileName);
+					VolumeLib.VolumeData volumeData = this.tcs.GetVolumeData(-1);
+                    det.WritePSSData(volumeData, dlg.FileName);
                 }
 			}
 
@@ -310,8 +310,8 @@ namespace lorlarel
 
 				if (dlg.ShowDialog() == true)
 				{
-					VolumeLib.VolumeData o = this.tcs.GetVolumeData(-1);
-					ExportToExcel.CreateExcelFile.CreateExcelDocument(this.det.WritePartslistExcel(o, dlg.FileName), dlg.FileName);
+					VolumeLib.VolumeData volumeData = this.tcs.GetVolumeData(-1);
+					ExportToExcel.CreateExcelFile.CreateExcelDocument(this.det.WritePartslistExcel(volumeData, dlg.FileName), dlg.FileName);
 				}
 			}
 
@@ -452,7 +452,7 @@ namespace lorlarel
 			// The 3D control is put back into its normal host before the tab is switched, so it is
 			// not left without a parent.
 			hostSmall3D.Child = vd3D;
-			tabcontrolDrawings.SelectedIndex = 0;
+			tabcontrolDrawings.SelectedIndex = (int)mainViews.ConstructionView;
 			this.radiobutton3D.Visibility = Visibility.Collapsed; this.radiobuttonConstruction.IsChecked = true; this.rowdefinition2.Height = new GridLength(500);
 		}
 		private void button3DViewVISW_Click(object sender, RoutedEventArgs e)
@@ -620,9 +620,9 @@ namespace lorlarel
 		/// </summary>
 		private void OnTimedEventLeft(Object source, ElapsedEventArgs e)
 		{
-			double a = 2;
+			double angle = 2;
 			VectorDraw.Geometry.Matrix m = new VectorDraw.Geometry.Matrix();
-			m.RotateYMatrix(Globals.DegreesToRadians(-a));
+			m.RotateYMatrix(Globals.DegreesToRadians(-angle));
 			Dispatcher.Invoke(() =>
 			{
 				vd3D.ActiveDocument.World2ViewMatrix *= m;
@@ -631,9 +631,9 @@ namespace lorlarel
 		}
 		private void OnTimedEventRight(Object source, ElapsedEventArgs e)
 		{
-			double a = 2;
+			double angle = 2;
 			VectorDraw.Geometry.Matrix m = new VectorDraw.Geometry.Matrix();
-			m.RotateYMatrix(Globals.DegreesToRadians(a));
+			m.RotateYMatrix(Globals.DegreesToRadians(angle));
 			Dispatcher.Invoke(() =>
 			{
 				vd3D.ActiveDocument.World2ViewMatrix *= m;
@@ -746,33 +746,33 @@ namespace lorlarel
 		}
 		private void radiobuttonConstruction_Click(object sender, RoutedEventArgs e)
 		{
-			this.tabcontrolDrawings.SelectedIndex = 0;
+			this.tabcontrolDrawings.SelectedIndex = (int)mainViews.ConstructionView;
 		}
 		private void radiobuttonPrint_Click(object sender, RoutedEventArgs e)
 		{
-			this.tabcontrolDrawings.SelectedIndex = 1;
+			this.tabcontrolDrawings.SelectedIndex = (int)mainViews.PrintView;
 		}
 		private void radiobuttonExport_Click(object sender, RoutedEventArgs e)
 		{
-			this.tabcontrolDrawings.SelectedIndex = 2;
+			this.tabcontrolDrawings.SelectedIndex = (int)mainViews.ExportView;
 		}
 		private void radiobutton3D_Click(object sender, RoutedEventArgs e)
 		{
-			this.tabcontrolDrawings.SelectedIndex = 3;
+			this.tabcontrolDrawings.SelectedIndex = (int)mainViews.ThreeDView;
 		}
 		private void radiobuttonCAD_Click(object sender, RoutedEventArgs e)
 		{
-			this.tabcontrolDrawings.SelectedIndex = 4;
+			this.tabcontrolDrawings.SelectedIndex = (int)mainViews.CADView;
 		}
 		private void radiobuttonDebug_Click(object sender, RoutedEventArgs e)
 		{
-			this.tabcontrolDrawings.SelectedIndex = 5;
+			this.tabcontrolDrawings.SelectedIndex = (int)mainViews.DebugView;
 		}
         private void CreateNewProject()
 		{
 			// The running assembly version is stored in the new project.
-			string s = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString(); 
-			tcs.NewProject(s);
+			string version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString(); 
+			tcs.NewProject(version);
 
 			CancelAllOperations();
 
@@ -800,12 +800,12 @@ namespace lorlarel
 				if (catalog_entity_idx != -1)
 				{
 					StairLib.Main.profile p = new StairLib.Main.profile();
-					p.name = catalog.categories[catalog_category_idx].shapes[catalog_shape_idx].lists[catalog_list_idx].entities[catalog_entity_idx].strings[0];
-					p.nameDSTV = catalog.categories[catalog_category_idx].shapes[catalog_shape_idx].lists[catalog_list_idx].entities[catalog_entity_idx].strings[1];
+					p.name = catalog.categories[catalog_category_idx].shapes[catalog_shape_idx].lists[catalog_list_idx].entities[catalog_entity_idx].strings[(int)SuppliesDatabase.Shape.StringIndex.Name];
+					p.nameDSTV = catalog.categories[catalog_category_idx].shapes[catalog_shape_idx].lists[catalog_list_idx].entities[catalog_entity_idx].strings[(int)SuppliesDatabase.Shape.StringIndex.DSTV];
 					p.doubles = catalog.categories[catalog_category_idx].shapes[catalog_shape_idx].lists[catalog_list_idx].entities[catalog_entity_idx].doubles;
 					p.integers = catalog.categories[catalog_category_idx].shapes[catalog_shape_idx].lists[catalog_list_idx].entities[catalog_entity_idx].integers;
 					p.strings = catalog.categories[catalog_category_idx].shapes[catalog_shape_idx].lists[catalog_list_idx].entities[catalog_entity_idx].strings;
-					// This overwrites the name set from strings[0] a few lines above, so the
+					// This overwrites the name set from the Name string a few lines above, so the
 					// entity's own name is the value that stays.
 					p.name = catalog.categories[catalog_category_idx].shapes[catalog_shape_idx].lists[catalog_list_idx].entities[catalog_entity_idx].name;
 					p.type = (VolumeLib.profileTypes)catalog.categories[catalog_category_idx].shapes[catalog_shape_idx].lists[catalog_list_idx].entities[catalog_entity_idx].type;
@@ -843,10 +843,10 @@ namespace lorlarel
 			actualFileName = null;
 
 			this.radiobuttonConstruction.IsChecked = true;
-			this.tabcontrolDrawings.SelectedIndex = 0;
+			this.tabcontrolDrawings.SelectedIndex = (int)mainViews.ConstructionView;
 			// The view is reset to the construction project data page, to match the radio button
 			// and tab chosen just above.
-			actualView = views[0];
+			actualView = views[(int)mainViews.ConstructionView];
 			actualView.subView = subViews.subViewConProjectData;
 
 			UpdateViewLayout(true, false);
@@ -857,13 +857,13 @@ namespace lorlarel
 			// more than one entry. Cancel keeps the current project.
 			if (tcs.project_clone.Count > 1)
 			{
-				MessageBoxResult x = MessageBox.Show(Properties.Resources.loc00123 , Properties.Resources.loc00124 , MessageBoxButton.YesNoCancel);
+				MessageBoxResult answer = MessageBox.Show(Properties.Resources.loc00123 , Properties.Resources.loc00124 , MessageBoxButton.YesNoCancel);
 
-				if (x == MessageBoxResult.Yes)
+				if (answer == MessageBoxResult.Yes)
 				{
 					menuitemSave_Click(null, null);
 				}
-				else if (x == MessageBoxResult.Cancel)
+				else if (answer == MessageBoxResult.Cancel)
 				{
 					return;
 				}

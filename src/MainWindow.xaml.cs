@@ -101,8 +101,8 @@ namespace lorlarel
 
         /// <summary>
         /// The members are numbered so that (int)subView is the index of its workflow tab
-        /// (TabItem0 to TabItem15) and of its slot in printViewSettingsModified. The names after
-        /// subViewDebug name the same tabs again.
+        /// (TabItem0 to TabItem15) and of its slot in printViewSettingsModified. subViewConFloor
+        /// names the first tab again.
         /// </summary>
         public enum subViews
         {
@@ -111,13 +111,7 @@ namespace lorlarel
             subViewPrintProjectdata, subViewPrintFloorplan, subViewPrintSteps, subViewPrintBeams,
             subViewPrintStepmounts, subViewPrint3D, subViewPrintPartList,
             subViewExport, subView3D, subViewCAD, subViewDebug,
-            subViewConFloor = subViewConProjectData, spiral_gs = subViewConProjectData, spiral_ds = subViewConFloorplan,
-            spiral_description = subViewConStepslayout, spiral_levels = subViewConBalancing,
-            spiral_overview = subViewConConstructionType, spiral_steps = subViewConSteps,
-            spiral_stepmounts = subViewPrintProjectdata, spiral_cornerdesign = subViewPrintFloorplan,
-            spiral_constructionbalancing = subViewPrintSteps, spiral_constructionlandings = subViewPrintBeams,
-            spiral_constructionceilings = subViewPrintStepmounts, spiral_projectparts = subViewPrint3D,
-            spiral_construction3dobjects = subViewPrintPartList
+            subViewConFloor = subViewConProjectData
         }
 
         [System.Flags]
@@ -132,10 +126,7 @@ namespace lorlarel
             mmSupportStep = 1 << 19, mmModifyColumn = 1 << 20, mmSwitchColumnPosition = 1 << 21,
             mmSelectStraightSegment = 1 << 22, mmSelectAnySegment = 1 << 23,
             mmRotateSingleStep_Select_Step_Multiple = 1 << 24, mmRotateCornerStep_Select_Step_Multiple = 1 << 25,
-            mmChangeStepWidth_Start_Select_Step = 1 << 26,
-            // the corner shape toggles set these; the drawing and the mouse code read the mmCorner names
-            mmRotateCornerStep_Select_Point = mmCornerTriangle, mmChangePointOfRectangle_Select_Point = mmCornerRectangle,
-            mmChangeArc_From_Select_Point = mmCornerArc
+            mmChangeStepWidth_Start_Select_Step = 1 << 26
         }
         private modifyModes modifyMode;
 
