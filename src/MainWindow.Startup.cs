@@ -203,8 +203,8 @@ namespace lorlarel {
 
 
             editingTimer.Tick += editingTimer_Tick;
-            // The 1 ms interval makes editingTimer tick about as often as the dispatcher allows, on the UI
-            // thread.
+            // The 1 ms interval makes editingTimer tick about as often as the dispatcher allows, on
+            // the UI thread.
             editingTimer.Interval = new TimeSpan(0, 0, 0, 0, 1);
         }
 
